@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using iSlash;
+using Entitas;
+using UnityEngine;
+using DG.Tweening;
+using GameFramework;
+using GameFramework.Event;
+using GameSlash;
+using HedgehogTeam.EasyTouch;
+
+/// <summary>
+/// View for a bonus item that flies out of a cut shape and is collected by tapping it while active
+/// and not yet selected.
+/// </summary>
+public class BonusView : AbstractView
+{
+	private Camera _Camera;
+
+	public SpriteRenderer _CircleRenderer;
+
+	public SpriteRenderer _ItemRenderer;
+
+	private ITimeService _timeService;
+
+	private GameEntity e;
+
+	private bool isActive;
+
+	private bool isMove;
+
+	private bool isSelected;
+
+	private DRItems item;
+
+	public float MoveSpeed;
+
+	public Rigidbody rigidbody;
+
+	private Vector2 vec;
+
+	private readonly Vector3 bonusGenerateForceMax = new Vector3(2.5f, 8f, -1f);
+
+	private readonly Vector3 bonusGenerateForceMin = new Vector3(1.5f, 4f, -0.5f);
+
+	private readonly Vector3 sliceForceMax = new Vector3(4f, 6f, -1.5f);
+
+	private readonly Vector3 sliceForceMin = new Vector3(0f, 4f, -1f);
+
+	private readonly float sliceForceRangeXmax = 2.5f;
+
+	private readonly float sliceForceRangeXmin = -2.5f;
+
+	/// <summary>
+	/// Order matters: the camera and item row must be resolved before SetPosition and SetIcon use
+	/// them, and Reset must run before any touch can arrive.
+	/// </summary>
+	public override void Link(IEntity entity, IContext context)
+	{
+		base.Link(entity, context);
+		_timeService = Services.Singleton.TimeService;
+		_Camera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+		e = (GameEntity)entity;
+		item = Logic.Items.GetDrItems(e.itemBonus.TableID);
+		SetPosition();
+		Reset();
+		SetIcon();
+		PlayAnimation("DropItem_Start");
+	}
+
+	private void SetPosition()
+	{
+		ItemBonusComponent itemBonus = e.itemBonus;
+		IntersectionPoint beginPoint = IntersectionPoint.zero;
+		beginPoint.x = itemBonus.Point1.x;
+		beginPoint.y = itemBonus.Point1.y;
+		IntersectionPoint endPoint = IntersectionPoint.zero;
+		endPoint.x = itemBonus.Point2.x;
+		endPoint.y = itemBonus.Point2.y;
+		float distance = IntersectionPoint.Distance(beginPoint, endPoint);
+		float num = Mathf.Abs(beginPoint.x - endPoint.x);
+		// Angle of the cut line measured from vertical, in radians; a cut with zero length makes
+		// distance zero and this NaN.
+		float num2 = 1.57079637f - Mathf.Acos(num / distance);
+		// Folds the angle into 0 to pi by comparing the signs of the x and y deltas, so the
+		// direction the cut was drawn does not change the result.
+		float num3 = Mathf.Sign(endPoint.x - beginPoint.x) != Mathf.Sign(endPoint.y - beginPoint.y) ? num2 : 3.14159274f - num2;
+		float num4 = 1f;
+		// A vertical cut has no slope, so the side stays at 1 and the item is treated as being
+		// above the line.
+		if (beginPoint.x != endPoint.x)
+		{
+			float num5 = (endPoint.y - beginPoint.y) / (endPoint.x - beginPoint.x);
+			float num6 = endPoint.y - num5 * endPoint.x;
+			Vector2 shapeCenter = SlashMath.GetShapeCenter(itemBonus.shapePoints);
+			float num7 = num5 * shapeCenter.x + num6;
+			// Positive when the shape center lies on or above the cut line, negative when below.
+			num4 = ((!(shapeCenter.y >= num7)) ? (-1f) : 1f);
+		}
+		float slicePower = itemBonus.slicePower;
+		// Degrees, used only to pick the branch below; for example pi/4 gives 45, which falls in
+		// the 30 to 80 band.
+		float num8 = num3 * 57.29578f;
+		Vector3 vector = new Vector3();
+		if (num4 > 0f)
+		{
+			float num9 = num4;
+			Vector3 vector2 = sliceForceMin;
+			vector.x = Mathf.Clamp(num9 * (vector2.x + Mathf.Cos(num3) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
+			vector.y = sliceForceMin.y + Mathf.Sin(num3) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
+			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z);
+		}
+		else if (num8 < 30f || num8 > 150f)
+		{
+			vector.x = Mathf.Clamp(num4 * (sliceForceMin.x + Mathf.Cos(num3) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
+			vector.y = sliceForceMin.y + Mathf.Sin(num3) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
+			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
+		}
+		else if (num8 < 80f || num8 > 100f)
+		{
+			// Rotates the angle a quarter turn toward horizontal, for example 60 degrees becomes
+			// 150 and 120 becomes 30, to push the item sideways.
+			float num10 = ((!(num8 >= 90f)) ? ((num8 + 90f) * ((float)Math.PI / 180f)) : ((num8 - 90f) * ((float)Math.PI / 180f)));
+			vector.x = Mathf.Clamp(sliceForceMin.x + Mathf.Cos(num10) * (sliceForceMax.x - sliceForceMin.x), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower * 1.5f;
+			vector.y = sliceForceMin.y + Mathf.Sin(num10) * sliceForceMax.y * slicePower;
+			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
+		}
+		else
+		{
+			vector.y = (sliceForceMin.y + Mathf.Sin(num3) * sliceForceMax.y * slicePower) * 0.5f;
+			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
+			if (beginPoint.x > endPoint.x)
+			{
+				vector.x = 0f - vector.x;
+			}
+		}
+		// Only the direction is kept; slicePower and the branch scaling affect only that
+		// direction, not the size of the launch.
+		vector.Normalize();
+		// The Vector2Const sentinel means no explicit spawn point, so the item starts at the
+		// midpoint of the cut.
+		Vector3 vector2_ = ((!(itemBonus.InitPosition == BattleConst.Vector2Const)) ? itemBonus.InitPosition : new Vector3((beginPoint.x + endPoint.x) * 0.5f, (beginPoint.y + endPoint.y) * 0.5f, -4f));
+		float num11 = _Camera.orthographicSize * 2f;
+		// 0 at the top edge of an orthographic view centred on 0 and 1 at the bottom, so items
+		// spawned lower get a stronger upward impulse.
+		float num12 = 1f - (num11 * 0.5f + vector2_.y) / num11;
+		float num13 = (bonusGenerateForceMax.y - bonusGenerateForceMin.y) * num12 + bonusGenerateForceMin.y;
+		Vector3 force = new Vector3(vector.x * UnityEngine.Random.Range(bonusGenerateForceMin.x, bonusGenerateForceMax.x), num13, UnityEngine.Random.Range(bonusGenerateForceMin.z, bonusGenerateForceMax.z));
+		base.transform.position = vector2_;
+		base.transform.SetPositionZ(-3f);
+		base.transform.localScale = new Vector3(0.3f, 0.3f);
+		base.transform.DOScale(new Vector3(1f, 1f), 0.5f).SetUpdate(true).SetAutoKill(true);
+		GameContext sharedInstance = Contexts.sharedInstance.game;
+		// During a tutorial no impulse is applied and the item stays where it spawned so the
+		// tutorial can point at it.
+		if (sharedInstance.hasTutorial)
+		{
+			TutorialInfo info = sharedInstance.tutorial.GetInfo();
+			if (info.type == TutorialType.DROPITEM && info.HasParam("itemID") && info.GetStringParam("itemID") == e.itemBonus.TableID.ToString())
+			{
+				Dictionary<string, string> dictionary = new Dictionary<string, string>();
+				dictionary.Add("worldx", base.transform.position.x.ToString());
+				dictionary.Add("worldy", base.transform.position.y.ToString());
+				Services.Singleton.GameService.SendTutorialEvent(TutorialOperation.SHOWITEM, dictionary);
+			}
+		}
+		else
+		{
+			rigidbody.AddForce(force, ForceMode.Impulse);
+		}
+	}
+
+	/// <summary>
+	/// True only when the item is in front of the camera and inside the 0 to 1 viewport range on
+	/// both axes.
+	/// </summary>
+	public bool IsInView()
+	{
+		Transform transform = _Camera.transform;
+		Vector2 vector = _Camera.WorldToViewportPoint(base.transform.position);
+		Vector3 normalized = (base.transform.position - transform.position).normalized;
+		float num = Vector3.Dot(transform.forward, normalized);
+		if (num > 0f && vector.x >= 0f && vector.x <= 1f && vector.y >= 0f && vector.y <= 1f)
+		{
+			return true;
+		}
+		return false;
+	}
+
+	private void Update()
+	{
+	}
+
+	private void OnEnable()
+	{
+		SubscribeEvent();
+	}
+
+	private void OnDisable()
+	{
+		UnsubscribeEvent();
+	}
+
+	/// <summary>
+	/// Unsubscribing again after OnDisable is harmless because removing a handler that is not
+	/// attached does nothing.
+	/// </summary>
+	private void OnDestroy()
+	{
+		UnsubscribeEvent();
+	}
+
+	private void On_TouchStart(Gesture gesture)
+	{
+		// Every touch reaches every bonus view, so each one ignores touches that picked another
+		// object, and isSelected stops a second tap from collecting twice.
+		if (!isActive || isSelected || (UnityEngine.Object)gesture.pickedObject != (UnityEngine.Object)base.gameObject)
+		{
+			return;
+		}
+		// Item id 6 also spawns a floating coin amount that is removed after two frames.
+		if (item.Id == 6)
+		{
+			RenderEntity renderEntity = Contexts.sharedInstance.render.CreateEntity();
+			renderEntity.AddAsset("P_GoldNum");
+			renderEntity.AddPosition(base.transform.position);
+			renderEntity.AddItemCoin(Logic.Items.CreateCoinItemNumber(item));
+			renderEntity.AddDestroyFrame(2);
+		}
+		isSelected = true;
+		e.ReplaceDestroyed(DestroyType.NormalDestroy);
+		GameEntry.Event.Fire(this, new BattleReleaseItemEvent(item.Id));
+		if (Contexts.sharedInstance.game.hasTutorial)
+		{
+			GameEntry.Event.Fire(this, new TutorialEventArgs(TutorialOperation.CLICKDROPITEM, null));
+		}
+	}
+
+	protected virtual void SubscribeEvent()
+	{
+		EasyTouch.On_TouchStart += On_TouchStart;
+	}
+
+	protected virtual void UnsubscribeEvent()
+	{
+		EasyTouch.On_TouchStart -= On_TouchStart;
+	}
+
+	private void Reset()
+	{
+		isMove = false;
+		isActive = true;
+		isSelected = false;
+	}
+
+	/// <summary>
+	/// Direction from the item toward the world origin, stored for later movement.
+	/// </summary>
+	public void OnInDone()
+	{
+		vec = Vector3.zero - base.transform.position;
+		vec.Normalize();
+		isMove = true;
+	}
+
+	/// <summary>
+	/// Uses Add, not Replace, so it must not run after a tap has already set Destroyed.
+	/// </summary>
+	public void OnOutDone()
+	{
+		e.AddDestroyed(DestroyType.NormalDestroy);
+	}
+
+	public void PlayAnimation(string animID)
+	{
+		// Plays every child tween tagged with the id; ids that match nothing do nothing.
+		DOTweenAnimation[] componentsInChildren = GetComponentsInChildren<DOTweenAnimation>();
+		foreach (DOTweenAnimation dOTweenAnimation in componentsInChildren)
+		{
+			if (dOTweenAnimation.id == animID)
+			{
+				dOTweenAnimation.DOPlayById(animID);
+			}
+		}
+	}
+
+	private void SetIcon()
+	{
+		_ItemRenderer.sprite = GameAtalasResource.Instance.GetSprite("CommonUI", item.IconInBottom);
+	}
+}

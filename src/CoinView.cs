@@ -1,0 +1,14 @@
+using Entitas;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Invert.StateMachine;
+using GameFramework.DataTable;
+using GameSlash.DataTable;
+using GameSlash;
+
+/// <summary>
+/// Takes all behaviour from the base class.
+/// </summary>
+public class CoinView : AbstractView 
+{
+}

@@ -1,0 +1,15 @@
+using Entitas;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Invert.StateMachine;
+using GameFramework.DataTable;
+using GameSlash.DataTable;
+using GameSlash;
+
+/// <summary>
+/// Takes all behaviour from the base class.
+/// </summary>
+public class DeformationView : AbstractView 
+{
+    
+}

@@ -1,0 +1,513 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using System.IO;
+using GameSlash.GameBattleResource;
+using GameSlash.GameBattleXmlData;
+
+
+/// <summary>
+/// Reads and writes level layouts as XML under a root element, with one record per level keyed by
+/// its id.
+/// </summary>
+public class GameBattleXmlController
+{
+    public GameBattleXmlController() { }
+
+    //通过路径读取关卡数据  
+    public GameLevelXmlData LoadXml(string xmlReadpath, int levelId)
+    {
+        if (string.IsNullOrEmpty(xmlReadpath) || !File.Exists(xmlReadpath))
+        {
+            return null;
+        }
+        XmlReader xmlReader = new XmlTextReader(xmlReadpath);
+        // The level data is read from the "Levels" asset, not from this file; the file only has to
+        // exist.
+        GameLevelXmlData levelData = ReadLevelXmlData(xmlReadpath,levelId);
+        xmlReader.Close();
+        return levelData;
+   }
+    /// <summary>
+    /// Returns null on an empty path or a missing file; otherwise every level in file order.
+    /// </summary>
+    public List<GameLevelXmlData> LoadAll(string xmlPath)
+    {
+        if (string.IsNullOrEmpty(xmlPath) || !File.Exists(xmlPath))
+        {
+            return null;
+        }
+        // A null resolver keeps external entities and DTDs from being fetched.
+        XmlReader xmlReader = new XmlTextReader(xmlPath) { XmlResolver = null };
+        List<GameLevelXmlData> AllList = ReadAllGameLevelXmlData(xmlReader);
+        xmlReader.Close();
+        return AllList;
+     }
+
+    //存储到xml文件  
+    public bool SaveXml(string savePath, GameLevelXmlData levelData)
+    {
+        List<GameLevelXmlData> xmlDatas = null;
+        if (File.Exists(savePath)) {
+            XmlReader xmlReader = new XmlTextReader(savePath) { XmlResolver = null };
+            // Existing data is fully read before the delete; a read failure throws here, before
+            // anything is removed.
+            xmlDatas = ReadAllGameLevelXmlData(xmlReader);
+            xmlReader.Close();
+            // The old file is gone from here on; if the write then fails, the levels are lost.
+            File.Delete(savePath);
+        }
+        if (xmlDatas == null) {
+            xmlDatas = new List<GameLevelXmlData>();
+        }
+
+        bool isInsert = true;
+        for (int i = 0, max = xmlDatas.Count; i < max; i++)
+        {
+            // Every entry with a matching id is replaced, so duplicates already in the file all
+            // become this level.
+            if (xmlDatas[i].LevelId == levelData.LevelId)
+            {
+                xmlDatas[i] = levelData;
+                isInsert = false;
+            }
+        }
+        if (isInsert)
+        {
+            xmlDatas.Add(levelData);
+        }
+        // Ascending by LevelId.
+        xmlDatas.Sort(CompareLevels);//排序
+        return ReplaceXml(savePath, xmlDatas);
+    }
+
+    /// <summary>
+    /// Writes all levels under a single root element; returns false on any exception instead of
+    /// throwing.
+    /// </summary>
+    public bool ReplaceXml(string savePath,List<GameLevelXmlData> datas)
+    {
+        try
+        {
+            //写入初始化设置  
+            XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
+            xmlWriterSettings.Indent = true;//元素之间换行且缩进，和NewLineOnAttributes搭配使用  
+            xmlWriterSettings.NewLineOnAttributes = true;//属性之间换行  
+            // Creating the writer truncates an existing file at savePath.
+            XmlWriter xmlWriter = System.Xml.XmlWriter.Create(savePath, xmlWriterSettings);
+            xmlWriter.WriteStartElement("root");
+            for (int i = 0, max = datas.Count; i < max; i++)
+            {
+                datas[i].WriteToXml(xmlWriter);
+            }
+            //写入结束根节点  
+            xmlWriter.WriteEndElement();
+            xmlWriter.Flush();
+            xmlWriter.Close();
+
+            return true;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+    }
+
+    private int CompareLevels(GameLevelXmlData x, GameLevelXmlData y)
+    {
+        //==0 相等   <0 x在y前面   >0 x在y后面
+        return x.LevelId - y.LevelId;
+    }
+
+    /// <summary>
+    /// The xmlName argument is unused; the level is looked up in the "Levels" asset, and null is
+    /// returned when that asset or the id is missing.
+    /// </summary>
+    public GameLevelXmlData ReadLevelXmlData(string xmlName, int levelId)
+    {
+        XmlReader XmlReader = null;
+            TextAsset xmlAsset = (TextAsset) BattleResource.GetAsset("Levels");
+            if (xmlAsset == null)
+            {
+                return null;
+            }
+            XmlReader = new XmlTextReader(new StringReader(xmlAsset.text));
+
+        GameLevelXmlData gameLevelData = null;
+        //=========遍历
+
+        while (XmlReader.Read())
+        { //节点类型：普通元素
+            if (XmlReader.NodeType == XmlNodeType.Element)
+            {
+
+
+                #region root - level
+                //===读取level - id
+                if (XmlReader.Name == "id" && XmlReader.IsStartElement() && XmlReader.Depth == 2)
+                {
+                    // A second level id after the match ends the scan, so only the matched level's
+                    // sections are kept.
+                    if (gameLevelData != null)
+                    {
+                        break;
+                    }
+                    // Throws FormatException on a non-integer id.
+                    int xid = int.Parse(XmlReader.ReadElementString());
+                    if (xid == levelId)
+                    {
+                        gameLevelData = new GameLevelXmlData();
+                        gameLevelData.LevelId = xid;
+                    }
+                }
+
+                // Elements before the matching level's id are skipped.
+                if (gameLevelData == null)
+                {
+                    continue;
+                }
+                #endregion
+                #region root - levelcolor - background ground times
+
+                //===读取level - background color
+                if (XmlReader.Name == "levelcolor")
+                {
+                    var levelColor = new GameLevelColorXmlData();
+                    // An empty element has no content for the color reader, so it is skipped and
+                    // the level keeps no color data.
+                    if (XmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    levelColor.ReadLevelColorXml(XmlReader);
+                    gameLevelData.levelColorData = levelColor;
+                } //读取level - background color === over
+                #endregion
+                #region root - mainShape - shape - points - startPoint x,y
+
+                //=== 主相位坐标
+                if ( XmlReader.Name == "mainShape"  && XmlReader.IsStartElement())
+                {
+                    // An empty mainShape has no end tag, so the inner loop below would run into
+                    // later levels.
+                    if (XmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    MainShapePointXmlData mainShape = new MainShapePointXmlData();
+                    while (XmlReader.Read())
+                    {
+                        if (XmlReader.Name == "shape" && XmlReader.IsStartElement())
+                        {
+                            mainShape.ReadToMainShapePointXmlData(XmlReader);
+                            // Consumes the shape's end tag left after its reader returns, so the
+                            // outer loop resumes after it.
+                            XmlReader.ReadEndElement();
+                            gameLevelData.MainShape = mainShape;
+                            break;
+                        }
+                    }//获取第一个shape，之后是shape的endelement，需要break
+                }
+                #endregion
+                #region root - rewards - reward - x,y
+
+                //===读取所有初始奖励
+                else if (XmlReader.Name == "rewards" && XmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (XmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<RewardXMLData> datasform = new List<RewardXMLData>();
+                    while (XmlReader.Read())
+                    {
+                        // The inner loop reads on its own until it reaches the closing tag of the
+                        // list, so the sections below are checked here and not by the outer loop.
+                        if (XmlReader.Name == "reward" && XmlReader.IsStartElement())
+                        {
+                            RewardXMLData reward = new RewardXMLData();
+                            reward.ReadToDartXmlData(XmlReader);
+                            datasform.Add(reward);
+                        }
+                        // Matches on any node named rewards; being past the start element, this is
+                        // the end tag.
+                        if (XmlReader.Name == "rewards")
+                        {
+                            gameLevelData.Rewards = datasform;
+                            break;
+                        }
+
+                    }
+                }
+                #endregion
+                #region root- darts - dart - speed - dir - shapepoint
+                
+                //===读取Darts
+                else if (XmlReader.Name == "darts" && XmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (XmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<DartXmlData> datasform = new List<DartXmlData>();
+                    while (XmlReader.Read())
+                    {
+                        if (XmlReader.Name == "dart" && XmlReader.IsStartElement())
+                        {
+                            DartXmlData dart = new DartXmlData();
+                            dart.ReadToDartXmlData(XmlReader);
+                            datasform.Add(dart);
+                        }
+                        if (XmlReader.Name == "darts")
+                        {
+                            gameLevelData.Darts = datasform;
+                            break;
+                        }
+                        
+                    }
+                }
+                #endregion
+                #region root - obstacles - obstacle - type,speed,dir,point
+               
+                //===读取obstacle
+                else if (XmlReader.Name == "obstacles" && XmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (XmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<ObstacleXmlData> obstacles = new List<ObstacleXmlData>();
+                    while (XmlReader.Read())
+                    {
+                        if (XmlReader.Name == "obstacle" && XmlReader.IsStartElement())
+                        {
+                            ObstacleXmlData obstacle = new ObstacleXmlData();
+                            obstacle.ReadToObstacleXmlData(XmlReader);
+                            obstacles.Add(obstacle);
+                        }
+                        if (XmlReader.Name == "obstacles")
+                        {
+                            gameLevelData.Obstacles = obstacles;
+                            break;
+                        }
+                        
+                    }
+                }
+                #endregion
+                #region root - electrics - electric - 
+
+                //===读取electric
+                else if ( XmlReader.Name == "electrics" && XmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (XmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<ElectricObstacleXmlData> datasform = new List<ElectricObstacleXmlData>();
+                    while (XmlReader.Read())
+                    {
+                        if (XmlReader.Name == "electric" && XmlReader.IsStartElement())
+                        {
+                            ElectricObstacleXmlData electricObs = new ElectricObstacleXmlData();
+                            electricObs.ReadToElectricObsXml(XmlReader);
+                            datasform.Add(electricObs);
+                        }
+                        if (XmlReader.Name == "electrics")
+                        {
+                            gameLevelData.Electrics = datasform;
+                            break;
+                        }
+                        
+                    }
+                }
+                #endregion
+            }
+        }
+        return gameLevelData;
+    }
+    /// <summary>
+    /// Every id element at depth 2 starts a new level, and the sections after it fill the last
+    /// level added.
+    /// </summary>
+    public List<GameLevelXmlData> ReadAllGameLevelXmlData(XmlReader xmlReader)
+    {
+        List<GameLevelXmlData> gameLevels = new List<GameLevelXmlData>();
+
+        //=========遍历
+        while (xmlReader.Read())
+        { //节点类型：普通元素
+            if (xmlReader.NodeType == XmlNodeType.Element)
+            {
+               
+                
+                #region root - level
+                //===读取level - id
+                if (xmlReader.Name == "id" && xmlReader.IsStartElement() && xmlReader.Depth==2)
+                {
+                    gameLevels.Add(new GameLevelXmlData());
+                    // ReadElementString moves past the id, so the checks below see the next node,
+                    // not the id.
+                    gameLevels[gameLevels.Count-1].LevelId= int.Parse(xmlReader.ReadElementString());
+                }
+
+                #endregion
+                #region root - levelcolor - background ground times
+
+                //===读取level - background color
+                if (xmlReader.Name == "levelcolor" &&  xmlReader.IsStartElement())
+                {
+                    var levelColor = new GameLevelColorXmlData();
+                    if (xmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    levelColor.ReadLevelColorXml(xmlReader);
+                    // A section found before any id at depth 2 throws ArgumentOutOfRangeException,
+                    // because the list is still empty.
+                    gameLevels[gameLevels.Count - 1].levelColorData = levelColor;
+                } //读取level - background color === over
+#endregion
+                #region root - mainShape - shape - points - startPoint x,y
+
+                //=== 主相位坐标
+                if (xmlReader.Name == "mainShape" && xmlReader.IsStartElement())
+                {
+                    if (xmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    MainShapePointXmlData mainShape = new MainShapePointXmlData();
+                    while (xmlReader.Read())
+                    {
+                        if (xmlReader.Name == "shape" && xmlReader.IsStartElement())
+                        {
+                            mainShape.ReadToMainShapePointXmlData(xmlReader);
+                            xmlReader.ReadEndElement();
+                            gameLevels[gameLevels.Count - 1].MainShape = mainShape;
+                            break;
+                        }
+                    }//获取第一个shape，之后是shape的endelement，需要break
+                }
+                #endregion
+                #region root - rewards - reward - x,y
+
+                //===读取所有初始奖励
+                else if (xmlReader.Name == "rewards" && xmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (xmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<RewardXMLData> datasform = new List<RewardXMLData>();
+                    while (xmlReader.Read())
+                    {
+                        if (xmlReader.Name == "reward" && xmlReader.IsStartElement())
+                        {
+                            RewardXMLData reward = new RewardXMLData();
+                            reward.ReadToDartXmlData(xmlReader);
+                            datasform.Add(reward);
+                        }
+                        if (xmlReader.Name == "rewards")
+                        {
+                            gameLevels[gameLevels.Count - 1].Rewards = datasform;
+                            break;
+                        }
+
+                    }
+                }
+                #endregion
+                #region root- darts - dart - speed - dir - shapepoint
+
+                //===读取Darts
+                else if (xmlReader.Name == "darts" && xmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (xmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<DartXmlData> datasform = new List<DartXmlData>();
+                    while (xmlReader.Read())
+                    {
+                        if (xmlReader.Name == "dart" && xmlReader.IsStartElement())
+                        {
+                            DartXmlData dart = new DartXmlData();
+                            dart.ReadToDartXmlData(xmlReader);
+                            datasform.Add(dart);
+                        }
+                        if (xmlReader.Name == "darts")
+                        {
+                            gameLevels[gameLevels.Count - 1].Darts = datasform;
+                            break;
+                        }
+
+                    }
+                }
+                #endregion
+                #region root - obstacles - obstacle - speed,dir,point
+
+                //===读取obstacle
+                else if (xmlReader.Name == "obstacles" && xmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (xmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<ObstacleXmlData> obstacles = new List<ObstacleXmlData>();
+                    while (xmlReader.Read())
+                    {
+                        if (xmlReader.Name == "obstacle" && xmlReader.IsStartElement())
+                        {
+                            ObstacleXmlData obstacle = new ObstacleXmlData();
+                            obstacle.ReadToObstacleXmlData(xmlReader);
+                            obstacles.Add(obstacle);
+                        }
+                        if (xmlReader.Name == "obstacles")
+                        {
+                            gameLevels[gameLevels.Count - 1].Obstacles = obstacles;
+                            break;
+                        }
+
+                    }
+                }
+                #endregion
+                #region root - electrics - electric - 
+
+                //===读取electric
+                else if (xmlReader.Name == "electrics" && xmlReader.IsStartElement())
+                {
+                    //=======空判定
+                    if (xmlReader.IsEmptyElement)
+                    {
+                        continue;
+                    }
+                    List<ElectricObstacleXmlData> datasform = new List<ElectricObstacleXmlData>();
+                    while (xmlReader.Read())
+                    {
+                        if (xmlReader.Name == "electric" && xmlReader.IsStartElement())
+                        {
+                            var electricObs = new ElectricObstacleXmlData();
+                            electricObs.ReadToElectricObsXml(xmlReader);
+                            datasform.Add(electricObs);
+                        }
+                        if (xmlReader.Name == "electrics")
+                        {
+                            gameLevels[gameLevels.Count - 1].Electrics = datasform;
+                            break;
+                        }
+                        
+                    }
+                }
+                #endregion
+            }
+        }
+        return gameLevels;
+    }
+}

@@ -1,0 +1,22 @@
+using Entitas;
+using GameData;
+using GameFramework.DataTable;
+using UnityEngine;
+
+namespace GameSlash
+{
+    public static partial class Logic
+    {
+        /// <summary>
+        /// 匕首相关
+        /// </summary>
+        public static class Dart
+        {
+            public static DRDarts GetDart(int id)
+            {
+                var dr = GameEntry.DataTable.GetDataTable<DRDarts>().GetDataRow(id);
+                return dr;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Entitas;
+using iSlash.SDKImp;
+using GameData;
+using Utility;
+
+namespace GameSlash
+{
+}

@@ -1,0 +1,14 @@
+using GameSlash.Logic;
+using SlashUIFramework;
+using UnityEngine;
+
+namespace GameSlash
+{
+    public class SliceEffectUIContext : UIContext
+    {
+        public SliceEffectUIContext() : base(UINameConst.SliceEffectUI, UIFormat.UI_Message)
+        {
+
+        }
+    }
+}

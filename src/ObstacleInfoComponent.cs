@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class ObstacleInfoComponent : IComponent
+{
+    public ObstacleInfo Info;
+}

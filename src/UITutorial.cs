@@ -1,0 +1,158 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using GameFramework.Event;
+using I2.Loc;
+
+/// <summary>
+/// Darkening overlay with a hole over a target; clicks inside the hole pass through to the UI
+/// below.
+/// </summary>
+public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
+{
+
+    private float radio;
+    public TutorialInfo Info
+    {
+        get;
+        set;
+     }
+
+    //被挖空的目标矩形区域的位置和宽高
+    private Rect _MastRect;
+
+    //被挖空的目标矩形
+    public RectTransform rect;
+
+    public Vector2 offset = Vector2.zero;
+    
+    Material GetMaterial
+    {
+        get
+        {
+            return GetComponent<UnityEngine.UI.Image>().material;
+        }
+    }
+
+    private void Awake()
+    {
+        // Writes to the Image's material, so every Image sharing that material shows this hole
+        // too.
+        GetMaterial.SetVector("_MaskCull", Vector4.zero);
+        GetMaterial.SetFloat("_bNeedSet", 0);
+        _MastRect = Rect.zero;
+        
+        Canvas myCanvas = GameObject.Find("UIForm").GetComponent<Canvas>();
+        UnityEngine.UI.CanvasScaler scaler = myCanvas.GetComponent<UnityEngine.UI.CanvasScaler>();
+        radio = Screen.width / scaler.referenceResolution.x;
+    }
+    
+    private void OnEnable()
+    {
+        if (rect != null)
+        {
+            OnMaskRectShow(rect);
+        }
+    }
+
+    // 圆形
+    public void OnMaskRectShow(Vector2 position)
+    {
+       
+
+        GameSlash.GameEntry.Event.Fire(this, new BattleStateEvent(BridgeState.UIPause));
+         
+        // The circle radius comes from width only; height is used just for the click rectangle.
+        float tWidth = Info.GetFloatParam("width") * radio;
+        float tHeight = Info.GetFloatParam("height") * radio;
+
+        Vector2 v = position;
+        float cx = v.x;
+        float cy = v.y;
+        float xx = tWidth;
+        float yy = tHeight;
+            
+        Vector4 rectvector = new Vector4(cx, cy,tWidth /2, 0);
+        _MastRect = new Rect(cx-tWidth /2, cy - tHeight /2, xx, yy);
+        
+        GetMaterial.SetFloat("_bNeedSet", 1);
+        GetMaterial.SetFloat("_CircleMask",1);
+        GetMaterial.SetFloat("_RectMask",0);
+        GetMaterial.SetVector("_MaskCull",rectvector);
+    }
+
+
+    //矩形
+    public void OnMaskRectShow(RectTransform rect)
+    {
+
+        GameSlash.GameEntry.Event.Fire(this, new BattleStateEvent(BridgeState.UIPause));
+        
+        Vector3 v = rect.gameObject.transform.position;
+        
+        // The hole is padded by 10 pixels on each side, so it is 20 wider and taller than the
+        // target.
+        float cx1 = v.x - (rect.sizeDelta.x* rect.pivot.x * radio) - 10 + offset.x;
+        float cy1 = v.y - (rect.sizeDelta.y* rect.pivot.y * radio) - 10 + offset.y;
+
+        float cx2 = cx1 + rect.sizeDelta.x*  radio + 20 + offset.x;
+        float cy2 = cy1 + rect.sizeDelta.y * radio + 20 + offset.y;
+            
+        float xx = rect.sizeDelta.x*  radio + 20 + offset.x;
+        float yy = rect.sizeDelta.y * radio + 20 + offset.y;
+            
+        Vector4 rectvector = new Vector4(cx1, cy1,cx2, cy2);
+
+        _MastRect = new Rect(cx1 , cy1 , xx , yy);
+
+        GetMaterial.SetFloat("_bNeedSet", 1);
+        GetMaterial.SetFloat("_CircleMask",0);
+        GetMaterial.SetFloat("_RectMask",1);
+        GetMaterial.SetVector("_MaskCull",rectvector);
+    }
+
+    public void OnMaskRectHide()
+    {
+
+        GameSlash.GameEntry.Event.Fire(this, new BattleStateEvent(BridgeState.UIResume));
+
+        GetMaterial.SetVector("_MaskCull", Vector4.zero);
+        GetMaterial.SetFloat("_bNeedSet", 0);
+        _MastRect = Rect.zero;
+    }
+
+    //处理孔洞区域不能点击的问题
+    public void OnClick()
+    {
+        OnMaskRectHide();
+        this.gameObject.SetActive(false);
+        GameSlash.GameEntry.Event.Fire(this, new TutorialEventArgs(TutorialOperation.CLICKFULLMASK));
+    }
+
+    public void OnRectClick(BaseEventData eventData)
+    {
+        if (_MastRect.Contains(eventData.currentInputModule.input.mousePosition))
+        {
+            OnMaskRectHide();
+            this.gameObject.SetActive(false);
+            GameSlash.GameEntry.Event.Fire(this, new TutorialEventArgs(TutorialOperation.CLICKFULLMASK));
+        }
+    }
+
+    /* 复写ICanvasRaycastFilter的IsRaycastLocationValid方法，如果鼠标在屏幕挖空位置，
+     那么max的3D射线应该穿过这个CANVAS，而不产生交互。 */
+    public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+    {
+        
+        // With "intercept" set, the whole overlay takes the ray, including the hole.
+        if (Info.HasParam("intercept"))
+        {
+            return true;
+        }
+
+        // Inside the hole the overlay rejects the ray, so the control under it receives the click.
+        return !_MastRect.Contains(sp);
+    }
+
+
+
+}
