@@ -1,7 +1,6 @@
 using Entitas;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Invert.StateMachine;
 using GameFramework.DataTable;
 using GameSlash.DataTable;
 using GameSlash;

@@ -2,7 +2,6 @@ using Entitas;
 using Entitas.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Invert.StateMachine;
 using GameFramework.DataTable;
 using GameSlash.DataTable;
 using GameSlash;

@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using System.Collections;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
@@ -7,7 +6,6 @@ using SlashUIFramework;
 using SuperScrollView;
 using System.Collections.Generic;
 using DG.Tweening;
-using SuperMaxim.Messaging;
 using UnityEngine;
 using UnityEngine.UI;
 

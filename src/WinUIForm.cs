@@ -1,4 +1,3 @@
-using FairyGUI;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using FairyGUI;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
 using UnityEngine;

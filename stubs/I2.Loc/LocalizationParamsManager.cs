@@ -1,0 +1,45 @@
+// Stand-in for I2 Localization's LocalizationParamsManager: named values for "{[NAME]}" in translations.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace I2.Loc
+{
+    // Every enabled manager serves every text, as the game keeps its one manager on the GameEntry object.
+    public class LocalizationParamsManager : MonoBehaviour
+    {
+        private static readonly List<LocalizationParamsManager> enabledManagers = new List<LocalizationParamsManager>();
+
+        private readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        public void SetParameterValue(string ParamName, string ParamValue, bool localize = true)
+        {
+            values[ParamName] = ParamValue;
+            if (localize)
+            {
+                Localize.LocalizeAll();
+            }
+        }
+
+        internal static string Apply(string translation)
+        {
+            foreach (LocalizationParamsManager manager in enabledManagers)
+            {
+                foreach (KeyValuePair<string, string> pair in manager.values)
+                {
+                    translation = translation.Replace("{[" + pair.Key + "]}", pair.Value);
+                }
+            }
+            return translation;
+        }
+
+        private void OnEnable()
+        {
+            enabledManagers.Add(this);
+        }
+
+        private void OnDisable()
+        {
+            enabledManagers.Remove(this);
+        }
+    }
+}

@@ -1,0 +1,62 @@
+// Stand-in for UnityGameFramework's SoundComponent: sound groups with mute and volume, and sound ids; nothing is heard.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityGameFramework.Runtime
+{
+    public sealed class SoundComponent : GameFrameworkComponent
+    {
+        [SerializeField]
+        private string[] m_SoundGroupNames = null;
+
+        private readonly Dictionary<string, SoundGroup> m_Groups = new Dictionary<string, SoundGroup>();
+        private readonly HashSet<int> m_Looping = new HashSet<int>();
+        private int m_Serial;
+
+        private void Start()
+        {
+            foreach (string groupName in m_SoundGroupNames)
+            {
+                m_Groups.Add(groupName, new SoundGroup(groupName));
+            }
+        }
+
+        public SoundGroup GetSoundGroup(string soundGroupName)
+        {
+            return m_Groups.TryGetValue(soundGroupName, out SoundGroup soundGroup) ? soundGroup : null;
+        }
+
+        /// <summary>
+        /// Starts a sound in the group and returns its serial id. With no sound to hear, a sound that does not
+        /// loop ends at once; a looping one plays until StopSound.
+        /// </summary>
+        public int PlaySound(string soundAssetName, string soundGroupName, bool loop = false)
+        {
+            int serialId = ++m_Serial;
+            if (loop)
+            {
+                m_Looping.Add(serialId);
+            }
+
+            return serialId;
+        }
+
+        /// <summary>Stops a playing sound; false if it is not playing.</summary>
+        public bool StopSound(int serialId)
+        {
+            return m_Looping.Remove(serialId);
+        }
+    }
+
+    public sealed class SoundGroup
+    {
+        internal SoundGroup(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+        public bool Mute { get; set; }
+        public float Volume { get; set; } = 1f;
+    }
+}
