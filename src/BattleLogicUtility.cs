@@ -42,7 +42,7 @@ public static class BattleLogicUtility
     /// </summary>
     public static int GetItemShieldCount()
     {
-        GameInfoEntity gameInfoEntity = Contexts.sharedInstance.gameInfo;
+        GameInfoContext gameInfoEntity = Contexts.sharedInstance.gameInfo;
         if (!gameInfoEntity.hasItemShield)
         {
             return 0;

@@ -31,17 +31,17 @@ public class CollectDestroySystem : IInitializeSystem, IExecuteSystem
                     // Needs Color and Position on the entity; 150 is the upward offset of the
                     // text.
                     context.CreateEntity()
-                        .AddScoreInfo("SAD!", entitiy.color.value, entitiy.position.Position ,new Vector3(0,150,0));
+                        .AddScoreInfo("SAD!", entitiy.color.Color, entitiy.position.Position ,new Vector3(0,150,0));
                     break;
                 case FaceGenerate.Happy:
                     context.CreateEntity()
-                        .AddScoreInfo("Smile!", entitiy.color.value, entitiy.position.Position ,new Vector3(0,150,0));
+                        .AddScoreInfo("Smile!", entitiy.color.Color, entitiy.position.Position ,new Vector3(0,150,0));
                     break;
                 default:
                     // Any face type other than Sad or Happy throws.
                     throw new System.ArgumentOutOfRangeException();
             }
-            entitiy.isDestroy = true;
+            entitiy.ReplaceDestroyed(DestroyType.NormalDestroy);
         }
     }
 }

@@ -166,7 +166,7 @@ public class DartView : MonoBehaviour, IView, IGamePositionListener,
        
         // Only sliceable darts get the slicer and collider that cutting needs.
         if (gameEntity.hasDartSlash && gameEntity.dartSlash.CanSlash) {
-            gameObject.AddComponent<iSlash.Slicer2D>();
+            gameObject.AddComponent<Slicer2D>();
             gameObject.AddComponent<CircleCollider2D>();
         }
 
@@ -185,7 +185,7 @@ public class DartView : MonoBehaviour, IView, IGamePositionListener,
         var trail = GetComponentInChildren<SmoothTrail>();
         if (trail != null) {
             bool emit = true;
-            if (dartData.DartType == DartType.BOMB_NO_LIMIT || dartData.DartType == DartType.BOMB_HP) {
+            if ((DartType)dartData.DartType == DartType.BOMB_NO_LIMIT || (DartType)dartData.DartType == DartType.BOMB_HP) {
                 // Bomb darts below hierarchy 3 get no trail.
                 if (gameEntity.dartInfo.Hierarchy < 3) {
                     emit = false;

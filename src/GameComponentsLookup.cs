@@ -32,45 +32,47 @@ public static class GameComponentsLookup {
     public const int EffectStatus = 24;
     public const int Electric = 25;
     public const int ElectricPod = 26;
-    public const int GameColorListener = 27;
-    public const int GameDestroyedListener = 28;
-    public const int GameEffectStatusListener = 29;
-    public const int GamePositionListener = 30;
-    public const int GameTeardownListener = 31;
-    public const int ID = 32;
-    public const int IgnoreObstruct = 33;
-    public const int ItemBonus = 34;
-    public const int ItemInfo = 35;
-    public const int ItemPowerBlade = 36;
-    public const int MainContrller = 37;
-    public const int MainInfo = 38;
-    public const int MainShape = 39;
-    public const int ObstacleInfo = 40;
-    public const int PathInfo = 41;
-    public const int PathMove = 42;
-    public const int Position = 43;
-    public const int RewardInfo = 44;
-    public const int RewardInfoListener = 45;
-    public const int RewardStatus = 46;
-    public const int Rotate = 47;
-    public const int RotateListener = 48;
-    public const int Settings = 49;
-    public const int ShapeHurt = 50;
-    public const int ShapeInfo = 51;
-    public const int SlashInfo = 52;
-    public const int Teardown = 53;
-    public const int ToBamboo = 54;
-    public const int Tutorial = 55;
-    public const int TutorialNext = 56;
-    public const int TutorialStep = 57;
-    public const int Velocity = 58;
-    public const int VelocityListener = 59;
+    public const int FaceInfo = 27;
+    public const int GameColorListener = 28;
+    public const int GameDestroyedListener = 29;
+    public const int GameEffectStatusListener = 30;
+    public const int GamePositionListener = 31;
+    public const int GameTeardownListener = 32;
+    public const int ID = 33;
+    public const int IgnoreObstruct = 34;
+    public const int ItemBonus = 35;
+    public const int ItemInfo = 36;
+    public const int ItemPowerBlade = 37;
+    public const int MainContrller = 38;
+    public const int MainInfo = 39;
+    public const int MainShape = 40;
+    public const int ObstacleInfo = 41;
+    public const int PathInfo = 42;
+    public const int PathMove = 43;
+    public const int Position = 44;
+    public const int RewardInfo = 45;
+    public const int RewardInfoListener = 46;
+    public const int RewardStatus = 47;
+    public const int Rotate = 48;
+    public const int RotateListener = 49;
+    public const int ScoreInfo = 50;
+    public const int Settings = 51;
+    public const int ShapeHurt = 52;
+    public const int ShapeInfo = 53;
+    public const int SlashInfo = 54;
+    public const int Teardown = 55;
+    public const int ToBamboo = 56;
+    public const int Tutorial = 57;
+    public const int TutorialNext = 58;
+    public const int TutorialStep = 59;
+    public const int Velocity = 60;
+    public const int VelocityListener = 61;
 
     /// <summary>
     /// Must equal the number of entries in both arrays; the context sizes its per-entity component
     /// slots from this value.
     /// </summary>
-    public const int TotalComponents = 60;
+    public const int TotalComponents = 62;
 
     /// <summary>
     /// Position i names the component whose index constant is i; used for debugging and display.
@@ -103,6 +105,7 @@ public static class GameComponentsLookup {
         "EffectStatus",
         "Electric",
         "ElectricPod",
+        "FaceInfo",
         "GameColorListener",
         "GameDestroyedListener",
         "GameEffectStatusListener",
@@ -125,6 +128,7 @@ public static class GameComponentsLookup {
         "RewardStatus",
         "Rotate",
         "RotateListener",
+        "ScoreInfo",
         "Settings",
         "ShapeHurt",
         "ShapeInfo",
@@ -170,6 +174,7 @@ public static class GameComponentsLookup {
         typeof(EffectStatusComponent),
         typeof(ElectricComponent),
         typeof(ElectricPodComponent),
+        typeof(FaceInfoComponent),
         typeof(GameColorListenerComponent),
         typeof(GameDestroyedListenerComponent),
         typeof(GameEffectStatusListenerComponent),
@@ -192,6 +197,7 @@ public static class GameComponentsLookup {
         typeof(RewardStatusComponent),
         typeof(RotateComponent),
         typeof(RotateListenerComponent),
+        typeof(ScoreInfoComponent),
         typeof(SettingsComponent),
         typeof(ShapeHurtComponent),
         typeof(ShapeInfoComponent),

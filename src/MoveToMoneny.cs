@@ -1,4 +1,5 @@
 using UnityEngine;
+using iSlash;
 using GameFramework.Event;
 
 

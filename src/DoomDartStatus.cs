@@ -1,0 +1,7 @@
+/// <summary>
+/// State of a doom dart.
+/// </summary>
+public enum DoomDartStatus
+{
+    Normal
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// State of a fission dart.
+/// </summary>
+public enum FissionDartStatus
+{
+    Normal
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Messages from the battle to the interface, carried by GameToViewEvent.
+/// </summary>
+public enum GameToViewInfo
+{
+    PowerOn,
+    PowerOff
+}

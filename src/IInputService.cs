@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The tracked finger's world position now and in the previous frame (implemented by
+/// InputServerice).
+/// </summary>
+public interface IInputService
+{
+    Vector2 CurPos { get; }
+    Vector2 LastPos { get; }
+}

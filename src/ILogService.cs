@@ -1,0 +1,6 @@
+/// <summary>
+/// The battle's log (implemented by LogService).
+/// </summary>
+public interface ILogService
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a swipe is cutting right now.
+/// </summary>
+public enum SlashStatus
+{
+    Normal,
+    Slashing
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// State of the tracked finger.
+/// </summary>
+public enum TouchState
+{
+    TouchUp
+}

@@ -1,0 +1,11 @@
+using Entitas;
+using Entitas.CodeGeneration.Attributes;
+
+/// <summary>
+/// A tutorial step on screen.
+/// </summary>
+[Game]
+public class TutorialStepComponent : IComponent
+{
+    public TutorialInfo Info;
+}
