@@ -3,6 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+// The engine stand-in's scene and clock are static, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class PlayerTests
