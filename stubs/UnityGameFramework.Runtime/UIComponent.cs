@@ -51,16 +51,8 @@ namespace UnityGameFramework.Runtime
             }
         }
 
+        /// <summary>Loads the form prefab and opens an instance on top of its group; returns the new serial id at once.</summary>
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, object userData = null)
-        {
-            return OpenUIForm(uiFormAssetName, uiGroupName, false, userData);
-        }
-
-        /// <summary>
-        /// Loads the form prefab and opens an instance on top of its group; returns the new serial id at once.
-        /// A form opened with pauseCoveredUIForm pauses the forms below it in the group.
-        /// </summary>
-        public int OpenUIForm(string uiFormAssetName, string uiGroupName, bool pauseCoveredUIForm, object userData = null)
         {
             int serialId = ++m_Serial;
             m_Loading.Add(serialId);
@@ -70,7 +62,7 @@ namespace UnityGameFramework.Runtime
                     // Closed while loading: the form is not opened.
                     if (m_Loading.Remove(serialId))
                     {
-                        Open(serialId, uiFormAssetName, m_Groups[uiGroupName], (GameObject)asset, pauseCoveredUIForm, userData);
+                        Open(serialId, uiFormAssetName, m_Groups[uiGroupName], (GameObject)asset, userData);
                     }
                 },
                 (assetName, status, errorMessage, data) =>
@@ -116,11 +108,11 @@ namespace UnityGameFramework.Runtime
             Destroy(uiForm.gameObject);
         }
 
-        private void Open(int serialId, string uiFormAssetName, UIGroup group, GameObject asset, bool pauseCoveredUIForm, object userData)
+        private void Open(int serialId, string uiFormAssetName, UIGroup group, GameObject asset, object userData)
         {
             GameObject instance = Instantiate(asset, group.Helper.transform);
             UIForm uiForm = instance.GetOrAddComponent<UIForm>();
-            uiForm.Init(serialId, uiFormAssetName, group, pauseCoveredUIForm);
+            uiForm.Init(serialId, uiFormAssetName, group);
             uiForm.Logic.OnInit(userData);
             group.Forms.Add(uiForm);
             uiForm.Logic.OnOpen(userData);
@@ -128,14 +120,10 @@ namespace UnityGameFramework.Runtime
             Fire(new OpenUIFormSuccessEventArgs(uiForm, userData));
         }
 
-        /// <summary>
-        /// Gives each form its depth in the group (0 at the bottom); every form under the top one is covered,
-        /// and every form under one opened with pauseCoveredUIForm is paused.
-        /// </summary>
+        /// <summary>Gives each form its depth in the group (0 at the bottom); every form under the top one is covered.</summary>
         private static void Refresh(UIGroup group)
         {
             UIForm[] forms = group.Forms.ToArray();
-            bool pause = false;
             for (int i = forms.Length - 1; i >= 0; i--)
             {
                 UIForm uiForm = forms[i];
@@ -147,26 +135,11 @@ namespace UnityGameFramework.Runtime
                     uiForm.Logic.OnCover();
                 }
 
-                if (pause != uiForm.Paused)
-                {
-                    uiForm.Paused = pause;
-                    if (pause)
-                    {
-                        uiForm.Logic.OnPause();
-                    }
-                    else
-                    {
-                        uiForm.Logic.OnResume();
-                    }
-                }
-
                 if (!cover && uiForm.Covered)
                 {
                     uiForm.Covered = false;
                     uiForm.Logic.OnReveal();
                 }
-
-                pause |= uiForm.PauseCoveredUIForm;
             }
         }
 
@@ -189,14 +162,14 @@ namespace UnityGameFramework.Runtime
             GameFrameworkEntry.GetComponent<EventComponent>().Fire(this, e);
         }
 
-        /// <summary>Runs OnUpdate of every open form that is not paused.</summary>
+        /// <summary>Runs OnUpdate of every open form.</summary>
         private void Update()
         {
             foreach (UIGroup group in m_Groups.Values)
             {
                 foreach (UIForm uiForm in group.Forms.ToArray())
                 {
-                    if (!uiForm.Paused && group.Forms.Contains(uiForm))
+                    if (group.Forms.Contains(uiForm))
                     {
                         uiForm.Logic.OnUpdate(Time.deltaTime, Time.unscaledDeltaTime);
                     }

@@ -12,16 +12,13 @@ namespace UnityGameFramework.Runtime
         public UIGroup UIGroup { get; private set; }
         public UIFormLogic Logic { get; private set; }
 
-        internal bool PauseCoveredUIForm;
         internal bool Covered;
-        internal bool Paused;
 
-        internal void Init(int serialId, string uiFormAssetName, UIGroup uiGroup, bool pauseCoveredUIForm)
+        internal void Init(int serialId, string uiFormAssetName, UIGroup uiGroup)
         {
             SerialId = serialId;
             UIFormAssetName = uiFormAssetName;
             UIGroup = uiGroup;
-            PauseCoveredUIForm = pauseCoveredUIForm;
             Logic = GetComponent<UIFormLogic>();
         }
     }

@@ -83,16 +83,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) =>
             Engine.Method(GetType(), methodName)?.Invoke(this, null) is IEnumerator routine ? StartCoroutine(routine) : null;
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopAllCoroutines() => Engine.coroutines.ForEach(co => co.done |= co.owner == this);
-
         /// <summary>Calls the method by name after the delay (scaled time).</summary>
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
     }

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public static float time => (float)scaled;
 
-        public static float unscaledTime => (float)unscaled;
-
         public static float realtimeSinceStartup => (float)unscaled;
 
         public static float fixedDeltaTime => 0.02f;
@@ -127,22 +125,12 @@ namespace UnityEngine
             Data.Float[key] = value;
         }
 
-        public static void SetString(string key, string value)
-        {
-            DeleteKey(key);
-            Data.String[key] = value;
-        }
-
-        public static bool HasKey(string key) => Data.Int.ContainsKey(key) || Data.Float.ContainsKey(key) || Data.String.ContainsKey(key);
-
         public static void DeleteKey(string key)
         {
             Data.Int.Remove(key);
             Data.Float.Remove(key);
             Data.String.Remove(key);
         }
-
-        public static void DeleteAll() => store = new Store();
 
         public static void Save()
         {

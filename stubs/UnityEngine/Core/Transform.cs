@@ -134,22 +134,6 @@ namespace UnityEngine
             old.destroyed = true;
         }
 
-        public int GetSiblingIndex() => Siblings()?.IndexOf(this) ?? 0;
-
-        public void SetSiblingIndex(int index)
-        {
-            List<Transform> siblings = Siblings();
-            if (siblings != null)
-            {
-                siblings.Remove(this);
-                siblings.Insert(Math.Clamp(index, 0, siblings.Count), this);
-            }
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         /// <summary>A child by name, or a descendant by path "a/b"; inactive ones too.</summary>
         public Transform Find(string n)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mesh: vertex, uv, color, normal and per-sub-mesh triangle arrays, with bounds and normals computed.
+// Stand-in for Unity's Mesh: vertex, uv, color and per-sub-mesh triangle arrays, with bounds computed.
 using System;
 using System.Linq;
 
@@ -8,14 +8,11 @@ namespace UnityEngine
     {
         // Arrays are replaced, never changed in place, so copies of a mesh never share changes.
         Vector3[] m_Vertices = new Vector3[0];
-        Vector3[] m_Normals = new Vector3[0];
         Vector2[] m_Uv = new Vector2[0];
         Color[] m_Colors = new Color[0];
         int[][] m_SubMeshes = { new int[0] };
 
         public Bounds bounds { get; set; }
-
-        public int vertexCount => m_Vertices.Length;
 
         /// <summary>Setting recomputes the bounds, as Unity does.</summary>
         public Vector3[] vertices
@@ -26,12 +23,6 @@ namespace UnityEngine
                 m_Vertices = (Vector3[])value.Clone();
                 RecalculateBounds();
             }
-        }
-
-        public Vector3[] normals
-        {
-            get => (Vector3[])m_Normals.Clone();
-            set => m_Normals = (Vector3[])value.Clone();
         }
 
         public Vector2[] uv
@@ -74,12 +65,9 @@ namespace UnityEngine
             m_SubMeshes = subMeshes;
         }
 
-        public int[] GetTriangles(int submesh) => (int[])m_SubMeshes[submesh].Clone();
-
         public void Clear()
         {
             m_Vertices = new Vector3[0];
-            m_Normals = new Vector3[0];
             m_Uv = new Vector2[0];
             m_Colors = new Color[0];
             m_SubMeshes = new int[m_SubMeshes.Length][];
@@ -102,32 +90,11 @@ namespace UnityEngine
             bounds = b;
         }
 
-        /// <summary>Each vertex normal is the normalized sum of the face normals around it.</summary>
-        public void RecalculateNormals()
-        {
-            Vector3[] n = new Vector3[m_Vertices.Length];
-            int[] t = triangles;
-            for (int i = 0; i + 2 < t.Length; i += 3)
-            {
-                Vector3 a = m_Vertices[t[i]];
-                Vector3 face = Vector3.Cross(m_Vertices[t[i + 1]] - a, m_Vertices[t[i + 2]] - a);
-                n[t[i]] += face;
-                n[t[i + 1]] += face;
-                n[t[i + 2]] += face;
-            }
-            for (int i = 0; i < n.Length; i++)
-            {
-                n[i] = n[i].normalized;
-            }
-            m_Normals = n;
-        }
-
         /// <summary>A new mesh with the same data, as Unity makes when a filter's mesh is first read.</summary>
         internal Mesh Copy() => new Mesh
         {
             name = name + " Instance",
             m_Vertices = m_Vertices,
-            m_Normals = m_Normals,
             m_Uv = m_Uv,
             m_Colors = m_Colors,
             m_SubMeshes = m_SubMeshes,
