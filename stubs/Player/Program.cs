@@ -25,7 +25,6 @@ namespace Player
             Application.persistentDataPath = data ?? Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SlashGame");
             Directory.CreateDirectory(Application.persistentDataPath);
-            AssetLoader.Root = FindRoot();
             BuildScene();
             TextReader input = script != null ? new StreamReader(script) : Console.In;
             string line;
@@ -38,19 +37,6 @@ namespace Player
             }
             Engine.Quit();
             return 0;
-        }
-
-        /// <summary>The folder that holds Assets/: the working folder or one above it, else the build's.</summary>
-        private static string FindRoot()
-        {
-            foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-            {
-                for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
-                {
-                    if (Directory.Exists(Path.Combine(dir.FullName, "Assets"))) return dir.FullName;
-                }
-            }
-            return Directory.GetCurrentDirectory();
         }
 
         /// <summary>The scene the engine would load: the main camera and the GameEntry object.</summary>
