@@ -1,5 +1,4 @@
-using GameSlash.Logic;
-using GameSlash.Story;
+using static GameSlash.Logic;
 using System.Linq;
 using UnityEngine;
 using Entitas;

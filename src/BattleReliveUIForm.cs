@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GameFramework.Event;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using TMPro;
 using UnityEngine;

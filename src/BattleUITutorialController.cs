@@ -1,7 +1,7 @@
 using DG.Tweening;
 using GameFramework.Event;
 using I2.Loc;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-using GameSlash.GameBattleResource;
+using static GameSlash.GameBattleResource;
 using UnityEngine;
 
 /// <summary>

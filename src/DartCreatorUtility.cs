@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using UnityEngine;
 using GameSlash.GameBattleXmlData;
 

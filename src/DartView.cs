@@ -1,6 +1,6 @@
 using Entitas;
-using GameSlash.GameBattleResource;
-using GameSlash.Logic;
+using static GameSlash.GameBattleResource;
+using static GameSlash.Logic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

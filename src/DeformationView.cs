@@ -2,7 +2,6 @@ using Entitas;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using GameFramework.DataTable;
-using GameSlash.DataTable;
 using GameSlash;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using Entitas;
-using GameSlash.GameBattleResource;
+using static GameSlash.GameBattleResource;
 using UnityEngine;
 using UnityEngine.UI;
 

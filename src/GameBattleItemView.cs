@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using UniRx;
 using System;
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
-using GameSlash.GameBattleResource;
+using static GameSlash.GameBattleResource;
 using GameSlash.GameBattleXmlData;
 
 

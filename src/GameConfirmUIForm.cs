@@ -2,7 +2,7 @@ using System;
 using Game;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using TMPro;
 using UnityEngine;

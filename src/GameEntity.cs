@@ -1047,6 +1047,8 @@ public sealed partial class GameMatcher {
     public static IMatcher<GameEntity> SlashInfo { get { return Get(ref _matcherSlashInfo, GameComponentsLookup.SlashInfo); } }
     static IMatcher<GameEntity> _matcherTeardown;
     public static IMatcher<GameEntity> Teardown { get { return Get(ref _matcherTeardown, GameComponentsLookup.Teardown); } }
+    static IMatcher<GameEntity> _matcherToBamboo;
+    public static IMatcher<GameEntity> ToBamboo { get { return Get(ref _matcherToBamboo, GameComponentsLookup.ToBamboo); } }
     static IMatcher<GameEntity> _matcherTutorial;
     public static IMatcher<GameEntity> Tutorial { get { return Get(ref _matcherTutorial, GameComponentsLookup.Tutorial); } }
     static IMatcher<GameEntity> _matcherTutorialNext;

@@ -18,6 +18,7 @@ public sealed partial class GameInfoContext : Context<GameInfoEntity> {
 
     public GameInfoEntity stateInfoEntity { get { return GetGroup(GameInfoMatcher.StateInfo).GetSingleEntity(); } }
     public StateInfoComponent stateInfo { get { return stateInfoEntity.stateInfo; } }
+    public bool hasStateInfo { get { return stateInfoEntity != null; } }
 }
 
 public sealed partial class GameInfoMatcher {

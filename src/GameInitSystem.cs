@@ -3,9 +3,6 @@ using System.Linq;
 using Entitas;
 using GameSlash;
 using GameSlash.GameBattleXmlData;
-using GameSlash.XmlData.Monster;
-using GameSlash.XmlData.Monster.Ball;
-using GameSlash.XmlData.Monster.Line;
 using iSlash;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GameFramework.Event;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
 using MoreMountains.NiceVibrations;
 using UniRx;

@@ -4,7 +4,7 @@ using GameFramework.Event;
 using Game.GameFramework.Extensions.Resource;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
 using SlashUIFramework;
 using TMPro;

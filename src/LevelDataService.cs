@@ -1,7 +1,7 @@
 using GameFramework;
 using GameFramework.DataTable;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using GameSlash.GameBattleXmlData;
 
 /// <summary>

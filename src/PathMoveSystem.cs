@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Entitas;
 using iSlash;
-using GameSlash.XmlData.Monster.Ball;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-using GameSlash.Logic;
+using static GameSlash.Logic;
 
 /// <summary>
 /// Panel for a locked stage: shows how many more stars are needed, the title and the price to buy

@@ -1,7 +1,7 @@
 using System;
 using Entitas;
 using GameFramework;
-using GameSlash.GameBattleResource;
+using static GameSlash.GameBattleResource;
 using UnityEngine;
 
 

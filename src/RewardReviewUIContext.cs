@@ -1,4 +1,4 @@
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using GameSlash;
-using GameSlash.GameData;
+using static GameSlash.GameData;
 using SlashUIFramework;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using Entitas.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using GameFramework.DataTable;
-using GameSlash.DataTable;
 using GameSlash;
 
 

@@ -1,7 +1,7 @@
 using System.Collections;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using SuperScrollView;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using System.Linq;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

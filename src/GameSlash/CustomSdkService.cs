@@ -1,6 +1,6 @@
 using GameFramework;
 using UnityEngine;
-using Logic;
+using static GameSlash.Logic;
 using LitJson;
 
 namespace GameSlash

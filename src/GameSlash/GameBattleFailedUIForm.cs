@@ -1,7 +1,7 @@
 using Game;
 using Game.GameFramework.Extensions.UI;
 using GameFramework.Event;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using System;
 using TMPro;

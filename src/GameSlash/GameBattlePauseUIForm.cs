@@ -1,6 +1,6 @@
 using Game;
 using Game.GameFramework.Extensions.UI;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using System;
 using TMPro;

@@ -1,8 +1,7 @@
 using Game;
-using Game.Data;
 using Game.GameFramework.Extensions.UI;
 using GameFramework.Event;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using Game.GameFramework.Extensions.UI;
 using GameFramework.Event;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
 using SlashUIFramework;
 using TMPro;

@@ -5,7 +5,7 @@ using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using Game.GameFramework.Extensions.UI;
 using GameFramework.Event;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
 using SlashUIFramework;
 using TMPro;

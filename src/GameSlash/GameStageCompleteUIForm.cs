@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using GameFramework.Event;
 using Game.GameFramework.Extensions.Resource;
 using Game.GameFramework.Extensions.UI;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using TMPro;
 using UniRx;
 using UnityEngine;

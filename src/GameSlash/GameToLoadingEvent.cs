@@ -1,5 +1,5 @@
 using GameFramework.Event;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 
 namespace GameSlash
 {

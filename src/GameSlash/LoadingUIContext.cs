@@ -1,10 +1,10 @@
 using System;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using SlashUIFramework;
-using GameSlash.GameData;
+using static GameSlash.GameData;
 using GameFramework.Event;
 using Game.GameFramework.Extensions.UI;
 using UnityGameFramework.Runtime;

@@ -1,7 +1,6 @@
 using UnityEngine;
-using Utility;
+using GameSlash.Utility;
 using GameFramework;
-using iSlash.SDKImp;
 using System;
 
 namespace GameSlash

@@ -5,9 +5,9 @@ using GameFramework.Event;
 using SlashUIFramework;
 using UniRx;
 using UnityEngine;
-using GameData;
+using static GameSlash.GameData;
 
-using Utility;
+using GameSlash.Utility;
 
 namespace GameSlash
 {

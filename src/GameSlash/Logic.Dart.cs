@@ -1,5 +1,5 @@
 using Entitas;
-using GameData;
+using static GameSlash.GameData;
 using GameFramework.DataTable;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Utility;
+using GameSlash.Utility;
 
 namespace GameSlash
 {

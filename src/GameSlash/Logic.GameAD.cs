@@ -1,8 +1,7 @@
-using iSlash.SDKImp;
-using Utility;
+using GameSlash.Utility;
 using System.Collections.Generic;
 using SlashUIFramework;
-using GameData;
+using static GameSlash.GameData;
 using UnityEngine;
 
 namespace GameSlash

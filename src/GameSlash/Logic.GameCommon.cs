@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Entitas;
-using GameData;
+using static GameSlash.GameData;
 using SlashUIFramework;
-using Utility;
+using GameSlash.Utility;
 
 namespace GameSlash
 {
@@ -15,7 +15,11 @@ namespace GameSlash
             {
                 convention,         // 择卷进入
                 select,             // 选择进入
-                restart             // 重玩进入
+                restart,            // 重玩进入
+                FromStage = select,
+                FromLevelBoard = convention,
+                Retry = restart,
+                Next = convention
             }
 
             public static string EnterLevelID = string.Empty;

@@ -1,6 +1,5 @@
 using System.Linq;
-using iSlash.SDKImp;
-using GameData;
+using static GameSlash.GameData;
 
 namespace GameSlash
 {

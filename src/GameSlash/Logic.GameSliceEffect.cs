@@ -1,6 +1,6 @@
 using System.Linq;
 using Entitas;
-using GameData;
+using static GameSlash.GameData;
 using UnityEngine;
 
 namespace GameSlash

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Entitas;
-using GameData;
-using Utility;
+using static GameSlash.GameData;
+using GameSlash.Utility;
 using GameFramework.DataTable;
 
 namespace GameSlash

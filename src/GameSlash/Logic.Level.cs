@@ -2,7 +2,7 @@ using Entitas;
 using GameFramework.DataTable;
 using UnityEngine;
 using System.Collections.Generic;
-using GameData;
+using static GameSlash.GameData;
 
 namespace GameSlash
 {

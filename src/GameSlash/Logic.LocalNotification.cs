@@ -1,7 +1,6 @@
 using Entitas;
-using iSlash.SDKImp;
-using GameData;
-using Utility;
+using static GameSlash.GameData;
+using GameSlash.Utility;
 
 namespace GameSlash
 {

@@ -1,6 +1,6 @@
 using Entitas;
-using GameData;
-using Utility;
+using static GameSlash.GameData;
+using GameSlash.Utility;
 
 namespace GameSlash
 {

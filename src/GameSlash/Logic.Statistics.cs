@@ -1,9 +1,8 @@
-using iSlash.SDKImp;
-using Utility;
+using GameSlash.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using SlashUIFramework;
-using GameData;
+using static GameSlash.GameData;
 using UnityEngine;
 using GameFramework.DataTable;
 

@@ -1,9 +1,8 @@
 using DG.Tweening;
 using Game.GameFramework.Extensions.UI;
 using GameFramework.Resource;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
-using Resource;
 using SlashUIFramework;
 using System.Collections;
 using UniRx;

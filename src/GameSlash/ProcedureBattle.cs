@@ -5,7 +5,7 @@ using GameFramework.Procedure;
 using GameFramework.DataTable;
 using GameFramework.Fsm;
 using SlashUIFramework;
-using Logic;
+using static GameSlash.Logic;
 using UnityGameFramework.Runtime;
 
 namespace GameSlash

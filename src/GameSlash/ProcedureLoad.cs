@@ -3,7 +3,7 @@ using GameFramework;
 using GameFramework.Procedure;
 using UnityGameFramework.Runtime;
 using GameFramework.Fsm;
-using Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 
 namespace GameSlash

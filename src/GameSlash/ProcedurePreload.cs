@@ -13,7 +13,7 @@ using System.Linq;
 using System.IO;
 using UnityEngine;
 using UnityGameFramework.Runtime;
-using Logic;
+using static GameSlash.Logic;
 using UniRx;
 using Unit = UniRx.Unit;
 using I2.Loc;

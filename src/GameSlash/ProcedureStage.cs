@@ -2,7 +2,7 @@ using GameFramework.Event;
 using GameFramework;
 using GameFramework.Procedure;
 using GameFramework.Fsm;
-using Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using UnityGameFramework.Runtime;
 

@@ -1,5 +1,5 @@
 using Game.GameFramework.Extensions.UI;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
 using System.Linq;
 using SlashUIFramework;

@@ -3,10 +3,9 @@ using GameFramework.Event;
 using GameFramework.Resource;
 using System;
 using System.Collections.Generic;
-using Localization;
 using UnityEngine;
 using UnityGameFramework.Runtime;
-using Logic;
+using static GameSlash.Logic;
 using LitJson;
 using System.Linq;
 

@@ -1,6 +1,6 @@
 using System;
 using Game.GameFramework.Extensions.UI;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using SlashUIFramework;
 using UniRx;
 using UniRx.Triggers;

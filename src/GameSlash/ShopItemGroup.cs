@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameSlash.Logic;
+using static GameSlash.Logic;
 using I2.Loc;
 using SlashUIFramework;
 using UnityEngine;

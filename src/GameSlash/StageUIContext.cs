@@ -1,7 +1,7 @@
 using GameFramework.Event;
 using Game.GameFramework.Extensions.UI;
-using GameSlash.GameData;
-using GameSlash.Logic;
+using static GameSlash.GameData;
+using static GameSlash.Logic;
 using System;
 using System.Linq;
 using SlashUIFramework;
