@@ -11,7 +11,7 @@ namespace Tests
     public class PlayerTests
     {
         [Fact]
-        public void PlayerBuildsTheSceneRunsFramesAndShowsIt()
+        public void ThePlayerStartsTheGameThroughSplashAndPreloadIntoTheMainMenu()
         {
             Engine.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "slash-tests-" + Guid.NewGuid());
@@ -21,7 +21,7 @@ namespace Tests
             Console.SetOut(output);
             try
             {
-                Assert.True(Player.Program.Run("wait 1"));
+                Assert.True(Player.Program.Run("wait 5"));
                 Assert.True(Player.Program.Run("show"));
                 Assert.False(Player.Program.Run("quit"));
             }
@@ -29,9 +29,15 @@ namespace Tests
             {
                 Console.SetOut(console);
             }
-            Assert.Equal(60, Time.frameCount);
-            Assert.Contains("Main Camera (0, 0)", output.ToString());
-            Assert.Contains("GameEntry (0, 0)", output.ToString());
+            Assert.IsType<GameSlash.ProcedureMain>(UnityGameFramework.Runtime.GameFrameworkEntry.GetComponent<UnityGameFramework.Runtime.ProcedureComponent>().CurrentProcedure);
+            string screen = output.ToString();
+            Assert.Contains("Load data table 'Ads' OK.", screen);
+            Assert.Contains("Loading 100%", screen);
+            Assert.Contains("MainUI(Clone)", screen);
+            Assert.Contains("Play [button]", screen);
+            Assert.Contains("Text \"Stages\"", screen);
+            // Quitting saved the progress.
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "SaveData.json")));
         }
     }
 }

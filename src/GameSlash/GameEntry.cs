@@ -1,3 +1,4 @@
+using GameFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameFramework.Runtime;
@@ -47,12 +48,26 @@ namespace GameSlash
             LocalizeComponent = GameFrameworkEntry.GetComponent<LocalizeCompExt>();
         }
 
+        private void OnApplicationPause(bool pause)
+        {
+            if (pause)
+            {
+                Logic.Data.Save();
+            }
+        }
+
+        private void OnApplicationQuit()
+        {
+            Logic.Data.Save();
+        }
+
         /// <summary>Moves the start's loading bar to percent (0 to 1).</summary>
         public static void SetLoadingPercent(float percent)
         {
-            if (s_Instance != null && s_Instance.m_LoadingBar != null)
+            if (s_Instance != null && s_Instance.m_LoadingBar != null && s_Instance.m_LoadingBar.value != percent)
             {
                 s_Instance.m_LoadingBar.value = percent;
+                Log.Info("Loading {0:0}%", percent * 100);
             }
         }
 

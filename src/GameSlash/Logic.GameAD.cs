@@ -112,7 +112,7 @@ namespace GameSlash
                 return ad.Special == -1 || times < ad.Special ? ShowType.Normal : ShowType.None;
             }
 
-            public static void PlayAD(ADType t, int phase, int uiFormID)
+            public static void PlayAD(ADType t, int phase, int uiFormID = -1)
             {
                 int id = (int) t;
                 ShowType type = CheckADStatus(id);

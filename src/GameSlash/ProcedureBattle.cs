@@ -30,7 +30,7 @@ namespace GameSlash
             // fails on GetValue.
             Variable levelID = procedureOwner.GetData("level");
             
-            BattleWindowManager.Instance.Push(new BattleUIContext(), levelID.GetValue());
+            BattleWindowManager.Instance.Push(new GameBattleUIContext(), levelID.GetValue());
 
             // Each subscription here must be matched in OnLeave, or a handler would fire after the
             // state has left.

@@ -121,6 +121,7 @@ namespace GameSlash
                 {
                     _LoadedResoucrse[string.Format("Atlas.{0}", atlasName)] = true;
                     GameAtalasResource.Instance.AddAtlas(assetName, (SpriteSheetPack)asset);
+                    Log.Info("Load atlas '{0}' OK.", atlasName);
                 },
 
                 (assetName, status, errorMessage, userData) =>
@@ -153,6 +154,7 @@ namespace GameSlash
                     xmlData = bxc.ReadAllGameLevelXmlData(xmlTextReader);
                     Logic.Common.InitXmlData(xmlData);
                     _LoadedResoucrse[_XMLResourcesKey] = true;
+                    Log.Info("Load battle xml '{0}' OK: {1} levels.", assetName, xmlData.Count);
                 },
                 (fileName, status, errorMessage, userData) =>
                 {

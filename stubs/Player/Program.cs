@@ -39,6 +39,9 @@ namespace Player
             return 0;
         }
 
+        /// <summary>The game's start object, as the start scene holds it.</summary>
+        public const string GameEntryPrefab = "Assets/GameMain/Scenes/GameEntry.prefab";
+
         /// <summary>The scene the engine would load: the main camera and the GameEntry object.</summary>
         public static GameObject BuildScene()
         {
@@ -46,7 +49,11 @@ namespace Player
             cameraObject.tag = "MainCamera";
             cameraObject.transform.position = new Vector3(0, 0, -10);
             cameraObject.AddComponent<Camera>();
-            return new GameObject("GameEntry");
+            // The game's scripts, whose components the scene names.
+            Assembly.Load("Game");
+            var entry = UnityEngine.Object.Instantiate((GameObject)AssetLoader.Load(GameEntryPrefab));
+            entry.name = "GameEntry";
+            return entry;
         }
 
         /// <summary>Runs one command; false when the player should exit.</summary>

@@ -33,6 +33,7 @@ namespace UnityGameFramework.Runtime
         public int PlaySound(string soundAssetName, string soundGroupName, bool loop = false)
         {
             int serialId = ++m_Serial;
+            GameFramework.Log.Info("Play sound '{0}' in group '{1}'{2}.", soundAssetName, soundGroupName, loop ? ", looping" : "");
             if (loop)
             {
                 m_Looping.Add(serialId);

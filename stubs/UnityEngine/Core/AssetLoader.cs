@@ -242,7 +242,8 @@ namespace UnityEngine
                 }
                 return e;
             }
-            object nested = Activator.CreateInstance(t, true);
+            // Like the engine's serializer, a class without a parameterless constructor is made without running one.
+            object nested = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             SetFields(nested, v, root);
             return nested;
         }
@@ -266,9 +267,16 @@ namespace UnityEngine
             {
                 if (pass == 1)
                 {
-                    foreach (AssemblyName reference in Assembly.GetEntryAssembly()?.GetReferencedAssemblies() ?? Array.Empty<AssemblyName>())
+                    // The assemblies the loaded ones use but have not yet needed, e.g. the libraries of the game's scripts.
+                    foreach (AssemblyName reference in AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetReferencedAssemblies()).ToList())
                     {
-                        Assembly.Load(reference);
+                        try
+                        {
+                            Assembly.Load(reference);
+                        }
+                        catch (IOException)
+                        {
+                        }
                     }
                 }
                 foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
