@@ -1,3 +1,5 @@
+// The battle screen names this event's failure type BattleFailedType.
+global using BattleFailedType = GameSlash.BattleFailedEvent.FailedType;
 using GameFramework.Event;
 
 namespace GameSlash
@@ -7,7 +9,10 @@ namespace GameSlash
         public enum FailedType
         {
             MaxSlice,
-            SliceObject
+            SliceObject,
+            // Out of slices, as the failure forms name it.
+            Timing = MaxSlice,
+            Overtime = MaxSlice
         }
         public static int EventId = typeof(BattleFailedEvent).GetHashCode();
 

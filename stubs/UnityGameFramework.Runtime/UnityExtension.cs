@@ -69,4 +69,10 @@ public static partial class UnityExtension
         v.y = newValue;
         transform.localScale = v;
     }
+
+    /// <summary>The component's RectTransform (UI objects only).</summary>
+    public static RectTransform rectTransform(this Component component)
+    {
+        return component.GetComponent<RectTransform>();
+    }
 }

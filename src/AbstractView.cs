@@ -6,7 +6,7 @@ using UnityEngine;
 /// Base for item views: links the object to the entity and destroys it on either destroy or
 /// teardown.
 /// </summary>
-public abstract class AbstractItemView : MonoBehaviour, IView, IGameDestroyedListener, IGameTeardownListener 
+public abstract class AbstractView : MonoBehaviour, IView, IGameDestroyedListener, IGameTeardownListener 
 {
     public virtual void Link(IEntity entity, IContext context)
     {
