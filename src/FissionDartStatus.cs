@@ -1,7 +1,11 @@
 /// <summary>
-/// State of a fission dart.
+/// State of a fission dart: Fission while it sends out its children, Fissioned while they are out,
+/// Recovery while it calls them back.
 /// </summary>
 public enum FissionDartStatus
 {
-    Normal
+    Normal,
+    Fission,
+    Fissioned,
+    Recovery
 }

@@ -1,3 +1,8 @@
+using System;
+using Entitas;
+using GameFramework.Event;
+using GameSlash;
+using UniRx;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +22,137 @@ public class GameController : BaseController
     public Shake CameraShake;
 
     public int CurrentLvId { get; set; }
+
+    /// <summary>Seconds between the end of play (PreEnd) and the battle's end, for the last effects to show.</summary>
+    private const float EndDelay = 2f;
+
+    private Contexts _contexts;
+    private Systems _systems;
+
+    private void Start()
+    {
+        _contexts = Contexts.sharedInstance;
+        Services.Singleton.Initialize(_contexts, this);
+        Logic.Statistics.instance.init(this, CurrentLvId);
+        _systems = new GameSystems(_contexts, this);
+        _systems.Initialize();
+        TutorialCreatorUtility.CreateTutorial(_contexts, Services.Singleton.GameService, Services.Singleton.LevelDataService.GetLevelSharpesData());
+        GameEntry.Event.Subscribe(BattleStateEvent.EventId, OnBattleState);
+        GameEntry.Event.Subscribe(TutorialEventArgs.EventId, OnTutorial);
+    }
+
+    private void Update()
+    {
+        if (_systems == null)
+        {
+            return;
+        }
+
+        _systems.Execute();
+        CheckDeadDart();
+        _systems.Cleanup();
+    }
+
+    private void OnDestroy()
+    {
+        if (_systems == null)
+        {
+            return;
+        }
+
+        GameEntry.Event.Unsubscribe(BattleStateEvent.EventId, OnBattleState);
+        GameEntry.Event.Unsubscribe(TutorialEventArgs.EventId, OnTutorial);
+        _systems.TearDown();
+        _systems.ClearReactiveSystems();
+        Services.Singleton.Destroy();
+        _contexts.Reset();
+        _systems = null;
+    }
+
+    /// <summary>The interface's state turned into the battle's state.</summary>
+    private void OnBattleState(object sender, GameEventArgs e)
+    {
+        switch (((BattleStateEvent)e).State)
+        {
+            case BridgeState.UIStart:
+            case BridgeState.UIResume:
+            case BridgeState.UIRelive:
+                ChangeState(BattleState.Battle_Running);
+                break;
+            case BridgeState.UIPause:
+                ChangeState(BattleState.Battle_Pause);
+                break;
+            case BridgeState.UIWinner:
+                EndBattle();
+                break;
+            case BridgeState.UIMaxSlice:
+                ChangeState(BattleState.Battle_MaxSlice);
+                break;
+            case BridgeState.UIQuit:
+                ChangeState(BattleState.Battle_End);
+                break;
+        }
+    }
+
+    private void ChangeState(BattleState state)
+    {
+        _contexts.gameInfo.stateInfoEntity.ReplaceStateInfo(state);
+    }
+
+    /// <summary>Play ends (PreEnd), then after a while the battle ends (End), won or lost as Logic.Battle knows.</summary>
+    private void EndBattle()
+    {
+        ChangeState(BattleState.Battle_PreEnd);
+        Observable.Interval(TimeSpan.FromSeconds(EndDelay), Scheduler.MainThreadIgnoreTimeScale).Take(1).TakeUntilDisable(this).Subscribe(_ =>
+        {
+            ChangeState(BattleState.Battle_End);
+        });
+    }
+
+    /// <summary>
+    /// The lose rule: the swipe touching a dart that may not be cut breaks a held shield, or else marks the dart
+    /// and ends the battle lost.
+    /// </summary>
+    private void CheckDeadDart()
+    {
+        GameInfoContext gameInfo = _contexts.gameInfo;
+        if (!isRunning() || _contexts.game.slashInfo.Status != SlashStatus.Slashing)
+        {
+            return;
+        }
+
+        IInputService input = Services.Singleton.InputService;
+        foreach (GameEntity dart in _contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.DartInfo, GameMatcher.Position).NoneOf(GameMatcher.Destroyed)).GetEntities())
+        {
+            Vector2 hit;
+            if (dart.isDartFrozen || dart.dartSlash.CanSlash ||
+                !iSlash.SlashMath.CircleCollidesSegment(dart.position.Position, dart.dartInfo.Radius, input.LastPos, input.CurPos, out hit))
+            {
+                continue;
+            }
+
+            if (gameInfo.hasItemShield && gameInfo.itemShield.Count > 0)
+            {
+                gameInfo.itemShieldEntity.ReplaceItemShield(false, gameInfo.itemShield.Count - 1);
+                return;
+            }
+
+            gameInfo.GetGroup(GameInfoMatcher.SliceInfo).GetSingleEntity().ReplaceGameTips(new TipsInfo(dart.position.Position, dart.position.Position, TipsType.DeadDart));
+            EndBattle();
+            return;
+        }
+    }
+
+    /// <summary>The tutorial moves on when the operation its current step waits for is done.</summary>
+    private void OnTutorial(object sender, GameEventArgs e)
+    {
+        TutorialEventArgs args = (TutorialEventArgs)e;
+        GameContext game = _contexts.game;
+        if (game.hasTutorial && game.tutorial.GetInfo().HasParam("event") && game.tutorial.GetInfo().GetStringParam("event") == args.Operation)
+        {
+            game.CreateEntity().AddTutorialNext(args.Params);
+        }
+    }
 
     public override bool isRunning()
     {

@@ -94,6 +94,9 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
     }
 
 
+    public DardToBambooComponent dardToBamboo { get { return (DardToBambooComponent)GetComponent(GameComponentsLookup.DardToBamboo); } }
+    public bool hasDardToBamboo { get { return HasComponent(GameComponentsLookup.DardToBamboo); } }
+
     public void AddDardToBamboo(int newToDartID) {
         var index = GameComponentsLookup.DardToBamboo;
         var component = CreateComponent<DardToBambooComponent>(index);
@@ -103,6 +106,14 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
 
     public DartColorComponent dartColor { get { return (DartColorComponent)GetComponent(GameComponentsLookup.DartColor); } }
     public bool hasDartColor { get { return HasComponent(GameComponentsLookup.DartColor); } }
+
+    public void ReplaceDartColor(Color newColor, float newIntervalTime) {
+        var index = GameComponentsLookup.DartColor;
+        var component = CreateComponent<DartColorComponent>(index);
+        component.Color = newColor;
+        component.IntervalTime = newIntervalTime;
+        ReplaceComponent(index, component);
+    }
 
     public DartColorListenerComponent dartColorListener { get { return (DartColorListenerComponent)GetComponent(GameComponentsLookup.DartColorListener); } }
     public bool hasDartColorListener { get { return HasComponent(GameComponentsLookup.DartColorListener); } }
@@ -136,6 +147,8 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
         }
     }
 
+
+    public DartDoomComponent dartDoom { get { return (DartDoomComponent)GetComponent(GameComponentsLookup.DartDoom); } }
 
     public void AddDartDoom(float newExplodeTime, float newElapsedExplodeTime, DoomDartStatus newStatus) {
         var index = GameComponentsLookup.DartDoom;
@@ -197,6 +210,8 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
     }
 
 
+    public DartFissionChildComponent dartFissionChild { get { return (DartFissionChildComponent)GetComponent(GameComponentsLookup.DartFissionChild); } }
+
     public void AddDartFissionChild(float newFissionSpeed, int newMotherComponentID) {
         var index = GameComponentsLookup.DartFissionChild;
         var component = CreateComponent<DartFissionChildComponent>(index);
@@ -205,6 +220,8 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
         AddComponent(index, component);
     }
 
+
+    public DartFissionComponent dartFission { get { return (DartFissionComponent)GetComponent(GameComponentsLookup.DartFission); } }
 
     public void AddDartFission(float newCalcTime, float newFissionTime, float newRecoveryTime, int newFissionChildCount, int newRecoveryChildCount, float newFissionIntervalTime, float newRecoveryIntervalTime, int[] newFissionChildComponentIDs, FissionDartStatus newStatus) {
         var index = GameComponentsLookup.DartFission;
@@ -218,6 +235,16 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
         component.RecoveryIntervalTime = newRecoveryIntervalTime;
         component.FissionChildComponentIDs = newFissionChildComponentIDs;
         component.Status = newStatus;
+        AddComponent(index, component);
+    }
+
+    public DartFissionRecoveryComponent dartFissionRecovery { get { return (DartFissionRecoveryComponent)GetComponent(GameComponentsLookup.DartFissionRecovery); } }
+    public bool hasDartFissionRecovery { get { return HasComponent(GameComponentsLookup.DartFissionRecovery); } }
+
+    public void AddDartFissionRecovery(int newComponentID) {
+        var index = GameComponentsLookup.DartFissionRecovery;
+        var component = CreateComponent<DartFissionRecoveryComponent>(index);
+        component.ComponentID = newComponentID;
         AddComponent(index, component);
     }
 
@@ -353,6 +380,8 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
         ReplaceComponent(index, component);
     }
 
+
+    public DestroyFrameComponent destroyFrame { get { return (DestroyFrameComponent)GetComponent(GameComponentsLookup.DestroyFrame); } }
 
     public void AddDestroyFrame(int newFrame) {
         var index = GameComponentsLookup.DestroyFrame;
@@ -924,6 +953,14 @@ public sealed partial class GameEntity : Entity, IAssetEntity, ITeardownEntity, 
     }
 
     public TutorialNextComponent tutorialNext { get { return (TutorialNextComponent)GetComponent(GameComponentsLookup.TutorialNext); } }
+    public bool hasTutorialNext { get { return HasComponent(GameComponentsLookup.TutorialNext); } }
+
+    public void AddTutorialNext(System.Collections.Generic.Dictionary<string, string> newParam) {
+        var index = GameComponentsLookup.TutorialNext;
+        var component = CreateComponent<TutorialNextComponent>(index);
+        component.Param = newParam;
+        AddComponent(index, component);
+    }
 
     public TutorialStepComponent tutorialStep { get { return (TutorialStepComponent)GetComponent(GameComponentsLookup.TutorialStep); } }
     public bool hasTutorialStep { get { return HasComponent(GameComponentsLookup.TutorialStep); } }
@@ -995,18 +1032,32 @@ public sealed partial class GameMatcher {
     public static IMatcher<GameEntity> CommonSpeedRatio { get { return Get(ref _matcherCommonSpeedRatio, GameComponentsLookup.CommonSpeedRatio); } }
     static IMatcher<GameEntity> _matcherCutInfo;
     public static IMatcher<GameEntity> CutInfo { get { return Get(ref _matcherCutInfo, GameComponentsLookup.CutInfo); } }
+    static IMatcher<GameEntity> _matcherDardToBamboo;
+    public static IMatcher<GameEntity> DardToBamboo { get { return Get(ref _matcherDardToBamboo, GameComponentsLookup.DardToBamboo); } }
     static IMatcher<GameEntity> _matcherDartColor;
     public static IMatcher<GameEntity> DartColor { get { return Get(ref _matcherDartColor, GameComponentsLookup.DartColor); } }
+    static IMatcher<GameEntity> _matcherDartDoom;
+    public static IMatcher<GameEntity> DartDoom { get { return Get(ref _matcherDartDoom, GameComponentsLookup.DartDoom); } }
     static IMatcher<GameEntity> _matcherDartDragonChild;
     public static IMatcher<GameEntity> DartDragonChild { get { return Get(ref _matcherDartDragonChild, GameComponentsLookup.DartDragonChild); } }
     static IMatcher<GameEntity> _matcherDartEffect;
     public static IMatcher<GameEntity> DartEffect { get { return Get(ref _matcherDartEffect, GameComponentsLookup.DartEffect); } }
+    static IMatcher<GameEntity> _matcherDartFissionChild;
+    public static IMatcher<GameEntity> DartFissionChild { get { return Get(ref _matcherDartFissionChild, GameComponentsLookup.DartFissionChild); } }
+    static IMatcher<GameEntity> _matcherDartFission;
+    public static IMatcher<GameEntity> DartFission { get { return Get(ref _matcherDartFission, GameComponentsLookup.DartFission); } }
+    static IMatcher<GameEntity> _matcherDartFissionRecovery;
+    public static IMatcher<GameEntity> DartFissionRecovery { get { return Get(ref _matcherDartFissionRecovery, GameComponentsLookup.DartFissionRecovery); } }
     static IMatcher<GameEntity> _matcherDartFrozen;
     public static IMatcher<GameEntity> DartFrozen { get { return Get(ref _matcherDartFrozen, GameComponentsLookup.DartFrozen); } }
     static IMatcher<GameEntity> _matcherDartInfo;
     public static IMatcher<GameEntity> DartInfo { get { return Get(ref _matcherDartInfo, GameComponentsLookup.DartInfo); } }
+    static IMatcher<GameEntity> _matcherDartMove;
+    public static IMatcher<GameEntity> DartMove { get { return Get(ref _matcherDartMove, GameComponentsLookup.DartMove); } }
     static IMatcher<GameEntity> _matcherDestroyed;
     public static IMatcher<GameEntity> Destroyed { get { return Get(ref _matcherDestroyed, GameComponentsLookup.Destroyed); } }
+    static IMatcher<GameEntity> _matcherDestroyFrame;
+    public static IMatcher<GameEntity> DestroyFrame { get { return Get(ref _matcherDestroyFrame, GameComponentsLookup.DestroyFrame); } }
     static IMatcher<GameEntity> _matcherEffectStatus;
     public static IMatcher<GameEntity> EffectStatus { get { return Get(ref _matcherEffectStatus, GameComponentsLookup.EffectStatus); } }
     static IMatcher<GameEntity> _matcherElectric;

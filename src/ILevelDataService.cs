@@ -6,6 +6,7 @@ using GameSlash.GameBattleXmlData;
 /// </summary>
 public interface ILevelDataService
 {
+    LevelSharpData GetLevelSharpesData();
     GameLevelXmlData GetLevelXmlData();
     int GetItemTime(int id);
     string GetItemParam(int id, string key);

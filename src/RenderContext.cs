@@ -35,6 +35,14 @@ public sealed partial class RenderEntity : Entity, IAssetEntity, ITeardownEntity
     public DestroyedComponent destroyed { get { return (DestroyedComponent)GetComponent(RenderComponentsLookup.Destroyed); } }
     public bool hasDestroyed { get { return HasComponent(RenderComponentsLookup.Destroyed); } }
 
+    public void AddDestroyed(DestroyType newType) {
+        var index = RenderComponentsLookup.Destroyed;
+        var component = CreateComponent<DestroyedComponent>(index);
+        component.Type = newType;
+        AddComponent(index, component);
+    }
+
+    public DestroyFrameComponent destroyFrame { get { return (DestroyFrameComponent)GetComponent(RenderComponentsLookup.DestroyFrame); } }
 
     public void AddDestroyFrame(int newFrame) {
         var index = RenderComponentsLookup.DestroyFrame;
@@ -206,12 +214,18 @@ public sealed partial class RenderMatcher {
     public static IMatcher<RenderEntity> Color { get { return Get(ref _matcherColor, RenderComponentsLookup.Color); } }
     static IMatcher<RenderEntity> _matcherDestroyed;
     public static IMatcher<RenderEntity> Destroyed { get { return Get(ref _matcherDestroyed, RenderComponentsLookup.Destroyed); } }
+    static IMatcher<RenderEntity> _matcherDestroyFrame;
+    public static IMatcher<RenderEntity> DestroyFrame { get { return Get(ref _matcherDestroyFrame, RenderComponentsLookup.DestroyFrame); } }
     static IMatcher<RenderEntity> _matcherEffectStatus;
     public static IMatcher<RenderEntity> EffectStatus { get { return Get(ref _matcherEffectStatus, RenderComponentsLookup.EffectStatus); } }
     static IMatcher<RenderEntity> _matcherPosition;
     public static IMatcher<RenderEntity> Position { get { return Get(ref _matcherPosition, RenderComponentsLookup.Position); } }
     static IMatcher<RenderEntity> _matcherTeardown;
     public static IMatcher<RenderEntity> Teardown { get { return Get(ref _matcherTeardown, RenderComponentsLookup.Teardown); } }
+
+    public static IAllOfMatcher<RenderEntity> AllOf(params IMatcher<RenderEntity>[] matchers) {
+        return Matcher<RenderEntity>.AllOf(matchers);
+    }
 
     static IMatcher<RenderEntity> Get(ref IMatcher<RenderEntity> cache, int index) {
         if (cache == null) {

@@ -3,5 +3,7 @@
 /// </summary>
 public enum TouchState
 {
-    TouchUp
+    TouchUp,
+    TouchStart,
+    TouchDown
 }
