@@ -151,7 +151,7 @@ public class BattleReliveUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
     private void ReliveFail()
     {
         CloseSelf();
-        BattleWindowManager.Instance.ShowMessageBox(new BattleFailUIContext(), level);
+        BattleWindowManager.Instance.ShowMessageBox(new GameBattleFailedUIContext(), level);
     }
 
 

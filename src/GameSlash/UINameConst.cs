@@ -6,6 +6,7 @@ namespace GameSlash
     public static class UINameConst
     {
         public const string BattleFailUI = "BattleFailUI";
+        public const string BattleFailPhaseProgressUI = "BattleFailPhaseProgressUI";
         public const string BattlePauseUI = "BattlePauseUI";
         public const string BattleShopUI = "BattleShopUI";
         public const string BattleSliceFailUI = "BattleSliceFailUI";
@@ -17,6 +18,7 @@ namespace GameSlash
         public const string ConfirmUI = "ConfirmUI";
         public const string GameLoadUI = "GameLoadUI";
         public const string LevelUI = "LevelUI";
+        public const string LevelRewardUI = "LevelRewardUI";
         public const string LifeItemsUI = "LifeItemsUI";
         public const string LoadUI = "LoadUI";
         public const string MainUI = "MainUI";
