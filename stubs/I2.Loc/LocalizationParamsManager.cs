@@ -11,12 +11,15 @@ namespace I2.Loc
 
         private readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
+        // Re-localizes only a text on this object: a text elsewhere takes the value when it is localized next, so the
+        // texts a caller filled one after another with different values (the stage rows' "Info") keep their own.
         public void SetParameterValue(string ParamName, string ParamValue, bool localize = true)
         {
             values[ParamName] = ParamValue;
-            if (localize)
+            Localize text = GetComponent<Localize>();
+            if (localize && text != null)
             {
-                Localize.LocalizeAll();
+                text.OnLocalize(true);
             }
         }
 

@@ -16,8 +16,8 @@ namespace UnityEngine
     /// "children": [...]}. A field value is a number, string (enums by name), bool, array (arrays, lists, and
     /// Vector2/3/4, Color, Rect... from their numbers), {"ref": "a/b", "type": "T"} for an object or component in
     /// the same prefab (path from its root, "" the root), {"asset": "Assets/..."}, {"calls": [{"target": {"ref":
-    /// ...}, "method": "M"}]} for a UnityEvent, or an object of fields for a [Serializable] class. A .asset file is
-    /// {"type": "T", "fields": {...}} for a ScriptableObject.
+    /// ...}, "method": "M"}]} for a UnityEvent (a call may add "arg": its static argument), or an object of fields
+    /// for a [Serializable] class. A .asset file is {"type": "T", "fields": {...}} for a ScriptableObject.
     /// </summary>
     public static class AssetLoader
     {
@@ -238,7 +238,8 @@ namespace UnityEngine
                 var e = (UnityEventBase)Activator.CreateInstance(t);
                 foreach (JsonElement call in calls.EnumerateArray())
                 {
-                    e.AddPersistentListener((Object)Value(call.GetProperty("target"), typeof(Object), root), call.GetProperty("method").GetString());
+                    e.AddPersistentListener((Object)Value(call.GetProperty("target"), typeof(Object), root), call.GetProperty("method").GetString(),
+                        call.TryGetProperty("arg", out JsonElement arg) ? (arg.ValueKind == JsonValueKind.String ? arg.GetString() : arg.GetRawText()) : null);
                 }
                 return e;
             }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEvent family: runtime listeners plus persistent (prefab-set) calls made by reflection.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine.Events
@@ -15,6 +16,8 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName;
+        /// <summary>The static argument, as text for the method's parameter type (int, float, string, bool), or null.</summary>
+        public string argument;
     }
 
     [Serializable]
@@ -29,8 +32,8 @@ namespace UnityEngine.Events
         List<Delegate> Listeners => listeners ??= new List<Delegate>();
 
         /// <summary>Stand-in only: adds a call as a prefab would set it.</summary>
-        public void AddPersistentListener(Object target, string methodName) =>
-            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        public void AddPersistentListener(Object target, string methodName, string argument = null) =>
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
 
         /// <summary>Removes the runtime listeners; prefab-set calls stay, as in Unity.</summary>
         public void RemoveAllListeners() => listeners?.Clear();
@@ -48,12 +51,15 @@ namespace UnityEngine.Events
                 {
                     continue;
                 }
-                MethodInfo method = Find(call.target.GetType(), call.methodName, argType);
+                MethodInfo method = Find(call.target.GetType(), call.methodName, argType, call.argument != null);
                 if (method == null)
                 {
                     throw new MissingMethodException(call.target.GetType().Name, call.methodName);
                 }
-                method.Invoke(call.target, method.GetParameters().Length == 1 ? new[] { arg } : null);
+                ParameterInfo[] parameters = method.GetParameters();
+                object value = call.argument != null && parameters.Length == 1
+                    ? Convert.ChangeType(call.argument, parameters[0].ParameterType, CultureInfo.InvariantCulture) : arg;
+                method.Invoke(call.target, parameters.Length == 1 ? new[] { value } : null);
             }
             if (listeners != null)
             {
@@ -64,7 +70,8 @@ namespace UnityEngine.Events
             }
         }
 
-        static MethodInfo Find(Type type, string name, Type argType)
+        /// <summary>The method with one parameter taking argType (any parameter for a static argument), else the one with none.</summary>
+        static MethodInfo Find(Type type, string name, Type argType, bool staticArgument)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             MethodInfo none = null;
@@ -77,7 +84,7 @@ namespace UnityEngine.Events
                         continue;
                     }
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 1 && argType != null && ps[0].ParameterType.IsAssignableFrom(argType))
+                    if (ps.Length == 1 && (staticArgument || argType != null && ps[0].ParameterType.IsAssignableFrom(argType)))
                     {
                         return m;
                     }
