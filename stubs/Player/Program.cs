@@ -167,6 +167,7 @@ namespace Player
                     if (!string.IsNullOrEmpty(value)) line += " \"" + value.Replace("\n", "\\n") + "\"";
                 }
                 if (c is Button button) line += button.interactable ? " [button]" : " [button, disabled]";
+                if (c is Slider slider && slider.enabled) line += string.Format(" [slider {0:0.##}]", slider.value);
             }
             Console.WriteLine(line);
             for (int i = 0; i < t.childCount; i++)
