@@ -8,6 +8,9 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> answers = new Dictionary<string, object>();
 
+        /// <summary>What this phone answers where false, 0 or "" would mean something else: the subscription was never bought (2).</summary>
+        static readonly Dictionary<string, object> phone = new Dictionary<string, object> { ["isSubProduct"] = 2 };
+
         protected readonly string className;
 
         public AndroidJavaObject(string className)
@@ -30,11 +33,11 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Log(methodName, args);
 
-        /// <summary>The test's answer if set, else what the phone says: false, 0, "" or null.</summary>
+        /// <summary>The test's answer if set, else what the phone says: false, 0, "" or null, or its own answer above.</summary>
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
             Log(methodName, args);
-            if (answers.TryGetValue(methodName, out object answer))
+            if (answers.TryGetValue(methodName, out object answer) || phone.TryGetValue(methodName, out answer))
             {
                 return (ReturnType)answer;
             }
