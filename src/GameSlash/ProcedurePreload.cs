@@ -215,6 +215,8 @@ namespace GameSlash
             // Ads are initialised only after preloading, once settings and the Ads table are in
             // place.
             GameAD.Init();
+            Common.InitPlayer();
+            Items.InitSaveItemData();
             ChangeState<ProcedureMain>(_owner);
         }
 

@@ -99,11 +99,18 @@ namespace Player
             return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Presses the active, interactable button whose object name or path is the given one.</summary>
+        /// <summary>
+        /// Presses the active, interactable button whose object name or path is the given one: the last on the
+        /// screen, or with "#N" after the name the N-th (from 1), e.g. the third of a list's rows.
+        /// </summary>
         public static bool Click(string name)
         {
-            var button = AllActive().Select(go => go.GetComponent<Button>())
-                .LastOrDefault(b => b != null && b.isActiveAndEnabled && b.IsInteractable() && (b.name == name || PathOf(b.transform).EndsWith("/" + name)));
+            int hash = name.LastIndexOf('#');
+            int nth = hash > 0 && int.TryParse(name.Substring(hash + 1), out int n) ? n : 0;
+            name = nth > 0 ? name.Substring(0, hash) : name;
+            var buttons = AllActive().Select(go => go.GetComponent<Button>())
+                .Where(b => b != null && b.isActiveAndEnabled && b.IsInteractable() && (b.name == name || PathOf(b.transform).EndsWith("/" + name))).ToList();
+            var button = nth > 0 ? buttons.ElementAtOrDefault(nth - 1) : buttons.LastOrDefault();
             if (button == null)
             {
                 Console.WriteLine("no active button named " + name);

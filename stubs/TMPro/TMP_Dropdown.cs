@@ -1,4 +1,5 @@
-// Stand-in for TextMesh Pro's dropdown: its options and selected index, firing onValueChanged on a change.
+// Stand-in for TextMesh Pro's dropdown: its options and selected index, firing onValueChanged on a change;
+// its list is open: one button a option, "Item i: text", under the dropdown, as the real list names them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -46,7 +47,12 @@ namespace TMPro
         {
             foreach (string text in texts)
             {
+                int index = options.Count;
                 options.Add(new OptionData { text = text });
+                var item = new GameObject(string.Format("Item {0}: {1}", index, text), typeof(RectTransform));
+                item.transform.SetParent(transform, false);
+                item.AddComponent<Text>().text = text;
+                item.AddComponent<Button>().onClick.AddListener(() => value = index);
             }
         }
 
@@ -54,6 +60,13 @@ namespace TMPro
         {
             options.Clear();
             m_Value = 0;
+            for (int i = transform.childCount - 1; i >= 0; i--)
+            {
+                if (transform.GetChild(i).name.StartsWith("Item "))
+                {
+                    Destroy(transform.GetChild(i).gameObject);
+                }
+            }
         }
     }
 }

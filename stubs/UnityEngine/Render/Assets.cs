@@ -69,6 +69,10 @@ namespace UnityEngine
     {
     }
 
+    public class Shader : Object
+    {
+    }
+
     public class AnimationClip : Object
     {
         public float length = 1f;
