@@ -161,10 +161,38 @@ namespace Player
             foreach (var root in Engine.SceneRoots.Where(g => g != null && g.activeSelf)) Show(root.transform, 0);
         }
 
+        /// <summary>A mesh as the screen shows it: the hull of its points on the screen plane, anticlockwise.</summary>
+        private static List<Vector2> Outline(IEnumerable<Vector2> points)
+        {
+            var sorted = points.Select(p => new Vector2((float)Math.Round(p.x, 3), (float)Math.Round(p.y, 3))).Distinct()
+                .OrderBy(p => p.x).ThenBy(p => p.y).ToList();
+            var hull = new List<Vector2>();
+            for (int pass = 0; pass < 2; pass++)
+            {
+                int start = hull.Count;
+                foreach (var p in sorted)
+                {
+                    while (hull.Count >= start + 2 && Cross(hull[hull.Count - 2], hull[hull.Count - 1], p) <= 0) hull.RemoveAt(hull.Count - 1);
+                    hull.Add(p);
+                }
+                hull.RemoveAt(hull.Count - 1);
+                sorted.Reverse();
+            }
+            return hull;
+        }
+
+        private static float Cross(Vector2 o, Vector2 a, Vector2 b) => (a.x - o.x) * (b.y - o.y) - (a.y - o.y) * (b.x - o.x);
+
         private static void Show(Transform t, int depth)
         {
             var line = new string(' ', depth * 2) + t.name;
             if (!(t is RectTransform)) line += string.Format(" ({0:0.##}, {1:0.##})", t.position.x, t.position.y);
+            var meshFilter = t.GetComponent<MeshFilter>();
+            if (meshFilter != null && meshFilter.sharedMesh != null && meshFilter.sharedMesh.vertices.Length >= 3)
+            {
+                line += " outline" + string.Concat(Outline(meshFilter.sharedMesh.vertices.Select(v => (Vector2)t.TransformPoint(v)))
+                    .Select(p => string.Format(" ({0:0.##}, {1:0.##})", p.x, p.y)));
+            }
             foreach (var c in t.gameObject.GetComponents<Component>())
             {
                 var text = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
