@@ -84,6 +84,7 @@ public class ElectricView : MonoBehaviour, IView, IGameDestroyedListener,
 
     protected void Destroyed()
     {
+        enabled = false;
         gameObject.Unlink();
         GameObject.Destroy(this.gameObject);
     }

@@ -28,6 +28,8 @@ public class GameController : BaseController
 
     private Contexts _contexts;
     private Systems _systems;
+    /// <summary>A shield broke on this swipe: the rest of it is spared.</summary>
+    private bool _swipeShielded;
 
     private void Start()
     {
@@ -36,7 +38,6 @@ public class GameController : BaseController
         Logic.Statistics.instance.init(this, CurrentLvId);
         _systems = new GameSystems(_contexts, this);
         _systems.Initialize();
-        TutorialCreatorUtility.CreateTutorial(_contexts, Services.Singleton.GameService, Services.Singleton.LevelDataService.GetLevelSharpesData());
         GameEntry.Event.Subscribe(BattleStateEvent.EventId, OnBattleState);
         GameEntry.Event.Subscribe(TutorialEventArgs.EventId, OnTutorial);
     }
@@ -75,6 +76,10 @@ public class GameController : BaseController
         switch (((BattleStateEvent)e).State)
         {
             case BridgeState.UIStart:
+                ChangeState(BattleState.Battle_Running);
+                // The level's tutorial starts with play, once the battle's interface listens for its steps.
+                TutorialCreatorUtility.CreateTutorial(_contexts, Services.Singleton.GameService, Services.Singleton.LevelDataService.GetLevelSharpesData());
+                break;
             case BridgeState.UIResume:
             case BridgeState.UIRelive:
                 ChangeState(BattleState.Battle_Running);
@@ -89,7 +94,8 @@ public class GameController : BaseController
                 ChangeState(BattleState.Battle_MaxSlice);
                 break;
             case BridgeState.UIQuit:
-                ChangeState(BattleState.Battle_End);
+                // Leaving stops play without another outcome.
+                ChangeState(BattleState.Battle_None);
                 break;
         }
     }
@@ -110,13 +116,19 @@ public class GameController : BaseController
     }
 
     /// <summary>
-    /// The lose rule: the swipe touching a dart that may not be cut breaks a held shield, or else marks the dart
-    /// and ends the battle lost.
+    /// The lose rule: the swipe touching a dart that may not be cut breaks a held shield, which spares the rest of
+    /// that swipe, or else marks the dart and ends the battle lost.
     /// </summary>
     private void CheckDeadDart()
     {
         GameInfoContext gameInfo = _contexts.gameInfo;
         if (!isRunning() || _contexts.game.slashInfo.Status != SlashStatus.Slashing)
+        {
+            _swipeShielded = false;
+            return;
+        }
+
+        if (_swipeShielded)
         {
             return;
         }
@@ -134,6 +146,7 @@ public class GameController : BaseController
             if (gameInfo.hasItemShield && gameInfo.itemShield.Count > 0)
             {
                 gameInfo.itemShieldEntity.ReplaceItemShield(false, gameInfo.itemShield.Count - 1);
+                _swipeShielded = true;
                 return;
             }
 

@@ -33,7 +33,9 @@ namespace UnityGameFramework.Runtime
         public int PlaySound(string soundAssetName, string soundGroupName, bool loop = false)
         {
             int serialId = ++m_Serial;
-            GameFramework.Log.Info("Play sound '{0}' in group '{1}'{2}.", soundAssetName, soundGroupName, loop ? ", looping" : "");
+            SoundGroup group = GetSoundGroup(soundGroupName);
+            GameFramework.Log.Info("Play sound '{0}' in group '{1}'{2}{3}.", soundAssetName, soundGroupName, loop ? ", looping" : "",
+                group != null && group.Mute ? ", muted" : "");
             if (loop)
             {
                 m_Looping.Add(serialId);
@@ -51,13 +53,32 @@ namespace UnityGameFramework.Runtime
 
     public sealed class SoundGroup
     {
+        private bool m_Mute;
+
         internal SoundGroup(string name)
         {
             Name = name;
         }
 
         public string Name { get; }
-        public bool Mute { get; set; }
+
+        /// <summary>A muted group's sounds play unheard; a change is logged.</summary>
+        public bool Mute
+        {
+            get
+            {
+                return m_Mute;
+            }
+            set
+            {
+                if (m_Mute != value)
+                {
+                    GameFramework.Log.Info("Sound group '{0}' {1}.", Name, value ? "muted" : "unmuted");
+                }
+
+                m_Mute = value;
+            }
+        }
         public float Volume { get; set; } = 1f;
     }
 }

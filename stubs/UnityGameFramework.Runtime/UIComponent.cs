@@ -22,7 +22,8 @@ namespace UnityGameFramework.Runtime
 
         private readonly Dictionary<string, UIGroup> m_Groups = new Dictionary<string, UIGroup>();
         private readonly HashSet<int> m_Loading = new HashSet<int>();
-        private int m_Serial;
+        /// <summary>Serial ids are never reused in the process, so an id the game's window managers kept from a scene that was reset closes nothing.</summary>
+        private static int s_Serial;
 
         public Transform UIInstanceRoot
         {
@@ -54,7 +55,7 @@ namespace UnityGameFramework.Runtime
         /// <summary>Loads the form prefab and opens an instance on top of its group; returns the new serial id at once.</summary>
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, object userData = null)
         {
-            int serialId = ++m_Serial;
+            int serialId = ++s_Serial;
             m_Loading.Add(serialId);
             GameFrameworkEntry.GetComponent<ResourceComponent>().LoadAsset(uiFormAssetName, new LoadAssetCallbacks(
                 (assetName, asset, duration, data) =>
