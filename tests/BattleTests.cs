@@ -11,16 +11,6 @@ namespace Tests
     {
         private static GameContext Game => Contexts.sharedInstance.game;
 
-        private static GameEntity MainShape()
-        {
-            return Game.GetGroup(GameMatcher.MainInfo).GetSingleEntity();
-        }
-
-        private static float Area()
-        {
-            return iSlash.SlashMath.PolyArea(MainShape().shapeInfo.shapes);
-        }
-
         private static GameEntity[] Darts()
         {
             return Game.GetGroup(GameMatcher.DartInfo).GetEntities();
@@ -66,15 +56,15 @@ namespace Tests
             {
                 game.EnterLevel(2);
                 game.Run("click Start");
-                float area = Area();
+                float area = GameSession.ShapeArea();
                 Assert.Equal(5, Logic.Battle.GameBattleRemainSliceTimes.Value);
 
                 // A swipe that misses the shape changes nothing.
                 game.Run("swipe -5 5 5 5");
-                Assert.Equal(area, Area());
+                Assert.Equal(area, GameSession.ShapeArea());
 
                 game.Run("swipe -5 2.5 5 2.5");
-                Assert.Equal(area * 11 / 12, Area(), 2);
+                Assert.Equal(area * 11 / 12, GameSession.ShapeArea(), 2);
                 Assert.Equal(4, Logic.Battle.GameBattleRemainSliceTimes.Value);
             }
         }
@@ -196,11 +186,11 @@ namespace Tests
                 Assert.All(Darts(), dart => Assert.True(dart.isToBamboo && dart.dartInfo.TableID == 4));
                 Assert.Equal(2, Darts().Length);
 
-                float area = Area();
+                float area = GameSession.ShapeArea();
                 GameEntity cut = Darts()[0];
                 game.Run(SwipeAlong(cut));
                 Assert.Equal(BattleState.Battle_Running, State());
-                Assert.True(Area() < area);
+                Assert.True(GameSession.ShapeArea() < area);
                 Assert.DoesNotContain(cut, Darts());
             }
         }
@@ -220,10 +210,10 @@ namespace Tests
                 game.Run("wait 1");
                 Assert.Equal(p, dart.position.Position);
 
-                float area = Area();
+                float area = GameSession.ShapeArea();
                 game.Run(Swipe(new Vector2(p.x + 0.15f, 5), new Vector2(p.x + 0.15f, -5)));
                 Assert.Equal(BattleState.Battle_Running, State());
-                Assert.True(Area() < area);
+                Assert.True(GameSession.ShapeArea() < area);
                 Assert.Equal(4, Logic.Battle.GameBattleRemainSliceTimes.Value);
             }
         }
@@ -237,15 +227,15 @@ namespace Tests
             {
                 game.EnterLevel(11);
                 game.Run("click Start");
-                float area = Area();
+                float area = GameSession.ShapeArea();
 
                 // The obstacle is the square from (1, 1) to (2, 2).
                 game.Run("swipe -5 1.5 5 1.5");
-                Assert.Equal(area, Area());
+                Assert.Equal(area, GameSession.ShapeArea());
                 Assert.Equal(5, Logic.Battle.GameBattleRemainSliceTimes.Value);
 
                 game.Run("swipe -5 2.5 5 2.5");
-                Assert.True(Area() < area);
+                Assert.True(GameSession.ShapeArea() < area);
             }
         }
 
@@ -257,9 +247,9 @@ namespace Tests
                 // The posts stand at (-1.8, 1) and (1.8, 1), the dart below them.
                 game.EnterLevel(29);
                 game.Run("click Start");
-                float area = Area();
+                float area = GameSession.ShapeArea();
                 game.Run("swipe -5 0.5 5 0.5");
-                Assert.True(Area() < area);
+                Assert.True(GameSession.ShapeArea() < area);
                 Assert.Empty(Game.GetGroup(GameMatcher.Electric).GetEntities());
                 Assert.DoesNotContain(Game.GetEntities(), entity => entity.hasElectricPod);
                 game.Run("wait 0.1");
@@ -270,9 +260,9 @@ namespace Tests
             {
                 game.EnterLevel(29);
                 game.Run("click Start");
-                float area = Area();
+                float area = GameSession.ShapeArea();
                 game.Run("swipe -1 5 -1 -5");
-                Assert.True(Area() < area);
+                Assert.True(GameSession.ShapeArea() < area);
                 Assert.Single(Game.GetGroup(GameMatcher.Electric).GetEntities());
             }
         }

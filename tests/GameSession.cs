@@ -44,6 +44,12 @@ namespace Tests
             Run("wait 3");
         }
 
+        /// <summary>The area of the battle's shape as it stands.</summary>
+        public static float ShapeArea()
+        {
+            return iSlash.SlashMath.PolyArea(Contexts.sharedInstance.game.GetGroup(GameMatcher.MainInfo).GetSingleEntity().shapeInfo.shapes);
+        }
+
         /// <summary>A save on which the given tutorials are done.</summary>
         public static void SaveTutorialsDone(params int[] levels)
         {

@@ -12,11 +12,6 @@ namespace Tests
     {
         private static GameContext Game => Contexts.sharedInstance.game;
 
-        private static float ShapeArea()
-        {
-            return iSlash.SlashMath.PolyArea(Game.GetGroup(GameMatcher.MainInfo).GetSingleEntity().shapeInfo.shapes);
-        }
-
         /// <summary>The battle HUD's tutorial node at the given path under "Tutorial", if it is on the screen.</summary>
         private static GameObject TutorialNode(string path)
         {
@@ -50,11 +45,11 @@ namespace Tests
             {
                 game.Run("click Play", "wait 3", "click Start", "wait 1");
                 Assert.Equal(1, Game.tutorial.TutorialIndex);
-                float area = ShapeArea();
+                float area = GameSession.ShapeArea();
 
                 // A cut elsewhere is not the tutorial's: the shape stays whole and the step stays.
                 game.Run("swipe -5 2.5 5 2.5", "wait 1");
-                Assert.Equal(area, ShapeArea());
+                Assert.Equal(area, GameSession.ShapeArea());
                 Assert.Equal(1, Game.tutorial.TutorialIndex);
 
                 game.Run("swipe -5 -2.5 5 -2.5", "wait 1");
