@@ -116,12 +116,11 @@ public class GameController : BaseController
     }
 
     /// <summary>
-    /// The lose rule: the swipe touching a dart that may not be cut breaks a held shield, which spares the rest of
-    /// that swipe, or else marks the dart and ends the battle lost.
+    /// The lose rule: the swipe touching a dart that may not be cut, or an obstacle or edge while it hurts, breaks a
+    /// held shield, which spares the rest of that swipe, or else ends the battle lost (marking the dart).
     /// </summary>
     private void CheckDeadDart()
     {
-        GameInfoContext gameInfo = _contexts.gameInfo;
         if (!isRunning() || _contexts.game.slashInfo.Status != SlashStatus.Slashing)
         {
             _swipeShielded = false;
@@ -143,17 +142,36 @@ public class GameController : BaseController
                 continue;
             }
 
-            if (gameInfo.hasItemShield && gameInfo.itemShield.Count > 0)
-            {
-                gameInfo.itemShieldEntity.ReplaceItemShield(false, gameInfo.itemShield.Count - 1);
-                _swipeShielded = true;
-                return;
-            }
-
-            gameInfo.GetGroup(GameInfoMatcher.SliceInfo).GetSingleEntity().ReplaceGameTips(new TipsInfo(dart.position.Position, dart.position.Position, TipsType.DeadDart));
-            EndBattle();
+            Hit(dart);
             return;
         }
+
+        foreach (GameEntity obstacle in _contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.ObstacleInfo, GameMatcher.ShapeHurt).NoneOf(GameMatcher.Destroyed)).GetEntities())
+        {
+            if (obstacle.shapeHurt.Status == ObstacleStatus.Hurt && ShapeUtils.IsIntersected(obstacle.shapeInfo.shapes, input.LastPos, input.CurPos))
+            {
+                Hit(null);
+                return;
+            }
+        }
+    }
+
+    /// <summary>A hit on a dart, or on an obstacle or edge while it hurts (no dart): the shield breaks, or the battle ends lost.</summary>
+    private void Hit(GameEntity dart)
+    {
+        GameInfoContext gameInfo = _contexts.gameInfo;
+        if (gameInfo.hasItemShield && gameInfo.itemShield.Count > 0)
+        {
+            gameInfo.itemShieldEntity.ReplaceItemShield(false, gameInfo.itemShield.Count - 1);
+            _swipeShielded = true;
+            return;
+        }
+
+        if (dart != null)
+        {
+            gameInfo.GetGroup(GameInfoMatcher.SliceInfo).GetSingleEntity().ReplaceGameTips(new TipsInfo(dart.position.Position, dart.position.Position, TipsType.DeadDart));
+        }
+        EndBattle();
     }
 
     /// <summary>The tutorial moves on when the operation its current step waits for is done.</summary>

@@ -6,6 +6,6 @@ public enum TipsType
     SlashRay,
     SlashRay_Power,
     Waringline,
-    DotRay,
+    DotRay = Waringline,
     DeadDart
 }

@@ -108,6 +108,36 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void AnObstacleHurtsASwipeOnlyWhileItIsRedAndAShieldTakesTheFirstHurt()
+        {
+            using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
+            {
+                // The obstacle, from (-0.6, 1.3) to (0.6, 1.7), is white for 2 s, then red for 1 s.
+                game.EnterLevel(15);
+                game.Run("click Start");
+                GameEntity obstacle = Game.GetGroup(GameMatcher.ShapeHurt).GetSingleEntity();
+                void WaitFor(ObstacleStatus status)
+                {
+                    while (obstacle.shapeHurt.Status != status) game.Run("wait 0.05");
+                }
+                string across = "swipe -0.5 1.5 0.5 1.5";
+
+                WaitFor(ObstacleStatus.Normal);
+                game.Run(across);
+                Assert.Equal(BattleState.Battle_Running, State());
+
+                Logic.Battle.ReleaseItem(1);
+                WaitFor(ObstacleStatus.Hurt);
+                game.Run(across);
+                Assert.Equal(0, Contexts.sharedInstance.gameInfo.itemShield.Count);
+                Assert.Equal(BattleState.Battle_Running, State());
+
+                game.Run(across);
+                Assert.Equal(BattleState.Battle_PreEnd, State());
+            }
+        }
+
         // The dart kinds.
 
         [Fact]
@@ -236,6 +266,21 @@ namespace Tests
 
                 game.Run("swipe -5 2.5 5 2.5");
                 Assert.True(GameSession.ShapeArea() < area);
+            }
+        }
+
+        [Fact]
+        public void ACutWithDartsOnBothSidesIsRefusedWithAWarningLine()
+        {
+            using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
+            {
+                // The darts start at (0, -0.5) and (1, 1).
+                game.EnterLevel(3);
+                game.Run("click Start");
+                float area = GameSession.ShapeArea();
+                game.Run("swipe -5 0.3 5 0.3");
+                Assert.Equal(area, GameSession.ShapeArea());
+                Assert.Contains(Engine.SceneRoots.SelectMany(root => root.GetComponentsInChildren<Transform>()), t => t.name == "Dashline" && t.gameObject.activeInHierarchy);
             }
         }
 
