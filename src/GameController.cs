@@ -146,7 +146,7 @@ public class GameController : BaseController
             return;
         }
 
-        foreach (GameEntity obstacle in _contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.ObstacleInfo, GameMatcher.ShapeHurt).NoneOf(GameMatcher.Destroyed)).GetEntities())
+        foreach (GameEntity obstacle in HurtObstacles().GetEntities())
         {
             if (obstacle.shapeHurt.Status == ObstacleStatus.Hurt && ShapeUtils.IsIntersected(obstacle.shapeInfo.shapes, input.LastPos, input.CurPos))
             {
@@ -154,6 +154,12 @@ public class GameController : BaseController
                 return;
             }
         }
+    }
+
+    /// <summary>Obstacles and edges that hurt a swipe while they are red: the lose rule's and the shield's.</summary>
+    private static IGroup<GameEntity> HurtObstacles()
+    {
+        return Contexts.sharedInstance.game.GetGroup(GameMatcher.AllOf(GameMatcher.ObstacleInfo, GameMatcher.ShapeHurt).NoneOf(GameMatcher.Destroyed));
     }
 
     /// <summary>A hit on a dart, or on an obstacle or edge while it hurts (no dart): the shield breaks, or the battle ends lost.</summary>
@@ -210,8 +216,7 @@ public class GameController : BaseController
             case GameInfoType.ObstacleCount:
                 return game.GetGroup(GameMatcher.AllOf(GameMatcher.ObstacleInfo).NoneOf(GameMatcher.Destroyed)).count;
             default:
-                // Obstacles that hurt a swipe.
-                return game.GetGroup(GameMatcher.AllOf(GameMatcher.ObstacleInfo, GameMatcher.ShapeHurt).NoneOf(GameMatcher.Destroyed)).count;
+                return HurtObstacles().count;
         }
     }
 
