@@ -22,7 +22,7 @@ public class GameBattleXmlController
         {
             return null;
         }
-        XmlReader xmlReader = new XmlTextReader(xmlReadpath);
+        using XmlReader xmlReader = new XmlTextReader(xmlReadpath);
         // The level data is read from the "Levels" asset, not from this file; the file only has to
         // exist.
         GameLevelXmlData levelData = ReadLevelXmlData(xmlReadpath,levelId);
@@ -39,7 +39,7 @@ public class GameBattleXmlController
             return null;
         }
         // A null resolver keeps external entities and DTDs from being fetched.
-        XmlReader xmlReader = new XmlTextReader(xmlPath) { XmlResolver = null };
+        using XmlReader xmlReader = new XmlTextReader(xmlPath) { XmlResolver = null };
         List<GameLevelXmlData> AllList = ReadAllGameLevelXmlData(xmlReader);
         xmlReader.Close();
         return AllList;
@@ -50,13 +50,11 @@ public class GameBattleXmlController
     {
         List<GameLevelXmlData> xmlDatas = null;
         if (File.Exists(savePath)) {
-            XmlReader xmlReader = new XmlTextReader(savePath) { XmlResolver = null };
-            // Existing data is fully read before the delete; a read failure throws here, before
-            // anything is removed.
+            using XmlReader xmlReader = new XmlTextReader(savePath) { XmlResolver = null };
+            // Existing data is fully read first; a read failure throws here, leaving the file as it
+            // is. The file is only replaced once the new content is fully written.
             xmlDatas = ReadAllGameLevelXmlData(xmlReader);
             xmlReader.Close();
-            // The old file is gone from here on; if the write then fails, the levels are lost.
-            File.Delete(savePath);
         }
         if (xmlDatas == null) {
             xmlDatas = new List<GameLevelXmlData>();
@@ -83,19 +81,21 @@ public class GameBattleXmlController
     }
 
     /// <summary>
-    /// Writes all levels under a single root element; returns false on any exception instead of
-    /// throwing.
+    /// Writes all levels under a single root element to a file beside savePath, which replaces
+    /// savePath once complete; returns false on any exception instead of throwing, leaving
+    /// savePath as it was.
     /// </summary>
     public bool ReplaceXml(string savePath,List<GameLevelXmlData> datas)
     {
+        string writePath = savePath + ".tmp";
         try
         {
             //写入初始化设置  
             XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
             xmlWriterSettings.Indent = true;//元素之间换行且缩进，和NewLineOnAttributes搭配使用  
             xmlWriterSettings.NewLineOnAttributes = true;//属性之间换行  
-            // Creating the writer truncates an existing file at savePath.
-            XmlWriter xmlWriter = System.Xml.XmlWriter.Create(savePath, xmlWriterSettings);
+            // Creating the writer truncates an earlier file at writePath.
+            using XmlWriter xmlWriter = System.Xml.XmlWriter.Create(writePath, xmlWriterSettings);
             xmlWriter.WriteStartElement("root");
             for (int i = 0, max = datas.Count; i < max; i++)
             {
@@ -105,6 +105,7 @@ public class GameBattleXmlController
             xmlWriter.WriteEndElement();
             xmlWriter.Flush();
             xmlWriter.Close();
+            File.Move(writePath, savePath, true);
 
             return true;
         }

@@ -34,6 +34,11 @@ public class LevelXmlTests
         List<GameLevelXmlData> again = controller.LoadAll(copy);
 
         Assert.Equal(levels.Select(Describe), again.Select(Describe));
+
+        // A level that fails partway through its writing (it has no main shape) fails the save and
+        // leaves the stored levels as they were.
+        Assert.False(controller.SaveXml(copy, new GameLevelXmlData { LevelId = 56 }));
+        Assert.Equal(levels.Select(Describe), controller.LoadAll(copy).Select(Describe));
     }
 
     /// <summary>
