@@ -93,6 +93,7 @@ namespace Tests
                 Assert.Equal("3", success.TMPRemainSliceTimes.text);
                 Assert.Equal(2, Data.Levels[1].maxStarCount);
                 Assert.True(Data.Levels[1].HasPass());
+                Assert.Equal(1, Data.Levels[1].playTimes);
 
                 game.Run("click Continue", "wait 3");
                 Assert.Equal(2, Battle.LevelStaticData.Id);
@@ -166,6 +167,7 @@ namespace Tests
                 game.Run("click Play", "wait 3");
                 game.Run(LoseLevel1);
                 Assert.False(Shown(Open<GameBattleFailedUIForm>(), "Menus/Normal/Replay"));
+                int repeats = Battle.LevelPhase.repeatTimes;
 
                 game.Run("click ReplayAD", "wait 3");
                 Assert.Null(Open<GameBattleFailedUIForm>());
@@ -173,6 +175,8 @@ namespace Tests
                 Assert.Equal(1, Battle.LevelStaticData.Id);
                 Assert.Equal(5, Battle.GameBattleRemainSliceTimes.Value);
                 Assert.Equal(64f, Contexts.sharedInstance.game.GetGroup(GameMatcher.MainInfo).GetSingleEntity().shapeInfo.area, 2);
+                // A replay in the same phase is no new repeat of the phase.
+                Assert.Equal(repeats, Battle.LevelPhase.repeatTimes);
             }
         }
 

@@ -129,10 +129,8 @@ namespace GameSlash
                     {
                         return;
                     }
-                    // This adds the fixed step every rendered frame, so the duration is frames ×
-                    // fixedDeltaTime, not wall time. At 60 fps with a 0.02 step, one real second
-                    // adds 1.2.
-                    _BattleTotalTime += Time.fixedDeltaTime;
+                    // This adds each rendered frame's time while the battle runs.
+                    _BattleTotalTime += Time.deltaTime;
                 });
             }
 
@@ -412,7 +410,7 @@ namespace GameSlash
                 NewLevelData = new GameData.Level
                 {
                     id = OldLevelData.id,
-                    playTimes = OldLevelData.playTimes + 1,
+                    playTimes = OldLevelData.playTimes,
                     passTimes = OldLevelData.passTimes + 1,
                     faliedTimes = OldLevelData.faliedTimes
                 };
@@ -462,8 +460,8 @@ namespace GameSlash
                 }
 
                 OldLevelData = oldLevelData;
-                // The play count on the old record goes up now, at entry. _LevelComplete adds one
-                // more to that value again.
+                // The play count on the old record goes up now, at entry. _LevelComplete carries
+                // that value over.
                 OldLevelData.playTimes++;
                 LevelStaticData = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(levelID);
 
@@ -475,12 +473,12 @@ namespace GameSlash
                 LevelPhase = levelPhase;
                 _PhaseHasComplete = LevelPhase.hasPass;
                 // The repeat count grows only when the phase differs from the previous battle.
-                // Nothing shown here assigns PreBattlePhaseID except ExitBattle, which sets it to
-                // -1.
+                // ExitBattle sets PreBattlePhaseID to -1.
                 if (PreBattlePhaseID != LevelPhase.id)
                 {
                     LevelPhase.repeatTimes++;
                 }
+                PreBattlePhaseID = LevelPhase.id;
 
                 _ReleaseItems.Clear();
                 isWin = false;
@@ -721,9 +719,8 @@ namespace GameSlash
                 
                 int sum = items.Sum((item) => item.Weight);
                 iSlash.SlashUtils.Shuffle(items);
-                // The roll is in [0, sum). The `>` test lets a roll equal to a running sum select
-                // that item. With weights 3 and 2, rolls 0 to 3 pick the first, so it wins 4 of 5
-                // rolls.
+                // The roll is in [0, sum). With weights 3 and 2, rolls 0 to 2 pick the first and 3
+                // to 4 the second.
                 int random = UnityEngine.Random.Range(0, sum);
                 int sum2 = 0;
                 DRItems dropItem = null;
@@ -731,7 +728,7 @@ namespace GameSlash
                 {
                     var item = items[i];
                     sum2 += item.Weight;
-                    if (random > sum2)
+                    if (random >= sum2)
                     {
                         continue;
                     }
