@@ -455,9 +455,8 @@ namespace GameSlash
                 for (int i = 0; i < allItem.Count; i++) {
                     DRItems item = allItem [i];
                     sum2 += item.Weight;
-                    // As in Battle.RandomItemID, the `>` test lets a roll equal to a running sum
-                    // pick that item.
-                    if (random > sum2) {
+                    // As in Battle.RandomItemID, a roll below the running sum picks that item.
+                    if (random >= sum2) {
                         continue;
                     } else {
                         dropItem = item;
@@ -639,8 +638,8 @@ namespace GameSlash
                 int score = (int)(UnityEngine.Random.Range (290, 310) * precent);
                 SlashAreaScore += score;
                 // SlashMaxPercent is a fraction while this value is a percent, and Slash updates
-                // it before this runs.
-                if (precent >= SlashMaxPercent) {
+                // it before this runs, so the best slice so far keeps its score.
+                if (precent >= SlashMaxPercent * 100) {
                     SlashMaxPercentScore = score;
                 }
                 this.SlashBaseScore += score;
