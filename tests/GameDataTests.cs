@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using GameSlash;
 using GameSlash.Utility;
 using UnityEngine;
@@ -89,6 +91,30 @@ namespace Tests
             SaveData.instance.Save(Constant.SaveData.LevelsKey, levels);
             Logic.Data.Load();
             Assert.Equal(11, Logic.GameLevel.CurrBattlePhaseID());
+
+            // As a new run has them, the phases' level lists are loaded by the first question about them.
+            typeof(Logic.Level).GetField("phaseLevels", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.True(Logic.Level.IsFinalStageLevel(10));
+            Assert.Equal(6, Logic.Level.GetPhaseMinLevel(2));
+        }
+
+        [Fact]
+        public void ALevelsDartsReadTheirPositionsAlikeOnADeviceWithDecimalCommas()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            using (new GameSession())
+            {
+                try
+                {
+                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                    levelDartData dart = Assert.Single(Logic.Sharpes.GetDartDatas(new[] { "2,1.5,-2.25" }));
+                    Assert.Equal(new Vector2(1.5f, -2.25f), dart.DartPosition);
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+            }
         }
     }
 }

@@ -94,9 +94,8 @@ namespace GameSlash
 
             public static int GetPhaseMinLevel(int phase)
             {
-                // These read phaseLevels directly, with no lazy init, so they throw until
-                // GetAllLevels or GetPhaseIds has run.
-                var levels = phaseLevels[phase];
+                // These read through GetPhaseLevels, which loads the levels on first use.
+                var levels = GetPhaseLevels(phase);
                 int minId = levels[0].Id;
                 for (int i = 0; i < levels.Count; i++)
                 {
@@ -110,7 +109,7 @@ namespace GameSlash
 
             public static int GetPhaseMaxLevel(int phase)
             {
-                var levels = phaseLevels[phase];
+                var levels = GetPhaseLevels(phase);
                 int maxId = levels[0].Id;
                 for (int i = 0; i < levels.Count; i++)
                 {

@@ -31,9 +31,9 @@ namespace GameSlash
                     string[] dataStr = gears[ix].Split(new string[] {","}, System.StringSplitOptions.None);
                     if (dataStr.Length > 2)
                     {
-                        // float.Parse uses the current culture, so a comma-decimal locale would
-                        // misread "1.5". Bad numbers throw.
-                        Vector2 pos = new Vector2(float.Parse(dataStr[1]), float.Parse(dataStr[2]));
+                        // The numbers are read with the invariant culture, whatever the device's
+                        // locale. Bad numbers throw.
+                        Vector2 pos = new Vector2(float.Parse(dataStr[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(dataStr[2], System.Globalization.CultureInfo.InvariantCulture));
                         int dartID = int.Parse(dataStr[0]);
 
                         IDataTable<DRDarts> dartTable = GameEntry.DataTable.GetDataTable<DRDarts>();
