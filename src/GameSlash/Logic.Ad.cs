@@ -77,13 +77,13 @@ namespace GameSlash
             private Logic.Ad.AD_Type _type;
 
             /// <summary>
-            /// The month and day are not zero-padded, so 2024-1-12 and 2024-11-2 both give
-            /// "2024112" and share one counter key.
+            /// The month and day are zero-padded, so 2024-1-12 gives "20240112" and 2024-11-2 gives
+            /// "20241102", each day its own counter key.
             /// </summary>
             private string RealDayTime()
             {
                 DateTime currTime = DateTime.Today;
-                return string.Format("{0}{1}{2}", currTime.Year, currTime.Month, currTime.Day);
+                return string.Format("{0}{1:00}{2:00}", currTime.Year, currTime.Month, currTime.Day);
             }
 
             //获取已使用的游戏时间
