@@ -666,8 +666,8 @@ namespace GameSlash
                 if (!this.controller.isRunning ()) {
                     return;
                 }
-                // The deltaTime argument is ignored. Each call adds one fixed step.
-                SlashBattleTime += Time.fixedDeltaTime;
+                // Each call adds the time it is given.
+                SlashBattleTime += deltaTime;
             }
 
             public bool CanUseItem(int itemID)
