@@ -24,6 +24,7 @@ public class MaskUIController
     private UIForm mMaskForm;
     private int SerialId =  -1;
     private CanvasGroup maskCanvasGroup;
+    private bool mOpening;
 
     private bool HasMask() => mMaskForm != null;
 
@@ -36,18 +37,24 @@ public class MaskUIController
             return;
         }
 
+        mOpening = false;
         SerialId = ne.UIForm.SerialId;
         mMaskForm = ne.UIForm;
         maskCanvasGroup = mMaskForm.gameObject.GetOrAddComponent<CanvasGroup>();
+        // A CloseMask made while the form was opening leaves it open but not blocking.
+        maskCanvasGroup.blocksRaycasts = IsHold;
     }
 
     public void ShowMask()
     {
+        IsHold = true;
         if (!HasMask())
         { 
-            // Opening is asynchronous. mMaskForm is set only in OnOpenSuccess.
-            IsHold = true;
-            GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(UINameConst.MaskUI), "msg",this);
+            // Opening is asynchronous. mMaskForm is set only in OnOpenSuccess, and a call made
+            // while it opens opens no second form.
+            if (!mOpening)
+                GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(UINameConst.MaskUI), "msg",this);
+            mOpening = true;
         }
         else
         {
@@ -58,10 +65,10 @@ public class MaskUIController
 
     public void CloseMask()
     {
-        // Does nothing if the mask form was never opened or no longer exists.
+        // While the mask form is not open (or still opening), only the hold is released.
+        IsHold = false;
         if (GameEntry.UI.HasUIForm(SerialId)&&mMaskForm != null)
         {
-            IsHold = false;
             maskCanvasGroup.blocksRaycasts = false;
         }
     }
