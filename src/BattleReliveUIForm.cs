@@ -98,9 +98,9 @@ public class BattleReliveUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
     {
         int time = DRParam.GetIntParam("Revive_Time");
         // Counts down only while Timing; in any other state it polls every frame, so pausing
-        // freezes the number. For example, a Revive_Time of 5 shows 5 down to 1, then ReliveFail
-        // runs about 5 s later.
-        while (time > 0)
+        // freezes the number, in the last second too. For example, a Revive_Time of 5 shows 5
+        // down to 1, then ReliveFail runs about 5 s later.
+        while (time > 0 || IsPause())
         {
             if (timeState == TimeStateEnum.Timing)
             {
