@@ -34,7 +34,9 @@ public class GameBattleItemView : MonoBehaviour
 			_Disposable = null;
 		}
 		ImageItemCDIcon.fillAmount = 1;
-		if(!isRead)
+		// An item without run state yet (its effect still flying) shows a full cooldown until the
+		// next Refresh.
+		if(!isRead && _ItemInfo.RemainCD != null)
 		{
 			// The cooldown subscription ends on disable or on the next Refresh, so rebinding never
 			// leaves two running.
@@ -89,8 +91,8 @@ public class GameBattleItemView : MonoBehaviour
 	{
 		_ItemID = itemID;
 		_DRItem = GameEntry.DataTable.GetDataTable<GameSlash.DRItems>().GetDataRow(_ItemID);
-		// Item info is fetched only for TimeType 3; other cooldown types keep whatever _ItemInfo
-		// held before.
+		// Item info is fetched only for TimeType 3; other types, and an item not found, have none.
+		_ItemInfo = default(ItemInfo);
 		if(_DRItem.TimeType == 3)
 		{
 			var item = BattleLogicUtility.GetIteminfo(_ItemID);
