@@ -237,9 +237,8 @@ public class BattleUITutorialController : MonoBehaviour
             }
             if (info.HasParam("handsOffsetX") && info.HasParam("handsOffsetY"))
             {
-                // The Y offset is multiplied by radio once, and both parts of the vector are then
-                // multiplied again, so X ends up scaled by radio squared and Y by radio.
-                var offset = new Vector2(info.GetFloatParam("handsOffsetX") * radio, info.GetFloatParam("handsOffsetY")) * radio;
+                // Both parts of the offset are scaled by radio once, as the text offsets are.
+                var offset = new Vector2(info.GetFloatParam("handsOffsetX"), info.GetFloatParam("handsOffsetY")) * radio;
                 UITutorialImage.transform.position = rtPosition + offset;
             }
             else
