@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GameFramework.Event;
 
 public class TutorialEventArgs : GameEventArgs
@@ -33,17 +34,16 @@ public class TutorialEventArgs : GameEventArgs
     }
     public int GetIntParam(string key)
     {
-        // Parsing uses the current culture, so a float such as "1.5" may fail in locales that use
-        // a comma.
-        return Int32.Parse(param[key]);
+        // Parsing ignores the device's culture: parameters are written with dotted decimals.
+        return Int32.Parse(param[key], CultureInfo.InvariantCulture);
     }
     public float GetFloatParam(string key)
     {
-        return Single.Parse(param[key]);
+        return Single.Parse(param[key], CultureInfo.InvariantCulture);
     }
     public double GetDoubleParam(string key)
     {
-        return Double.Parse(param[key]);
+        return Double.Parse(param[key], CultureInfo.InvariantCulture);
     }
     public bool GetBoolParam(string key)
     {
