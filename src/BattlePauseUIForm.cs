@@ -117,6 +117,11 @@ public class BattlePauseUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
         // visible.
         SetPausePanelActive(true);
         GameSlash.GameEntry.Event.Unsubscribe(Game.GameConfirmEventArgs.EventId,ConfirmMessage);
+        // OnOpen adds these listeners again.
+        tempSlider.onValueChanged.RemoveAllListeners();
+        tempSlice.onValueChanged.RemoveAllListeners();
+        tempSliceArea.onValueChanged.RemoveAllListeners();
+        tempInputField.onValueChanged.RemoveAllListeners();
     }
 
     //继续游戏

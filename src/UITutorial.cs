@@ -94,11 +94,11 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         float cx1 = v.x - (rect.sizeDelta.x* rect.pivot.x * radio) - 10 + offset.x;
         float cy1 = v.y - (rect.sizeDelta.y* rect.pivot.y * radio) - 10 + offset.y;
 
-        float cx2 = cx1 + rect.sizeDelta.x*  radio + 20 + offset.x;
-        float cy2 = cy1 + rect.sizeDelta.y * radio + 20 + offset.y;
+        float cx2 = cx1 + rect.sizeDelta.x*  radio + 20;
+        float cy2 = cy1 + rect.sizeDelta.y * radio + 20;
             
-        float xx = rect.sizeDelta.x*  radio + 20 + offset.x;
-        float yy = rect.sizeDelta.y * radio + 20 + offset.y;
+        float xx = rect.sizeDelta.x*  radio + 20;
+        float yy = rect.sizeDelta.y * radio + 20;
             
         Vector4 rectvector = new Vector4(cx1, cy1,cx2, cy2);
 

@@ -212,15 +212,13 @@ namespace GameSlash
             if (tweenerEffect != null)
                 tweenerEffect.Kill(true);
 
-            // Only a local variable holds this tween; tweenerEffect is never assigned here, so the
-            // Kill above does not stop it.
-            var tweener = DOTween.To(x => { BattleUISliderPercentEffect.value = x; }, BattleUISliderPercentEffect.value, Battle.GameBattleSlicePercent.Value, 0.5f)
+            tweenerEffect = DOTween.To(x => { BattleUISliderPercentEffect.value = x; }, BattleUISliderPercentEffect.value, Battle.GameBattleSlicePercent.Value, 0.5f)
                 .SetUpdate(true)
                 .SetAutoKill()
                 .SetEase(Ease.OutQuad);
 
             if (callback != null)
-                tweener.OnComplete(callback);
+                tweenerEffect.OnComplete(callback);
         }
 
         private void RefreshItemUI()

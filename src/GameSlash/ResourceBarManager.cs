@@ -42,6 +42,7 @@ namespace GameSlash
         }
 
         private ResourceBarUIForm mResourcebarUI;
+        private ResourceBarData mOpeningData;
 
         public static ResourceBarManager Instance
         {
@@ -58,11 +59,13 @@ namespace GameSlash
 
         public void ShowResourceBar(ResourceBarData data)
         {
-            // The first call opens the form, which applies data in its OnInit. Later calls reuse
-            // the same form.
+            // The first call opens the form, which applies data in its OnInit. Calls made while it
+            // opens only replace the data it shows once open; later calls reuse the same form.
             if (mResourcebarUI == null)
             {
-                GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(UINameConst.ResourceBarUI),"resourceBar",data);
+                if (mOpeningData == null)
+                    GameEntry.UI.OpenUIForm(Utility.Asset.GetUIFormAsset(UINameConst.ResourceBarUI),"resourceBar",data);
+                mOpeningData = data;
             }else
             {
                 mResourcebarUI.ShowResourcebar(data);
@@ -97,6 +100,9 @@ namespace GameSlash
 
             // The opened form's logic must be a ResourceBarUIForm, or this cast throws.
             mResourcebarUI = (ResourceBarUIForm)ne.UIForm.Logic;
+            if (mOpeningData != res)
+                mResourcebarUI.ShowResourcebar(mOpeningData);
+            mOpeningData = null;
         }
         
     }
