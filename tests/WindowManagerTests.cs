@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Game.GameFramework.Extensions.UI;
 using GameSlash;
@@ -94,6 +95,28 @@ namespace Tests
             finally
             {
                 AssetLoader.Root = root;
+            }
+        }
+
+        [Fact]
+        public void TheMaskClosedWhileItOpensBlocksNothingAndShowingItAgainHoldsIt()
+        {
+            using (var game = new GameSession())
+            {
+                // The controller as the game's first use makes it, listening to this session's events.
+                var mask = MaskUIController.Instance = (MaskUIController)Activator.CreateInstance(typeof(MaskUIController), true);
+                mask.ShowMask();
+                mask.ShowMask();
+                mask.CloseMask();
+                game.Run("wait 0.1");
+                var form = Engine.SceneRoots.SelectMany(root => root.GetComponentsInChildren<MaskUIForm>()).Single();
+                Assert.False(mask.IsHold);
+                Assert.False(form.GetComponent<CanvasGroup>().blocksRaycasts);
+
+                mask.ShowMask();
+                Assert.True(mask.IsHold);
+                Assert.True(form.GetComponent<CanvasGroup>().blocksRaycasts);
+                mask.CloseMask();
             }
         }
 
