@@ -433,6 +433,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ACooldownItemTappedWhileAnotherFliesWaitsInItsSlotAtFullCooldownThenCountsDown()
+        {
+            using (var game = new GameSession(() => SavePassed()))
+            {
+                game.EnterLevel(2);
+                game.Run("click Start", "wait 0.2");
+                GameEntry.Event.Fire(game, new BattleReleaseItemEvent(3));
+                game.Run("wait 0.4");
+                GameEntry.Event.Fire(game, new BattleReleaseItemEvent(5));
+                // The power blade has landed in the first slot; the hourglass still flies to the second.
+                game.Run("wait 1.6");
+                var slots = Open<GameBattleUIForm>().ViewItems;
+                Assert.True(slots[1].gameObject.activeSelf);
+                Assert.Equal(1f, slots[1].ImageItemCDIcon.fillAmount);
+
+                game.Run("wait 1");
+                Assert.InRange(slots[1].ImageItemCDIcon.fillAmount, 0.5f, 0.99f);
+                Assert.DoesNotContain("Exception", game.Output);
+            }
+        }
+
+        [Fact]
         public void ACoinDropTappedShowsItsCoins()
         {
             using (var game = new GameSession(() => SavePassed()))
