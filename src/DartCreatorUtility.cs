@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using static GameSlash.Logic;
 using UnityEngine;
 using GameSlash.GameBattleXmlData;
@@ -85,8 +86,8 @@ public static class DartCreatorUtility
                 for(int i = 0; i < paths.Length; i++)
                 {
                     string[] singlePointStr = paths[i].Split(',');
-                    float x = float.Parse(singlePointStr[0]);
-                    float y = float.Parse(singlePointStr[1]);
+                    float x = float.Parse(singlePointStr[0], CultureInfo.InvariantCulture);
+                    float y = float.Parse(singlePointStr[1], CultureInfo.InvariantCulture);
                     path.Add(new Vector2(x, y));
                 }
                 // Free movement is switched off so only PathMove drives the dart, starting from

@@ -58,14 +58,14 @@ public class PathMoveSystem : IInitializeSystem, IExecuteSystem
                 {
                     if (pathInfo.Status == MoveFromToStatus.From)
                     {
-                        // Reversing changes the target index by one. At the ends of the path this
-                        // can step outside the list.
-                        entitiy.pathMove.CurrTargetPathIndex--;
+                        // Reversing changes the target index by one, kept inside the list at the
+                        // ends of the path.
+                        entitiy.pathMove.CurrTargetPathIndex = Mathf.Max(entitiy.pathMove.CurrTargetPathIndex - 1, 0);
                         entitiy.pathMove.Status = MoveFromToStatus.To;
                     }
                     else
                     {
-                        entitiy.pathMove.CurrTargetPathIndex++;
+                        entitiy.pathMove.CurrTargetPathIndex = Mathf.Min(entitiy.pathMove.CurrTargetPathIndex + 1, path.Count - 1);
                         entitiy.pathMove.Status = MoveFromToStatus.From;
                     }
 
