@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Entitas;
 using GameSlash;
 using iSlash;
@@ -108,7 +109,7 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
         }
         else if (itemInfo.ID == 5)
         {
-            SlowDown(float.Parse(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed")));
+            SlowDown(float.Parse(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed"), CultureInfo.InvariantCulture));
         }
         else if (itemInfo.ID == 1)
         {
@@ -161,14 +162,14 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
         ItemInfo itemInfo = entity.itemInfo.Info;
         if (itemInfo.ID == 5)
         {
-            // The grey screen effect is switched off during the last second, but SlowDown below
-            // turns it back on each frame.
+            // The grey screen effect is switched off during the last second; only the time speed
+            // is set again each frame, so nothing turns the effect back on.
             if (remainTime <= 1f)
             {
                 MainController.ChangeSlowEffect(false);
             }
 
-            SlowDown(float.Parse(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed")));
+            _timeService.SetTimeSpeed(float.Parse(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed"), CultureInfo.InvariantCulture));
         }
     }
 
