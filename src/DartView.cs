@@ -138,11 +138,10 @@ public class DartView : MonoBehaviour, IView, IGamePositionListener,
         // Atan2 never returns beyond ±180, so only the 90..180 and -180..-90 ranges, meaning
         // moving left, take the flip branch.
         if (angle > 90f && angle <= 270 || angle >= -270f && angle < -90f) {
-            // Flips the current Y scale on every left-moving velocity event, so consecutive
-            // left-moving updates alternate the flip.
-            transform.SetLocalScaleY(-transform.localScale.y);
+            // Y scale is negative while moving left and positive otherwise, whatever it was.
+            transform.SetLocalScaleY(-Mathf.Abs(transform.localScale.y));
         } else {
-            transform.SetLocalScaleY(transform.localScale.y);
+            transform.SetLocalScaleY(Mathf.Abs(transform.localScale.y));
         }
     }
 

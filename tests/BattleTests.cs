@@ -158,6 +158,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ADartIsDrawnUpsideDownExactlyWhileItMovesLeft()
+        {
+            using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
+            {
+                // Level 2's dart bounces round its box from 45 degrees: up-left and down-left runs follow each other.
+                game.EnterLevel(2);
+                game.Run("click Start");
+                GameEntity dart = Darts().Single();
+                Transform view = Engine.SceneRoots.SelectMany(root => root.GetComponentsInChildren<DartView>()).Single().transform;
+                for (int i = 0; i < 80; i++)
+                {
+                    game.Run("wait 0.1");
+                    Assert.Equal(dart.velocity.Value.x < 0, view.localScale.y < 0);
+                }
+            }
+        }
+
+        [Fact]
         public void ADragonsChildrenFollowItWithinTheirDistance()
         {
             using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
