@@ -48,6 +48,8 @@ public class Shake : MonoBehaviour {
       return;
     }
     transform.position = defaultPos;
+    curMagnitude = 0f;
+    curTime = 0f;
     isShaking = false;
     enabled = false;
   }
@@ -91,10 +93,8 @@ public class Shake : MonoBehaviour {
           }
         }
 
-        // The offset is absolute, not added to defaultPos, so x and y shake around the world
-        // origin.
-        pos = Random.insideUnitCircle * curMagnitude;
-        pos.z = defaultPos.z;
+        // The offset is added to defaultPos, so x and y shake around the resting position.
+        pos = defaultPos + (Vector3)(Random.insideUnitCircle * curMagnitude);
 
         transform.position = pos;
       }

@@ -315,6 +315,33 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void TheCameraShakesAroundWhereItRestsAndAShakeAfterAResetHasItsOwnStrengthAndTime()
+        {
+            Engine.Reset();
+            var camera = new GameObject("Camera");
+            Vector3 rest = new Vector3(2, 3, -10);
+            camera.transform.position = rest;
+            Shake shake = camera.AddComponent<Shake>();
+            shake.StartShake(1f, 1f);
+            for (int i = 0; i < 6; i++)
+            {
+                Engine.Frame();
+                Assert.True(Vector3.Distance(rest, camera.transform.position) <= 1f);
+            }
+
+            shake.Reset();
+            Assert.Equal(rest, camera.transform.position);
+            shake.StartShake(0.1f, 0.2f);
+            for (int i = 0; i < 6; i++)
+            {
+                Engine.Frame();
+                Assert.True(Vector3.Distance(rest, camera.transform.position) <= 0.1f);
+            }
+            Engine.Run(0.3f);
+            Assert.Equal(rest, camera.transform.position);
+        }
+
         // What a cut must spare.
 
         [Fact]
