@@ -335,9 +335,12 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
             // in.
             if (_tmpSliceReward.Contains(gameEntity) || SlashMath.PointInPolygon(gameEntity.position.Position, removeShapes)) {
                 int id = _gameService.CreateBonus(gameEntity.rewardInfo.ItemID);
+                if (!gameEntity.hasDestroyed) {
+                    gameEntity.AddDestroyed(DestroyType.BombDestroy);
+                }
                 //放入背包中了，不需要再做什么了
                 if (id == -1) {
-                    return;
+                    continue;
                 }
 
                 float slicePower = SlicePower();
@@ -347,10 +350,6 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
                 Observable.Interval(TimeSpan.FromMilliseconds(600), Scheduler.MainThreadIgnoreTimeScale)
                     .Take(1)
                     .Subscribe(_ => { ShowRewardEntity(id, point1T, point2T, removeShapes, itemInitPosition, slicePower); });
-                
-                if (!gameEntity.hasDestroyed) {
-                    gameEntity.AddDestroyed(DestroyType.BombDestroy);
-                }
             }
         }
     }
