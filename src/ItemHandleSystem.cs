@@ -204,7 +204,7 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
         else
         {
             // Repeated shield pickups stack their counts on the single shield entity.
-            _contexts.gameInfo.itemShield.Count += num;
+            _contexts.gameInfo.itemShieldEntity.ReplaceItemShield(true, _contexts.gameInfo.itemShield.Count + num);
         }
     }
 
