@@ -38,8 +38,8 @@ public class RemoveEntityView : MonoBehaviour {
 
     var go = (GameObject) GameBattleResource.BattleResource.GetAsset("P_MoveEffect");
     var obj = Instantiate(go);
-    obj.transform.localPosition = gameObject.transform.localPosition;
-    // The parent is set after localPosition, so the value given is kept as the world position when
+    obj.transform.position = gameObject.transform.position;
+    // The parent is set after the position, so the piece's world position is kept when
     // reparenting.
     obj.transform.parent = gameObject.transform.parent;
 

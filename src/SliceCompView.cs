@@ -36,9 +36,9 @@ public class SliceCompView
 			{
 				rigidbody2D.isKinematic = false;
 				rigidbody2D.gravityScale = 1f;
-				Vector3 center = gameObject.GetComponent<MeshFilter>().mesh.bounds.center;
+				Vector3 center = gameObject.transform.TransformPoint(gameObject.GetComponent<MeshFilter>().mesh.bounds.center);
 				Vector2 position2 = new Vector2(center.x, center.y);
-				// Pushes to the right at the mesh bounds center.
+				// Pushes to the right at the mesh bounds center, in world space.
 				rigidbody2D.AddForceAtPosition(new Vector2(5f, 0f), position2);
 			}
 			// Pieces remove themselves three seconds later.
@@ -70,7 +70,7 @@ public class SliceCompView
 			{
 				rigidbody2D.isKinematic = false;
 				rigidbody2D.gravityScale = 1f;
-				Vector3 center = gameObject.GetComponent<MeshFilter>().mesh.bounds.center;
+				Vector3 center = gameObject.transform.TransformPoint(gameObject.GetComponent<MeshFilter>().mesh.bounds.center);
 				Vector2 position = new Vector2(center.x, center.y);
 				// Much larger push than the linear cut; the source behaviours are not stripped
 				// from the pieces here.
