@@ -159,8 +159,8 @@ public class BonusView : AbstractView
 			if (info.type == TutorialType.DROPITEM && info.HasParam("itemID") && info.GetStringParam("itemID") == e.itemBonus.TableID.ToString())
 			{
 				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add("worldx", base.transform.position.x.ToString());
-				dictionary.Add("worldy", base.transform.position.y.ToString());
+				dictionary.Add("worldx", base.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture));
+				dictionary.Add("worldy", base.transform.position.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
 				Services.Singleton.GameService.SendTutorialEvent(TutorialOperation.SHOWITEM, dictionary);
 			}
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GameSlash;
@@ -75,9 +76,15 @@ namespace Tests
             using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
             {
                 game.EnterLevel(6);
+                // On a phone that writes decimals with a comma, the mask's hole still lies over the dropped item.
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 game.Run("click Start", "wait 1", "swipe -5 2.5 5 2.5", "wait 1");
+                CultureInfo.CurrentCulture = culture;
                 Assert.Equal(2, Game.tutorial.TutorialIndex);
                 Assert.NotNull(TutorialNode("UIMask/Hand"));
+                var item = Engine.SceneRoots.SelectMany(go => go.GetComponentsInChildren<BonusView>()).Single();
+                Assert.False(TutorialNode("UIMask").GetComponent<UITutorial>().IsRaycastLocationValid(Camera.main.WorldToScreenPoint(item.transform.position), Camera.main));
                 Assert.Equal(BattleState.Battle_Pause, Contexts.sharedInstance.gameInfo.stateInfo.State);
 
                 // A tap away from the item does not pick it up.
