@@ -269,49 +269,41 @@ namespace Tests
         [Fact]
         public void APathDartReadsItsPathOnACommaLocaleAndTurnsBackFromACutEdgeAtItsEnd()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            using (new CommaDecimals())
+            using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
             {
-                using (var game = new GameSession(() => GameSession.SaveTutorialsDone(1)))
-                {
-                    game.EnterLevel(20);
-                    game.Run("click Start");
-                    GameEntity dart = Darts().Single();
-                    Assert.Equal(new[] { new Vector2(-1.8f, -1.5f), new Vector2(1.8f, -1.5f) }, dart.pathMove.Path);
+                game.EnterLevel(20);
+                game.Run("click Start");
+                GameEntity dart = Darts().Single();
+                Assert.Equal(new[] { new Vector2(-1.8f, -1.5f), new Vector2(1.8f, -1.5f) }, dart.pathMove.Path);
 
-                    // A finger in along the line x - y = 3.65, round the dart's end (1.8, -1.5), held inside by the
-                    // bottom edge; it leaves as the dart reaches that end (the game reads it a frame later, as the
-                    // dart turns back there), so the new edge passes 0.25 from it.
-                    void Finger(float x, float y)
-                    {
-                        Input.SetPointer(true, Camera.main.WorldToScreenPoint(new Vector3(x, y)));
-                        Engine.Frame();
-                    }
-                    Finger(3.3f, -0.35f);
-                    Finger(2.9f, -0.75f);
-                    Finger(2.4f, -1.8f);
-                    Finger(1.5f, -2.6f);
-                    Finger(0.85f, -2.8f);
-                    while (dart.position.Position != dart.pathMove.Path[1])
-                    {
-                        Finger(0.85f, -2.8f);
-                    }
-                    float area = GameSession.ShapeArea();
-                    Finger(0.35f, -3.3f);
-                    Finger(0.35f, -3.3f);
-                    Input.SetPointer(false, Camera.main.WorldToScreenPoint(new Vector3(0.35f, -3.3f)));
-                    game.Run("wait 1");
-                    Assert.True(GameSession.ShapeArea() < area);
-                    Assert.DoesNotContain("Exception", game.Output);
-                    Assert.Equal(BattleState.Battle_Running, State());
-                    Assert.Equal(MoveFromToStatus.To, dart.pathMove.Status);
-                    Assert.True(dart.position.Position.x < 0);
+                // A finger in along the line x - y = 3.65, round the dart's end (1.8, -1.5), held inside by the
+                // bottom edge; it leaves as the dart reaches that end (the game reads it a frame later, as the
+                // dart turns back there), so the new edge passes 0.25 from it.
+                void Finger(float x, float y)
+                {
+                    Input.SetPointer(true, Camera.main.WorldToScreenPoint(new Vector3(x, y)));
+                    Engine.Frame();
                 }
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
+                Finger(3.3f, -0.35f);
+                Finger(2.9f, -0.75f);
+                Finger(2.4f, -1.8f);
+                Finger(1.5f, -2.6f);
+                Finger(0.85f, -2.8f);
+                while (dart.position.Position != dart.pathMove.Path[1])
+                {
+                    Finger(0.85f, -2.8f);
+                }
+                float area = GameSession.ShapeArea();
+                Finger(0.35f, -3.3f);
+                Finger(0.35f, -3.3f);
+                Input.SetPointer(false, Camera.main.WorldToScreenPoint(new Vector3(0.35f, -3.3f)));
+                game.Run("wait 1");
+                Assert.True(GameSession.ShapeArea() < area);
+                Assert.DoesNotContain("Exception", game.Output);
+                Assert.Equal(BattleState.Battle_Running, State());
+                Assert.Equal(MoveFromToStatus.To, dart.pathMove.Status);
+                Assert.True(dart.position.Position.x < 0);
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using GameSlash;
@@ -101,19 +100,11 @@ namespace Tests
         [Fact]
         public void ALevelsDartsReadTheirPositionsAlikeOnADeviceWithDecimalCommas()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
             using (new GameSession())
+            using (new CommaDecimals())
             {
-                try
-                {
-                    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                    levelDartData dart = Assert.Single(Logic.Sharpes.GetDartDatas(new[] { "2,1.5,-2.25" }));
-                    Assert.Equal(new Vector2(1.5f, -2.25f), dart.DartPosition);
-                }
-                finally
-                {
-                    CultureInfo.CurrentCulture = culture;
-                }
+                levelDartData dart = Assert.Single(Logic.Sharpes.GetDartDatas(new[] { "2,1.5,-2.25" }));
+                Assert.Equal(new Vector2(1.5f, -2.25f), dart.DartPosition);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using GameSlash;
 using UnityEngine;
@@ -59,6 +60,22 @@ namespace Tests
         public void Dispose()
         {
             Console.SetOut(m_Console);
+        }
+    }
+
+    /// <summary>A phone that writes decimals with a comma, until disposed.</summary>
+    public sealed class CommaDecimals : IDisposable
+    {
+        private readonly CultureInfo m_Culture = CultureInfo.CurrentCulture;
+
+        public CommaDecimals()
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        }
+
+        public void Dispose()
+        {
+            CultureInfo.CurrentCulture = m_Culture;
         }
     }
 }

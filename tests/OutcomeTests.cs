@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GameSlash;
 using UnityEngine;
@@ -415,39 +414,31 @@ namespace Tests
         [Fact]
         public void SlowTimeHalvesTheBattlesSpeedForItsTimeOnACommaLocaleAndItsGreyEdgesGoAfterAPauseInItsLastSecond()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            using (new CommaDecimals())
+            using (var game = new GameSession(() => SavePassed()))
             {
-                using (var game = new GameSession(() => SavePassed()))
-                {
-                    game.EnterLevel(2);
-                    game.Run("click Start", "wait 0.2");
-                    Release(game, 5);
-                    Assert.Equal(0.5f, Services.Singleton.TimeService.GetTimeSpeed());
-                    GameObject edges = Open<CreateBackGroundEffect>()._BackgroundItemSlow.gameObject;
-                    Assert.True(edges.activeSelf);
-                    Vector2 from = Darts()[0].position.Position;
-                    game.Run("wait 0.25");
-                    float slow = Vector2.Distance(from, Darts()[0].position.Position);
+                game.EnterLevel(2);
+                game.Run("click Start", "wait 0.2");
+                Release(game, 5);
+                Assert.Equal(0.5f, Services.Singleton.TimeService.GetTimeSpeed());
+                GameObject edges = Open<CreateBackGroundEffect>()._BackgroundItemSlow.gameObject;
+                Assert.True(edges.activeSelf);
+                Vector2 from = Darts()[0].position.Position;
+                game.Run("wait 0.25");
+                float slow = Vector2.Distance(from, Darts()[0].position.Position);
 
-                    // Paused with two frames of its 8 s left, the grey edges fading since its last second began: they
-                    // are gone by the end of the pause, and the frame it still runs after it must not bring them back.
-                    while (BattleLogicUtility.GetIteminfo(5).Value.RemainCD.Value * 8 > 2.5f / 60)
-                    {
-                        Engine.Frame();
-                    }
-                    game.Run("click Pause", "wait 2", "click Resume", "wait 1");
-                    Assert.Equal(1f, Services.Singleton.TimeService.GetTimeSpeed());
-                    Assert.False(edges.activeSelf);
-                    from = Darts()[0].position.Position;
-                    game.Run("wait 0.25");
-                    Assert.Equal(slow * 2, Vector2.Distance(from, Darts()[0].position.Position), 1);
+                // Paused with two frames of its 8 s left, the grey edges fading since its last second began: they
+                // are gone by the end of the pause, and the frame it still runs after it must not bring them back.
+                while (BattleLogicUtility.GetIteminfo(5).Value.RemainCD.Value * 8 > 2.5f / 60)
+                {
+                    Engine.Frame();
                 }
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
+                game.Run("click Pause", "wait 2", "click Resume", "wait 1");
+                Assert.Equal(1f, Services.Singleton.TimeService.GetTimeSpeed());
+                Assert.False(edges.activeSelf);
+                from = Darts()[0].position.Position;
+                game.Run("wait 0.25");
+                Assert.Equal(slow * 2, Vector2.Distance(from, Darts()[0].position.Position), 1);
             }
         }
 

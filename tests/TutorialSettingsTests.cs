@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using GameSlash;
@@ -77,10 +76,10 @@ namespace Tests
             {
                 game.EnterLevel(6);
                 // On a phone that writes decimals with a comma, the mask's hole still lies over the dropped item.
-                CultureInfo culture = CultureInfo.CurrentCulture;
-                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                game.Run("click Start", "wait 1", "swipe -5 2.5 5 2.5", "wait 1");
-                CultureInfo.CurrentCulture = culture;
+                using (new CommaDecimals())
+                {
+                    game.Run("click Start", "wait 1", "swipe -5 2.5 5 2.5", "wait 1");
+                }
                 Assert.Equal(2, Game.tutorial.TutorialIndex);
                 Assert.NotNull(TutorialNode("UIMask/Hand"));
                 var item = Engine.SceneRoots.SelectMany(go => go.GetComponentsInChildren<BonusView>()).Single();
