@@ -78,84 +78,84 @@ public class BonusView : AbstractView
 		endPoint.x = itemBonus.Point2.x;
 		endPoint.y = itemBonus.Point2.y;
 		float distance = IntersectionPoint.Distance(beginPoint, endPoint);
-		float num = Mathf.Abs(beginPoint.x - endPoint.x);
+		float absDeltaX = Mathf.Abs(beginPoint.x - endPoint.x);
 		// Angle of the cut line measured from vertical, in radians; a cut with zero length makes
 		// distance zero and this NaN.
-		float num2 = 1.57079637f - Mathf.Acos(num / distance);
+		float angleOffset = 1.57079637f - Mathf.Acos(absDeltaX / distance);
 		// Folds the angle into 0 to pi by comparing the signs of the x and y deltas, so the
 		// direction the cut was drawn does not change the result.
-		float num3 = Mathf.Sign(endPoint.x - beginPoint.x) != Mathf.Sign(endPoint.y - beginPoint.y) ? num2 : 3.14159274f - num2;
-		float num4 = 1f;
+		float cutAngle = Mathf.Sign(endPoint.x - beginPoint.x) != Mathf.Sign(endPoint.y - beginPoint.y) ? angleOffset : 3.14159274f - angleOffset;
+		float side = 1f;
 		// A vertical cut has no slope, so the side stays at 1 and the item is treated as being
 		// above the line.
 		if (beginPoint.x != endPoint.x)
 		{
-			float num5 = (endPoint.y - beginPoint.y) / (endPoint.x - beginPoint.x);
-			float num6 = endPoint.y - num5 * endPoint.x;
+			float slope = (endPoint.y - beginPoint.y) / (endPoint.x - beginPoint.x);
+			float intercept = endPoint.y - slope * endPoint.x;
 			Vector2 shapeCenter = SlashMath.GetShapeCenter(itemBonus.shapePoints);
-			float num7 = num5 * shapeCenter.x + num6;
+			float lineY = slope * shapeCenter.x + intercept;
 			// Positive when the shape center lies on or above the cut line, negative when below.
-			num4 = ((!(shapeCenter.y >= num7)) ? (-1f) : 1f);
+			side = ((!(shapeCenter.y >= lineY)) ? (-1f) : 1f);
 		}
 		float slicePower = itemBonus.slicePower;
 		// Degrees, used only to pick the branch below; for example pi/4 gives 45, which falls in
 		// the 30 to 80 band.
-		float num8 = num3 * 57.29578f;
-		Vector3 vector = new Vector3();
-		if (num4 > 0f)
+		float cutDegrees = cutAngle * 57.29578f;
+		Vector3 direction = new Vector3();
+		if (side > 0f)
 		{
-			float num9 = num4;
+			float num9 = side;
 			Vector3 vector2 = sliceForceMin;
-			vector.x = Mathf.Clamp(num9 * (vector2.x + Mathf.Cos(num3) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
-			vector.y = sliceForceMin.y + Mathf.Sin(num3) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
-			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z);
+			direction.x = Mathf.Clamp(num9 * (vector2.x + Mathf.Cos(cutAngle) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
+			direction.y = sliceForceMin.y + Mathf.Sin(cutAngle) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
+			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z);
 		}
-		else if (num8 < 30f || num8 > 150f)
+		else if (cutDegrees < 30f || cutDegrees > 150f)
 		{
-			vector.x = Mathf.Clamp(num4 * (sliceForceMin.x + Mathf.Cos(num3) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
-			vector.y = sliceForceMin.y + Mathf.Sin(num3) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
-			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
+			direction.x = Mathf.Clamp(side * (sliceForceMin.x + Mathf.Cos(cutAngle) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
+			direction.y = sliceForceMin.y + Mathf.Sin(cutAngle) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
+			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
 		}
-		else if (num8 < 80f || num8 > 100f)
+		else if (cutDegrees < 80f || cutDegrees > 100f)
 		{
 			// Rotates the angle a quarter turn toward horizontal, for example 60 degrees becomes
 			// 150 and 120 becomes 30, to push the item sideways.
-			float num10 = ((!(num8 >= 90f)) ? ((num8 + 90f) * ((float)Math.PI / 180f)) : ((num8 - 90f) * ((float)Math.PI / 180f)));
-			vector.x = Mathf.Clamp(sliceForceMin.x + Mathf.Cos(num10) * (sliceForceMax.x - sliceForceMin.x), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower * 1.5f;
-			vector.y = sliceForceMin.y + Mathf.Sin(num10) * sliceForceMax.y * slicePower;
-			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
+			float turnedAngle = ((!(cutDegrees >= 90f)) ? ((cutDegrees + 90f) * ((float)Math.PI / 180f)) : ((cutDegrees - 90f) * ((float)Math.PI / 180f)));
+			direction.x = Mathf.Clamp(sliceForceMin.x + Mathf.Cos(turnedAngle) * (sliceForceMax.x - sliceForceMin.x), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower * 1.5f;
+			direction.y = sliceForceMin.y + Mathf.Sin(turnedAngle) * sliceForceMax.y * slicePower;
+			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
 		}
 		else
 		{
-			vector.y = (sliceForceMin.y + Mathf.Sin(num3) * sliceForceMax.y * slicePower) * 0.5f;
-			vector.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
+			direction.y = (sliceForceMin.y + Mathf.Sin(cutAngle) * sliceForceMax.y * slicePower) * 0.5f;
+			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
 			if (beginPoint.x > endPoint.x)
 			{
-				vector.x = 0f - vector.x;
+				direction.x = 0f - direction.x;
 			}
 		}
 		// Only the direction is kept; slicePower and the branch scaling affect only that
 		// direction, not the size of the launch.
-		vector.Normalize();
+		direction.Normalize();
 		// The Vector2Const sentinel means no explicit spawn point, so the item starts at the
 		// midpoint of the cut.
-		Vector3 vector2_ = ((!(itemBonus.InitPosition == BattleConst.Vector2Const)) ? itemBonus.InitPosition : new Vector3((beginPoint.x + endPoint.x) * 0.5f, (beginPoint.y + endPoint.y) * 0.5f, -4f));
-		float num11 = _Camera.orthographicSize * 2f;
+		Vector3 spawnPosition = ((!(itemBonus.InitPosition == BattleConst.Vector2Const)) ? itemBonus.InitPosition : new Vector3((beginPoint.x + endPoint.x) * 0.5f, (beginPoint.y + endPoint.y) * 0.5f, -4f));
+		float viewHeight = _Camera.orthographicSize * 2f;
 		// 0 at the top edge of an orthographic view centred on 0 and 1 at the bottom, so items
 		// spawned lower get a stronger upward impulse.
-		float num12 = 1f - (num11 * 0.5f + vector2_.y) / num11;
-		float num13 = (bonusGenerateForceMax.y - bonusGenerateForceMin.y) * num12 + bonusGenerateForceMin.y;
-		Vector3 force = new Vector3(vector.x * UnityEngine.Random.Range(bonusGenerateForceMin.x, bonusGenerateForceMax.x), num13, UnityEngine.Random.Range(bonusGenerateForceMin.z, bonusGenerateForceMax.z));
-		base.transform.position = vector2_;
+		float fromTop = 1f - (viewHeight * 0.5f + spawnPosition.y) / viewHeight;
+		float forceY = (bonusGenerateForceMax.y - bonusGenerateForceMin.y) * fromTop + bonusGenerateForceMin.y;
+		Vector3 force = new Vector3(direction.x * UnityEngine.Random.Range(bonusGenerateForceMin.x, bonusGenerateForceMax.x), forceY, UnityEngine.Random.Range(bonusGenerateForceMin.z, bonusGenerateForceMax.z));
+		base.transform.position = spawnPosition;
 		base.transform.SetPositionZ(-3f);
 		base.transform.localScale = new Vector3(0.3f, 0.3f);
 		base.transform.DOScale(new Vector3(1f, 1f), 0.5f).SetUpdate(true).SetAutoKill(true);
-		GameContext sharedInstance = Contexts.sharedInstance.game;
+		GameContext gameContext = Contexts.sharedInstance.game;
 		// During a tutorial no impulse is applied and the item stays where it spawned so the
 		// tutorial can point at it.
-		if (sharedInstance.hasTutorial)
+		if (gameContext.hasTutorial)
 		{
-			TutorialInfo info = sharedInstance.tutorial.GetInfo();
+			TutorialInfo info = gameContext.tutorial.GetInfo();
 			if (info.type == TutorialType.DROPITEM && info.HasParam("itemID") && info.GetStringParam("itemID") == e.itemBonus.TableID.ToString())
 			{
 				Dictionary<string, string> dictionary = new Dictionary<string, string>();
@@ -176,11 +176,11 @@ public class BonusView : AbstractView
 	/// </summary>
 	public bool IsInView()
 	{
-		Transform transform = _Camera.transform;
-		Vector2 vector = _Camera.WorldToViewportPoint(base.transform.position);
-		Vector3 normalized = (base.transform.position - transform.position).normalized;
-		float num = Vector3.Dot(transform.forward, normalized);
-		if (num > 0f && vector.x >= 0f && vector.x <= 1f && vector.y >= 0f && vector.y <= 1f)
+		Transform cameraTransform = _Camera.transform;
+		Vector2 viewportPoint = _Camera.WorldToViewportPoint(base.transform.position);
+		Vector3 toItem = (base.transform.position - cameraTransform.position).normalized;
+		float facing = Vector3.Dot(cameraTransform.forward, toItem);
+		if (facing > 0f && viewportPoint.x >= 0f && viewportPoint.x <= 1f && viewportPoint.y >= 0f && viewportPoint.y <= 1f)
 		{
 			return true;
 		}
