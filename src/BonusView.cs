@@ -81,10 +81,10 @@ public class BonusView : AbstractView
 		float absDeltaX = Mathf.Abs(beginPoint.x - endPoint.x);
 		// Angle of the cut line measured from vertical, in radians; a cut with zero length makes
 		// distance zero and this NaN.
-		float angleOffset = 1.57079637f - Mathf.Acos(absDeltaX / distance);
+		float angleOffset = Mathf.PI / 2f - Mathf.Acos(absDeltaX / distance);
 		// Folds the angle into 0 to pi by comparing the signs of the x and y deltas, so the
 		// direction the cut was drawn does not change the result.
-		float cutAngle = Mathf.Sign(endPoint.x - beginPoint.x) != Mathf.Sign(endPoint.y - beginPoint.y) ? angleOffset : 3.14159274f - angleOffset;
+		float cutAngle = Mathf.Sign(endPoint.x - beginPoint.x) != Mathf.Sign(endPoint.y - beginPoint.y) ? angleOffset : Mathf.PI - angleOffset;
 		float side = 1f;
 		// A vertical cut has no slope, so the side stays at 1 and the item is treated as being
 		// above the line.
@@ -120,7 +120,7 @@ public class BonusView : AbstractView
 		{
 			// Rotates the angle a quarter turn toward horizontal, for example 60 degrees becomes
 			// 150 and 120 becomes 30, to push the item sideways.
-			float turnedAngle = ((!(cutDegrees >= 90f)) ? ((cutDegrees + 90f) * ((float)Math.PI / 180f)) : ((cutDegrees - 90f) * ((float)Math.PI / 180f)));
+			float turnedAngle = ((!(cutDegrees >= 90f)) ? ((cutDegrees + 90f) * Mathf.Deg2Rad) : ((cutDegrees - 90f) * Mathf.Deg2Rad));
 			direction.x = Mathf.Clamp(sliceForceMin.x + Mathf.Cos(turnedAngle) * (sliceForceMax.x - sliceForceMin.x), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower * 1.5f;
 			direction.y = sliceForceMin.y + Mathf.Sin(turnedAngle) * sliceForceMax.y * slicePower;
 			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
