@@ -95,7 +95,7 @@ public class BonusView : AbstractView
 			Vector2 shapeCenter = SlashMath.GetShapeCenter(itemBonus.shapePoints);
 			float lineY = slope * shapeCenter.x + intercept;
 			// Positive when the shape center lies on or above the cut line, negative when below.
-			side = ((!(shapeCenter.y >= lineY)) ? (-1f) : 1f);
+			side = shapeCenter.y >= lineY ? 1f : -1f;
 		}
 		float slicePower = itemBonus.slicePower;
 		// Degrees, used only to pick the branch below; for example pi/4 gives 45, which falls in
@@ -104,9 +104,7 @@ public class BonusView : AbstractView
 		Vector3 direction = new Vector3();
 		if (side > 0f)
 		{
-			float num9 = side;
-			Vector3 vector2 = sliceForceMin;
-			direction.x = Mathf.Clamp(num9 * (vector2.x + Mathf.Cos(cutAngle) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
+			direction.x = Mathf.Clamp(side * (sliceForceMin.x + Mathf.Cos(cutAngle) * (sliceForceMax.x - sliceForceMin.x)), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower;
 			direction.y = sliceForceMin.y + Mathf.Sin(cutAngle) * (sliceForceMax.y - sliceForceMin.y) * slicePower;
 			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z);
 		}
@@ -120,7 +118,7 @@ public class BonusView : AbstractView
 		{
 			// Rotates the angle a quarter turn toward horizontal, for example 60 degrees becomes
 			// 150 and 120 becomes 30, to push the item sideways.
-			float turnedAngle = ((!(cutDegrees >= 90f)) ? ((cutDegrees + 90f) * Mathf.Deg2Rad) : ((cutDegrees - 90f) * Mathf.Deg2Rad));
+			float turnedAngle = cutDegrees >= 90f ? (cutDegrees - 90f) * Mathf.Deg2Rad : (cutDegrees + 90f) * Mathf.Deg2Rad;
 			direction.x = Mathf.Clamp(sliceForceMin.x + Mathf.Cos(turnedAngle) * (sliceForceMax.x - sliceForceMin.x), sliceForceRangeXmin, sliceForceRangeXmax) * slicePower * 1.5f;
 			direction.y = sliceForceMin.y + Mathf.Sin(turnedAngle) * sliceForceMax.y * slicePower;
 			direction.z = UnityEngine.Random.Range(sliceForceMin.z, sliceForceMax.z) * 0.75f;
@@ -139,7 +137,7 @@ public class BonusView : AbstractView
 		direction.Normalize();
 		// The Vector2Const sentinel means no explicit spawn point, so the item starts at the
 		// midpoint of the cut.
-		Vector3 spawnPosition = ((!(itemBonus.InitPosition == BattleConst.Vector2Const)) ? itemBonus.InitPosition : new Vector3((beginPoint.x + endPoint.x) * 0.5f, (beginPoint.y + endPoint.y) * 0.5f, -4f));
+		Vector3 spawnPosition = itemBonus.InitPosition == BattleConst.Vector2Const ? new Vector3((beginPoint.x + endPoint.x) * 0.5f, (beginPoint.y + endPoint.y) * 0.5f, -4f) : itemBonus.InitPosition;
 		float viewHeight = _Camera.orthographicSize * 2f;
 		// 0 at the top edge of an orthographic view centred on 0 and 1 at the bottom, so items
 		// spawned lower get a stronger upward impulse.
@@ -214,7 +212,7 @@ public class BonusView : AbstractView
 	{
 		// Every touch reaches every bonus view, so each one ignores touches that picked another
 		// object, and isSelected stops a second tap from collecting twice.
-		if (!isActive || isSelected || (UnityEngine.Object)gesture.pickedObject != (UnityEngine.Object)base.gameObject)
+		if (!isActive || isSelected || gesture.pickedObject != base.gameObject)
 		{
 			return;
 		}
