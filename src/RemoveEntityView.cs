@@ -36,15 +36,15 @@ public class RemoveEntityView : MonoBehaviour {
 
   private void MoveFinish() {
 
-    var go = (GameObject) GameBattleResource.BattleResource.GetAsset("P_MoveEffect");
-    var obj = Instantiate(go);
-    obj.transform.position = gameObject.transform.position;
+    var prefab = (GameObject) GameBattleResource.BattleResource.GetAsset("P_MoveEffect");
+    var moveEffect = Instantiate(prefab);
+    moveEffect.transform.position = gameObject.transform.position;
     // The parent is set after the position, so the piece's world position is kept when
     // reparenting.
-    obj.transform.parent = gameObject.transform.parent;
+    moveEffect.transform.parent = gameObject.transform.parent;
 
-    var comp = obj.GetComponent<MoveToMoneny>();
-    comp.Init(this);
+    var mover = moveEffect.GetComponent<MoveToMoneny>();
+    mover.Init(this);
   }
 
   public void SetTargetOffset(Vector3 offset) {
