@@ -41,18 +41,18 @@ public class ShapeCompView
 			MeshCreator.Create(mainMeshCreator);
 			return;
 		}
-		int num = points.Length;
-		Vector3[] array = new Vector3[num];
-		for (int i = 0; i < num; i++)
+		int count = points.Length;
+		Vector3[] outline = new Vector3[count];
+		for (int i = 0; i < count; i++)
 		{
-			array[i] = new Vector3(points[i].x, points[i].y, 0f);
+			outline[i] = new Vector3(points[i].x, points[i].y, 0f);
 		}
-		MeshCreator.Create(array);
+		MeshCreator.Create(outline);
 		Vector2 minTextureOffset = MeshCreator.minTextureOffset;
-		Vector2 vector = MeshCreator.maxTextureOffset - minTextureOffset;
+		Vector2 offsetRange = MeshCreator.maxTextureOffset - minTextureOffset;
 		// Picks a random texture offset between the creator's limits so shapes do not all look the
 		// same.
-		Vector2 extraTextureOffset = minTextureOffset + vector * Random.Range(0f, 1f);
+		Vector2 extraTextureOffset = minTextureOffset + offsetRange * Random.Range(0f, 1f);
 		MeshCreator.InitMainShapeExtraTextureOffset(extraTextureOffset);
 	}
 }
