@@ -50,17 +50,17 @@ public class DotLine
 	{
 		// Half-unit offset along the line, used only for the rotation; the sprite length uses the
 		// unshifted distance.
-		Vector2 vector = (from - to).normalized * 0.5f;
-		Vector2 begin = from + vector;
-		Vector2 vector2 = to - vector;
+		Vector2 offset = (from - to).normalized * 0.5f;
+		Vector2 begin = from + offset;
+		Vector2 end = to - offset;
 		// Adding 180 turns the sprite to point from the start toward the end.
-		_blackLineRenderer.transform.localRotation = Quaternion.Euler(0f, 0f, SlashMath.Angle2D(1f, 0f, begin.x - vector2.x, begin.y - vector2.y) + 180f);
-		float num = Vector2.Distance(from, to);
-		_blackLineRenderer.size = new Vector2(num, _blackLineRenderer.size.y);
-		Vector3 vector3 = to - from;
+		_blackLineRenderer.transform.localRotation = Quaternion.Euler(0f, 0f, SlashMath.Angle2D(1f, 0f, begin.x - end.x, begin.y - end.y) + 180f);
+		float length = Vector2.Distance(from, to);
+		_blackLineRenderer.size = new Vector2(length, _blackLineRenderer.size.y);
+		Vector3 delta = to - from;
 		// The red sprite is local to the root placed at from, so half the delta puts it at the
 		// midpoint.
-		_redSpriteRenderer.transform.localPosition = new Vector2(vector3.x / 2f, vector3.y / 2f);
+		_redSpriteRenderer.transform.localPosition = new Vector2(delta.x / 2f, delta.y / 2f);
 		_gameObject.transform.SetPositionX(from.x);
 		_gameObject.transform.SetPositionY(from.y);
 		_gameObject.transform.SetPositionZ(_zvalue);
@@ -71,21 +71,21 @@ public class DotLine
 	{
 		_redSpriteRenderer.color = new Color(_redSpriteRenderer.color.r, _redSpriteRenderer.color.g, _redSpriteRenderer.color.b, 0f);
 		_redSpriteRenderer.transform.localScale = Vector3.zero;
-		Sequence sequence = DOTween.Sequence();
-		sequence.Join(_redSpriteRenderer.DOFade(1f, 0.2f));
-		sequence.Join(_redSpriteRenderer.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
-		sequence.SetAutoKill(true).SetUpdate(true).Play();
+		Sequence showSequence = DOTween.Sequence();
+		showSequence.Join(_redSpriteRenderer.DOFade(1f, 0.2f));
+		showSequence.Join(_redSpriteRenderer.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
+		showSequence.SetAutoKill(true).SetUpdate(true).Play();
 		// Setting a zero-duration tween hides the line before the blinking starts.
 		_blackLineRenderer.DOColor(new Color(0.2f, 0.2f, 0.2f, 0f), 0f);
-		Sequence sequence2 = DOTween.Sequence();
-		sequence2.Append(_blackLineRenderer.DOColor(new Color(0.2f, 0.2f, 0.2f, 1f), 0f));
-		sequence2.AppendInterval(0.05f);
-		sequence2.Append(_blackLineRenderer.DOColor(new Color(0.2f, 0.2f, 0.2f, 0f), 0f));
-		sequence2.AppendInterval(0.05f);
-		sequence2.onComplete = OnAnimationDidFinish;
+		Sequence blinkSequence = DOTween.Sequence();
+		blinkSequence.Append(_blackLineRenderer.DOColor(new Color(0.2f, 0.2f, 0.2f, 1f), 0f));
+		blinkSequence.AppendInterval(0.05f);
+		blinkSequence.Append(_blackLineRenderer.DOColor(new Color(0.2f, 0.2f, 0.2f, 0f), 0f));
+		blinkSequence.AppendInterval(0.05f);
+		blinkSequence.onComplete = OnAnimationDidFinish;
 		// Eight blinks of 0.1 seconds each, so the warning lasts 0.8 seconds and then deactivates
 		// itself, which returns it to the pool; SetUpdate(true) lets it run while time is scaled.
-		sequence2.SetLoops(8).SetUpdate(true).Play();
+		blinkSequence.SetLoops(8).SetUpdate(true).Play();
 	}
 
 	private void OnAnimationDidFinish()
