@@ -36,14 +36,14 @@ public class AnimationLine
 			RedMaterial.renderQueue = 3004;
 		}
 		_whiteLine = new GameObject("whitLine");
-		LineRenderer lineRenderer = _whiteLine.AddComponent<LineRenderer>();
-		lineRenderer.useWorldSpace = false;
-		float endWidth = (lineRenderer.startWidth = whiteWitdh);
-		lineRenderer.endWidth = endWidth;
-		lineRenderer.material = WhiteMaterial;
-		lineRenderer.receiveShadows = false;
-		lineRenderer.shadowCastingMode = ShadowCastingMode.Off;
-		lineRenderer.loop = isLoop;
+		LineRenderer whiteRenderer = _whiteLine.AddComponent<LineRenderer>();
+		whiteRenderer.useWorldSpace = false;
+		float endWidth = (whiteRenderer.startWidth = whiteWitdh);
+		whiteRenderer.endWidth = endWidth;
+		whiteRenderer.material = WhiteMaterial;
+		whiteRenderer.receiveShadows = false;
+		whiteRenderer.shadowCastingMode = ShadowCastingMode.Off;
+		whiteRenderer.loop = isLoop;
 		_whiteLine.transform.parent = parent.transform;
 		_whiteLine.transform.localPosition = Vector3.zero;
 		_whiteLine.transform.localEulerAngles = Vector3.zero;
@@ -51,14 +51,14 @@ public class AnimationLine
 		if ((bool)RedMaterial)
 		{
 			_redLine = new GameObject("redLine");
-			LineRenderer lineRenderer2 = _redLine.AddComponent<LineRenderer>();
-			lineRenderer2.material = RedMaterial;
-			lineRenderer2.useWorldSpace = false;
-			lineRenderer2.receiveShadows = false;
-			endWidth = (lineRenderer2.startWidth = redWith);
-			lineRenderer2.endWidth = endWidth;
-			lineRenderer2.shadowCastingMode = ShadowCastingMode.Off;
-			lineRenderer2.loop = isLoop;
+			LineRenderer redRenderer = _redLine.AddComponent<LineRenderer>();
+			redRenderer.material = RedMaterial;
+			redRenderer.useWorldSpace = false;
+			redRenderer.receiveShadows = false;
+			endWidth = (redRenderer.startWidth = redWith);
+			redRenderer.endWidth = endWidth;
+			redRenderer.shadowCastingMode = ShadowCastingMode.Off;
+			redRenderer.loop = isLoop;
 			_redLine.transform.parent = parent.transform;
 			_redLine.transform.localPosition = Vector3.zero;
 			_redLine.transform.localEulerAngles = Vector3.zero;
@@ -103,15 +103,15 @@ public class AnimationLine
 	{
 		_isActive = true;
 		_whiteLine.SetActive(true);
-		LineRenderer component = _whiteLine.GetComponent<LineRenderer>();
-		component.positionCount = points.Length;
-		component.SetPositions(points);
+		LineRenderer whiteRenderer = _whiteLine.GetComponent<LineRenderer>();
+		whiteRenderer.positionCount = points.Length;
+		whiteRenderer.SetPositions(points);
 		if ((bool)_redLine)
 		{
 			_redLine.SetActive(true);
-			LineRenderer component2 = _redLine.GetComponent<LineRenderer>();
-			component2.positionCount = points.Length;
-			component2.SetPositions(points);
+			LineRenderer redRenderer = _redLine.GetComponent<LineRenderer>();
+			redRenderer.positionCount = points.Length;
+			redRenderer.SetPositions(points);
 		}
 	}
 
