@@ -44,9 +44,9 @@ public class LineCompView
 		}
 		for (int k = 0; k < 2; k++)
 		{
-			FlashLine flashLine2 = CreatePowerFlashLine();
-			flashLine2.gameObject.SetActive(false);
-			PowerFlashLines.Add(flashLine2);
+			FlashLine powerFlashLine = CreatePowerFlashLine();
+			powerFlashLine.gameObject.SetActive(false);
+			PowerFlashLines.Add(powerFlashLine);
 		}
 	}
 
@@ -108,15 +108,15 @@ public class LineCompView
 				return flashLine;
 			}
 		}
-		FlashLine flashLine2 = CreateFlashLine();
-		FlashLines.Add(flashLine2);
-		return flashLine2;
+		FlashLine newLine = CreateFlashLine();
+		FlashLines.Add(newLine);
+		return newLine;
 	}
 
 	private FlashLine CreateFlashLine()
 	{
-		GameObject original = (GameObject)GameBattleResource.BattleResource.GetAsset("P_SlashRay");
-		GameObject gameObject = Object.Instantiate(original);
+		GameObject prefab = (GameObject)GameBattleResource.BattleResource.GetAsset("P_SlashRay");
+		GameObject gameObject = Object.Instantiate(prefab);
 		gameObject.name = "Slash-Ray ";
 		gameObject.transform.parent = _lineParent;
 		FlashLine component = gameObject.GetComponent<FlashLine>();
@@ -141,8 +141,8 @@ public class LineCompView
 
 	private FlashLine CreatePowerFlashLine()
 	{
-		GameObject original = (GameObject)GameBattleResource.BattleResource.GetAsset("P_SlashRay_Fire");
-		GameObject gameObject = Object.Instantiate(original);
+		GameObject prefab = (GameObject)GameBattleResource.BattleResource.GetAsset("P_SlashRay_Fire");
+		GameObject gameObject = Object.Instantiate(prefab);
 		gameObject.name = "Slash-Ray_Power ";
 		gameObject.transform.parent = _lineParent;
 		FlashLine component = gameObject.GetComponent<FlashLine>();
