@@ -10,17 +10,17 @@ public class SliceCompView
 
 	public void Slice(Vector2 firstPoint, Vector2 secondPoint, GameObject parent)
 	{
-		Slicer2D component = parent.GetComponent<Slicer2D>();
-		if (component == null)
+		Slicer2D slicer = parent.GetComponent<Slicer2D>();
+		if (slicer == null)
 		{
 			return;
 		}
 		// Follow and trail behaviours are removed before cutting so the pieces do not copy them.
-		Object.Destroy(component.GetComponent<DartView>());
-		Object.Destroy(component.GetComponent<NodeAutoRotate>());
-		Object.Destroy(component.GetComponentInChildren<SmoothTrail>());
+		Object.Destroy(slicer.GetComponent<DartView>());
+		Object.Destroy(slicer.GetComponent<NodeAutoRotate>());
+		Object.Destroy(slicer.GetComponentInChildren<SmoothTrail>());
 		Vector2f position = new Vector2f(parent.transform.position.x, parent.transform.position.y);
-		Slice2D slice2D = component.LinearSlice(new Pair2f(new Vector2f(firstPoint), new Vector2f(secondPoint)));
+		Slice2D slice2D = slicer.LinearSlice(new Pair2f(new Vector2f(firstPoint), new Vector2f(secondPoint)));
 		foreach (GameObject gameObject in slice2D.gameObjects)
 		{
 			Object.Destroy(gameObject.GetComponent<DartView>());
@@ -37,9 +37,9 @@ public class SliceCompView
 				rigidbody2D.isKinematic = false;
 				rigidbody2D.gravityScale = 1f;
 				Vector3 center = gameObject.transform.TransformPoint(gameObject.GetComponent<MeshFilter>().mesh.bounds.center);
-				Vector2 position2 = new Vector2(center.x, center.y);
+				Vector2 forcePoint = new Vector2(center.x, center.y);
 				// Pushes to the right at the mesh bounds center, in world space.
-				rigidbody2D.AddForceAtPosition(new Vector2(5f, 0f), position2);
+				rigidbody2D.AddForceAtPosition(new Vector2(5f, 0f), forcePoint);
 			}
 			// Pieces remove themselves three seconds later.
 			gameObject.AddComponent<DestroyAfterTime>().lifetime = 3f;
@@ -48,17 +48,17 @@ public class SliceCompView
 
 	public void Slice(GameObject parent)
 	{
-		Slicer2D component = parent.GetComponent<Slicer2D>();
-		if (component == null)
+		Slicer2D slicer = parent.GetComponent<Slicer2D>();
+		if (slicer == null)
 		{
 			return;
 		}
-		Object.Destroy(component.GetComponent<DartView>());
-		Object.Destroy(component.GetComponent<NodeAutoRotate>());
-		Object.Destroy(component.GetComponentInChildren<SmoothTrail>());
+		Object.Destroy(slicer.GetComponent<DartView>());
+		Object.Destroy(slicer.GetComponent<NodeAutoRotate>());
+		Object.Destroy(slicer.GetComponentInChildren<SmoothTrail>());
 		Vector2f origin = new Vector2f(parent.transform.position.x, parent.transform.position.y);
 		// Explodes from the object's own position instead of along a line.
-		Slice2D slice2D = component.ExplodingSlice(origin);
+		Slice2D slice2D = slicer.ExplodingSlice(origin);
 		foreach (GameObject gameObject in slice2D.gameObjects)
 		{
 			Rigidbody2D rigidbody2D = gameObject.GetComponent<Rigidbody2D>();
