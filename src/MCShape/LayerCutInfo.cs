@@ -92,16 +92,16 @@ namespace MCShape
 		/// </summary>
 		public MCEdge CopyWithChangedVertex(bool first, MCVertex v)
 		{
-			MCEdge mCEdge = new MCEdge(this.v1, this.v2, this.cutType);
+			MCEdge copy = new MCEdge(this.v1, this.v2, this.cutType);
 			if (first)
 			{
-				mCEdge.v1 = v;
+				copy.v1 = v;
 			}
 			else
 			{
-				mCEdge.v2 = v;
+				copy.v2 = v;
 			}
-			return mCEdge;
+			return copy;
 		}
 		public MCVertex GetVertex(bool first)
 		{
