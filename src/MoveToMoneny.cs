@@ -116,11 +116,11 @@ public class MoveToMoneny : MonoBehaviour
         }
     }
 
-    internal void Init(RemoveEntityView gameObject)
+    internal void Init(RemoveEntityView piece)
     {
         // The piece is hidden at once; the particles stand in for it.
-        gameObject.gameObject.SetActive(false);
-        parent = gameObject;
+        piece.gameObject.SetActive(false);
+        parent = piece;
         par = GetComponentInChildren<ParticleSystem>();
         float area = SlashMath.PolyArea(parent.ShapeComponent.OriginPoints);
         // The cast applies to the area before the multiply, so an area of 2.7 gives 2*5 = 10.
