@@ -24,10 +24,10 @@ public class GameBattleItemView : MonoBehaviour
 		ImageItemIcon.sprite = GameAtalasResource.Instance.GetSprite("CommonUI", _DRItem.StateIcon);
 		ImageItemIcon.SetNativeSize();
 		// TimeType 1 items show a count; other types show a cooldown fill instead.
-		var isRead = _DRItem.TimeType == 1;
-		TMPItemCount.gameObject.SetActive(isRead);
-		ImageItemCDIcon.gameObject.SetActive(!isRead);
-		ImageItemCDIconBK.gameObject.SetActive(!isRead);
+		var showsCount = _DRItem.TimeType == 1;
+		TMPItemCount.gameObject.SetActive(showsCount);
+		ImageItemCDIcon.gameObject.SetActive(!showsCount);
+		ImageItemCDIconBK.gameObject.SetActive(!showsCount);
 		if(_Disposable != null)
 		{
 			_Disposable.Dispose();
@@ -36,7 +36,7 @@ public class GameBattleItemView : MonoBehaviour
 		ImageItemCDIcon.fillAmount = 1;
 		// An item without run state yet (its effect still flying) shows a full cooldown until the
 		// next Refresh.
-		if(!isRead && _ItemInfo.RemainCD != null)
+		if(!showsCount && _ItemInfo.RemainCD != null)
 		{
 			// The cooldown subscription ends on disable or on the next Refresh, so rebinding never
 			// leaves two running.
