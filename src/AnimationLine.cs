@@ -17,7 +17,7 @@ public class AnimationLine
 
 	private bool _isActive;
 
-	public AnimationLine(Material white, float whiteWitdh, Material red, float redWith, GameObject parent, bool isBind = true, bool isLoop = true)
+	public AnimationLine(Material white, float whiteWidth, Material red, float redWidth, GameObject parent, bool isBind = true, bool isLoop = true)
 	{
 		// Materials are instantiated so render queue changes do not alter the shared assets.
 		WhiteMaterial = Object.Instantiate(white);
@@ -38,7 +38,7 @@ public class AnimationLine
 		_whiteLine = new GameObject("whitLine");
 		LineRenderer whiteRenderer = _whiteLine.AddComponent<LineRenderer>();
 		whiteRenderer.useWorldSpace = false;
-		float endWidth = (whiteRenderer.startWidth = whiteWitdh);
+		float endWidth = (whiteRenderer.startWidth = whiteWidth);
 		whiteRenderer.endWidth = endWidth;
 		whiteRenderer.material = WhiteMaterial;
 		whiteRenderer.receiveShadows = false;
@@ -55,7 +55,7 @@ public class AnimationLine
 			redRenderer.material = RedMaterial;
 			redRenderer.useWorldSpace = false;
 			redRenderer.receiveShadows = false;
-			endWidth = (redRenderer.startWidth = redWith);
+			endWidth = (redRenderer.startWidth = redWidth);
 			redRenderer.endWidth = endWidth;
 			redRenderer.shadowCastingMode = ShadowCastingMode.Off;
 			redRenderer.loop = isLoop;
