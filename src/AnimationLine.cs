@@ -27,19 +27,19 @@ public class AnimationLine
 			// transparent objects.
 			WhiteMaterial.renderQueue = 3003;
 		}
-		if ((bool)red)
+		if (red)
 		{
 			RedMaterial = Object.Instantiate(red);
 		}
-		if (!isBind && (bool)RedMaterial)
+		if (!isBind && RedMaterial)
 		{
 			RedMaterial.renderQueue = 3004;
 		}
 		_whiteLine = new GameObject("whitLine");
 		LineRenderer whiteRenderer = _whiteLine.AddComponent<LineRenderer>();
 		whiteRenderer.useWorldSpace = false;
-		float endWidth = (whiteRenderer.startWidth = whiteWidth);
-		whiteRenderer.endWidth = endWidth;
+		whiteRenderer.startWidth = whiteWidth;
+		whiteRenderer.endWidth = whiteWidth;
 		whiteRenderer.material = WhiteMaterial;
 		whiteRenderer.receiveShadows = false;
 		whiteRenderer.shadowCastingMode = ShadowCastingMode.Off;
@@ -48,15 +48,15 @@ public class AnimationLine
 		_whiteLine.transform.localPosition = Vector3.zero;
 		_whiteLine.transform.localEulerAngles = Vector3.zero;
 		_whiteLine.transform.localScale = Vector3.one;
-		if ((bool)RedMaterial)
+		if (RedMaterial)
 		{
 			_redLine = new GameObject("redLine");
 			LineRenderer redRenderer = _redLine.AddComponent<LineRenderer>();
 			redRenderer.material = RedMaterial;
 			redRenderer.useWorldSpace = false;
 			redRenderer.receiveShadows = false;
-			endWidth = (redRenderer.startWidth = redWidth);
-			redRenderer.endWidth = endWidth;
+			redRenderer.startWidth = redWidth;
+			redRenderer.endWidth = redWidth;
 			redRenderer.shadowCastingMode = ShadowCastingMode.Off;
 			redRenderer.loop = isLoop;
 			_redLine.transform.parent = parent.transform;
@@ -92,8 +92,7 @@ public class AnimationLine
 
 	private bool IsReflexAngle(Vector3 v1, Vector3 v2, Vector3 v3)
 	{
-		float num = Vector3.Angle(v3 - v2, v1 - v2);
-		return num < 90f;
+		return Vector3.Angle(v3 - v2, v1 - v2) < 90f;
 	}
 
 	/// <summary>
@@ -106,7 +105,7 @@ public class AnimationLine
 		LineRenderer whiteRenderer = _whiteLine.GetComponent<LineRenderer>();
 		whiteRenderer.positionCount = points.Length;
 		whiteRenderer.SetPositions(points);
-		if ((bool)_redLine)
+		if (_redLine)
 		{
 			_redLine.SetActive(true);
 			LineRenderer redRenderer = _redLine.GetComponent<LineRenderer>();
@@ -119,7 +118,7 @@ public class AnimationLine
 	{
 		_isActive = false;
 		_whiteLine.SetActive(false);
-		if ((bool)_redLine)
+		if (_redLine)
 		{
 			_redLine.SetActive(false);
 		}
