@@ -32,7 +32,7 @@ public class SliceCompView
 			{
 				rigidbody2D = gameObject.AddComponent<Rigidbody2D>();
 			}
-			if ((bool)rigidbody2D)
+			if (rigidbody2D)
 			{
 				rigidbody2D.isKinematic = false;
 				rigidbody2D.gravityScale = 1f;
@@ -66,7 +66,7 @@ public class SliceCompView
 			{
 				rigidbody2D = gameObject.AddComponent<Rigidbody2D>();
 			}
-			if ((bool)rigidbody2D)
+			if (rigidbody2D)
 			{
 				rigidbody2D.isKinematic = false;
 				rigidbody2D.gravityScale = 1f;
