@@ -119,8 +119,7 @@ public class LineCompView
 		GameObject gameObject = Object.Instantiate(prefab);
 		gameObject.name = "Slash-Ray ";
 		gameObject.transform.parent = _lineParent;
-		FlashLine component = gameObject.GetComponent<FlashLine>();
-		return component;
+		return gameObject.GetComponent<FlashLine>();
 	}
 
 	private FlashLine GetPowerSlashLine()
@@ -145,7 +144,6 @@ public class LineCompView
 		GameObject gameObject = Object.Instantiate(prefab);
 		gameObject.name = "Slash-Ray_Power ";
 		gameObject.transform.parent = _lineParent;
-		FlashLine component = gameObject.GetComponent<FlashLine>();
-		return component;
+		return gameObject.GetComponent<FlashLine>();
 	}
 }
