@@ -272,12 +272,12 @@ public class BonusView : AbstractView
 	public void PlayAnimation(string animID)
 	{
 		// Plays every child tween tagged with the id; ids that match nothing do nothing.
-		DOTweenAnimation[] componentsInChildren = GetComponentsInChildren<DOTweenAnimation>();
-		foreach (DOTweenAnimation dOTweenAnimation in componentsInChildren)
+		DOTweenAnimation[] tweenAnimations = GetComponentsInChildren<DOTweenAnimation>();
+		foreach (DOTweenAnimation tweenAnimation in tweenAnimations)
 		{
-			if (dOTweenAnimation.id == animID)
+			if (tweenAnimation.id == animID)
 			{
-				dOTweenAnimation.DOPlayById(animID);
+				tweenAnimation.DOPlayById(animID);
 			}
 		}
 	}
