@@ -82,12 +82,12 @@ public class AnimationLine
 	/// </summary>
 	public void Show(ShapePoint[] shapePoint)
 	{
-		Vector3[] array = new Vector3[shapePoint.Length];
+		Vector3[] points = new Vector3[shapePoint.Length];
 		for (int i = 0; i < shapePoint.Length; i++)
 		{
-			array[i] = new Vector3(shapePoint[i % shapePoint.Length].x, shapePoint[i % shapePoint.Length].y, ZCollection.EffectZ);
+			points[i] = new Vector3(shapePoint[i % shapePoint.Length].x, shapePoint[i % shapePoint.Length].y, ZCollection.EffectZ);
 		}
-		Show(array);
+		Show(points);
 	}
 
 	private bool IsReflexAngle(Vector3 v1, Vector3 v2, Vector3 v3)
