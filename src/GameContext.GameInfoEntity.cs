@@ -21,11 +21,11 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     private static readonly TeardownComponent teardownComponent = new TeardownComponent();
     public GameInfoEntity() { }
 
-    public AssetComponent asset { get { return (AssetComponent)GetComponent((int)GameInfoComponentsLookup.Asset); } }
-    public bool hasAsset { get { return HasComponent((int)GameInfoComponentsLookup.Asset); } }
+    public AssetComponent asset { get { return (AssetComponent)GetComponent(GameInfoComponentsLookup.Asset); } }
+    public bool hasAsset { get { return HasComponent(GameInfoComponentsLookup.Asset); } }
 
     public void AddAsset(string newAssetName) {
-        var componentIndex = (int)GameInfoComponentsLookup.Asset;
+        var componentIndex = GameInfoComponentsLookup.Asset;
         // CreateComponent may hand back a pooled instance, so every field is set before the
         // component is added.
         var component = CreateComponent<AssetComponent>(componentIndex);
@@ -34,34 +34,34 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void ReplaceAsset(string newAssetName) {
-        var componentIndex = (int)GameInfoComponentsLookup.Asset;
+        var componentIndex = GameInfoComponentsLookup.Asset;
         var component = CreateComponent<AssetComponent>(componentIndex);
         component.AssetName = newAssetName;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveAsset() {
-        RemoveComponent((int)GameInfoComponentsLookup.Asset);
+        RemoveComponent(GameInfoComponentsLookup.Asset);
     }
-    public GameInfoTeardownListenerComponent gameInfoTeardownListener { get { return (GameInfoTeardownListenerComponent)GetComponent((int)GameInfoComponentsLookup.GameInfoTeardownListener); } }
-    public bool hasGameInfoTeardownListener { get { return HasComponent((int)GameInfoComponentsLookup.GameInfoTeardownListener); } }
+    public GameInfoTeardownListenerComponent gameInfoTeardownListener { get { return (GameInfoTeardownListenerComponent)GetComponent(GameInfoComponentsLookup.GameInfoTeardownListener); } }
+    public bool hasGameInfoTeardownListener { get { return HasComponent(GameInfoComponentsLookup.GameInfoTeardownListener); } }
 
     public void AddGameInfoTeardownListener(System.Collections.Generic.List<IGameInfoTeardownListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.GameInfoTeardownListener;
+        var componentIndex = GameInfoComponentsLookup.GameInfoTeardownListener;
         var component = CreateComponent<GameInfoTeardownListenerComponent>(componentIndex);
         component.value = newValue;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceGameInfoTeardownListener(System.Collections.Generic.List<IGameInfoTeardownListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.GameInfoTeardownListener;
+        var componentIndex = GameInfoComponentsLookup.GameInfoTeardownListener;
         var component = CreateComponent<GameInfoTeardownListenerComponent>(componentIndex);
         component.value = newValue;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveGameInfoTeardownListener() {
-        RemoveComponent((int)GameInfoComponentsLookup.GameInfoTeardownListener);
+        RemoveComponent(GameInfoComponentsLookup.GameInfoTeardownListener);
     }
 
     /// <summary>
@@ -89,45 +89,45 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
             ReplaceGameInfoTeardownListener(listeners);
         }
     }
-    public GameTipsComponent gameTips { get { return (GameTipsComponent)GetComponent((int)GameInfoComponentsLookup.GameTips); } }
-    public bool hasGameTips { get { return HasComponent((int)GameInfoComponentsLookup.GameTips); } }
+    public GameTipsComponent gameTips { get { return (GameTipsComponent)GetComponent(GameInfoComponentsLookup.GameTips); } }
+    public bool hasGameTips { get { return HasComponent(GameInfoComponentsLookup.GameTips); } }
 
     public void AddGameTips(TipsInfo newTipInfo) {
-        var componentIndex = (int)GameInfoComponentsLookup.GameTips;
+        var componentIndex = GameInfoComponentsLookup.GameTips;
         var component = CreateComponent<GameTipsComponent>(componentIndex);
         component.TipInfo = newTipInfo;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceGameTips(TipsInfo newTipInfo) {
-        var componentIndex = (int)GameInfoComponentsLookup.GameTips;
+        var componentIndex = GameInfoComponentsLookup.GameTips;
         var component = CreateComponent<GameTipsComponent>(componentIndex);
         component.TipInfo = newTipInfo;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveGameTips() {
-        RemoveComponent((int)GameInfoComponentsLookup.GameTips);
+        RemoveComponent(GameInfoComponentsLookup.GameTips);
     }
-    public GameTipsListenerComponent gameTipsListener { get { return (GameTipsListenerComponent)GetComponent((int)GameInfoComponentsLookup.GameTipsListener); } }
-    public bool hasGameTipsListener { get { return HasComponent((int)GameInfoComponentsLookup.GameTipsListener); } }
+    public GameTipsListenerComponent gameTipsListener { get { return (GameTipsListenerComponent)GetComponent(GameInfoComponentsLookup.GameTipsListener); } }
+    public bool hasGameTipsListener { get { return HasComponent(GameInfoComponentsLookup.GameTipsListener); } }
 
     public void AddGameTipsListener(System.Collections.Generic.List<IGameTipsListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.GameTipsListener;
+        var componentIndex = GameInfoComponentsLookup.GameTipsListener;
         var component = CreateComponent<GameTipsListenerComponent>(componentIndex);
         component.value = newValue;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceGameTipsListener(System.Collections.Generic.List<IGameTipsListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.GameTipsListener;
+        var componentIndex = GameInfoComponentsLookup.GameTipsListener;
         var component = CreateComponent<GameTipsListenerComponent>(componentIndex);
         component.value = newValue;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveGameTipsListener() {
-        RemoveComponent((int)GameInfoComponentsLookup.GameTipsListener);
+        RemoveComponent(GameInfoComponentsLookup.GameTipsListener);
     }
 
     public void AddGameTipsListener(IGameTipsListener value) {
@@ -147,11 +147,11 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
             ReplaceGameTipsListener(listeners);
         }
     }
-    public ItemShieldComponent itemShield { get { return (ItemShieldComponent)GetComponent((int)GameInfoComponentsLookup.ItemShield); } }
-    public bool hasItemShield { get { return HasComponent((int)GameInfoComponentsLookup.ItemShield); } }
+    public ItemShieldComponent itemShield { get { return (ItemShieldComponent)GetComponent(GameInfoComponentsLookup.ItemShield); } }
+    public bool hasItemShield { get { return HasComponent(GameInfoComponentsLookup.ItemShield); } }
 
     public void AddItemShield(bool newAdd, int newCount) {
-        var componentIndex = (int)GameInfoComponentsLookup.ItemShield;
+        var componentIndex = GameInfoComponentsLookup.ItemShield;
         var component = CreateComponent<ItemShieldComponent>(componentIndex);
         component.Add = newAdd;
         component.Count = newCount;
@@ -159,7 +159,7 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void ReplaceItemShield(bool newAdd, int newCount) {
-        var componentIndex = (int)GameInfoComponentsLookup.ItemShield;
+        var componentIndex = GameInfoComponentsLookup.ItemShield;
         var component = CreateComponent<ItemShieldComponent>(componentIndex);
         component.Add = newAdd;
         component.Count = newCount;
@@ -167,27 +167,27 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void RemoveItemShield() {
-        RemoveComponent((int)GameInfoComponentsLookup.ItemShield);
+        RemoveComponent(GameInfoComponentsLookup.ItemShield);
     }
-    public ItemShieldListenerComponent itemShieldListener { get { return (ItemShieldListenerComponent)GetComponent((int)GameInfoComponentsLookup.ItemShieldListener); } }
-    public bool hasItemShieldListener { get { return HasComponent((int)GameInfoComponentsLookup.ItemShieldListener); } }
+    public ItemShieldListenerComponent itemShieldListener { get { return (ItemShieldListenerComponent)GetComponent(GameInfoComponentsLookup.ItemShieldListener); } }
+    public bool hasItemShieldListener { get { return HasComponent(GameInfoComponentsLookup.ItemShieldListener); } }
 
     public void AddItemShieldListener(System.Collections.Generic.List<IItemShieldListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.ItemShieldListener;
+        var componentIndex = GameInfoComponentsLookup.ItemShieldListener;
         var component = CreateComponent<ItemShieldListenerComponent>(componentIndex);
         component.value = newValue;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceItemShieldListener(System.Collections.Generic.List<IItemShieldListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.ItemShieldListener;
+        var componentIndex = GameInfoComponentsLookup.ItemShieldListener;
         var component = CreateComponent<ItemShieldListenerComponent>(componentIndex);
         component.value = newValue;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveItemShieldListener() {
-        RemoveComponent((int)GameInfoComponentsLookup.ItemShieldListener);
+        RemoveComponent(GameInfoComponentsLookup.ItemShieldListener);
     }
 
     public void AddItemShieldListener(IItemShieldListener value) {
@@ -207,38 +207,38 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
             ReplaceItemShieldListener(listeners);
         }
     }
-    public PauseComponent pause { get { return (PauseComponent)GetComponent((int)GameInfoComponentsLookup.Pause); } }
-    public bool hasPause { get { return HasComponent((int)GameInfoComponentsLookup.Pause); } }
+    public PauseComponent pause { get { return (PauseComponent)GetComponent(GameInfoComponentsLookup.Pause); } }
+    public bool hasPause { get { return HasComponent(GameInfoComponentsLookup.Pause); } }
 
     /// <summary>
     /// Keeps the time scale that was in effect before pausing, for restoring later.
     /// </summary>
     public void AddPause(float newOldTimeScale) {
-        var componentIndex = (int)GameInfoComponentsLookup.Pause;
+        var componentIndex = GameInfoComponentsLookup.Pause;
         var component = CreateComponent<PauseComponent>(componentIndex);
         component.OldTimeScale = newOldTimeScale;
         AddComponent(componentIndex, component);
     }
 
     public void ReplacePause(float newOldTimeScale) {
-        var componentIndex = (int)GameInfoComponentsLookup.Pause;
+        var componentIndex = GameInfoComponentsLookup.Pause;
         var component = CreateComponent<PauseComponent>(componentIndex);
         component.OldTimeScale = newOldTimeScale;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemovePause() {
-        RemoveComponent((int)GameInfoComponentsLookup.Pause);
+        RemoveComponent(GameInfoComponentsLookup.Pause);
     }
-    public SliceInfoComponent sliceInfo { get { return (SliceInfoComponent)GetComponent((int)GameInfoComponentsLookup.SliceInfo); } }
-    public bool hasSliceInfo { get { return HasComponent((int)GameInfoComponentsLookup.SliceInfo); } }
+    public SliceInfoComponent sliceInfo { get { return (SliceInfoComponent)GetComponent(GameInfoComponentsLookup.SliceInfo); } }
+    public bool hasSliceInfo { get { return HasComponent(GameInfoComponentsLookup.SliceInfo); } }
 
     /// <summary>
     /// Current and total area are kept side by side; any ratio taken from them is left to readers,
     /// and a zero total is not guarded against here.
     /// </summary>
     public void AddSliceInfo(float newCurrentArea, float newTotalArea) {
-        var componentIndex = (int)GameInfoComponentsLookup.SliceInfo;
+        var componentIndex = GameInfoComponentsLookup.SliceInfo;
         var component = CreateComponent<SliceInfoComponent>(componentIndex);
         component.CurrentArea = newCurrentArea;
         component.TotalArea = newTotalArea;
@@ -246,7 +246,7 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void ReplaceSliceInfo(float newCurrentArea, float newTotalArea) {
-        var componentIndex = (int)GameInfoComponentsLookup.SliceInfo;
+        var componentIndex = GameInfoComponentsLookup.SliceInfo;
         var component = CreateComponent<SliceInfoComponent>(componentIndex);
         component.CurrentArea = newCurrentArea;
         component.TotalArea = newTotalArea;
@@ -254,27 +254,27 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void RemoveSliceInfo() {
-        RemoveComponent((int)GameInfoComponentsLookup.SliceInfo);
+        RemoveComponent(GameInfoComponentsLookup.SliceInfo);
     }
-    public SliceInfoListenerComponent sliceInfoListener { get { return (SliceInfoListenerComponent)GetComponent((int)GameInfoComponentsLookup.SliceInfoListener); } }
-    public bool hasSliceInfoListener { get { return HasComponent((int)GameInfoComponentsLookup.SliceInfoListener); } }
+    public SliceInfoListenerComponent sliceInfoListener { get { return (SliceInfoListenerComponent)GetComponent(GameInfoComponentsLookup.SliceInfoListener); } }
+    public bool hasSliceInfoListener { get { return HasComponent(GameInfoComponentsLookup.SliceInfoListener); } }
 
     public void AddSliceInfoListener(System.Collections.Generic.List<ISliceInfoListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.SliceInfoListener;
+        var componentIndex = GameInfoComponentsLookup.SliceInfoListener;
         var component = CreateComponent<SliceInfoListenerComponent>(componentIndex);
         component.value = newValue;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceSliceInfoListener(System.Collections.Generic.List<ISliceInfoListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.SliceInfoListener;
+        var componentIndex = GameInfoComponentsLookup.SliceInfoListener;
         var component = CreateComponent<SliceInfoListenerComponent>(componentIndex);
         component.value = newValue;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveSliceInfoListener() {
-        RemoveComponent((int)GameInfoComponentsLookup.SliceInfoListener);
+        RemoveComponent(GameInfoComponentsLookup.SliceInfoListener);
     }
 
     public void AddSliceInfoListener(ISliceInfoListener value) {
@@ -294,45 +294,45 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
             ReplaceSliceInfoListener(listeners);
         }
     }
-    public StateInfoComponent stateInfo { get { return (StateInfoComponent)GetComponent((int)GameInfoComponentsLookup.StateInfo); } }
-    public bool hasStateInfo { get { return HasComponent((int)GameInfoComponentsLookup.StateInfo); } }
+    public StateInfoComponent stateInfo { get { return (StateInfoComponent)GetComponent(GameInfoComponentsLookup.StateInfo); } }
+    public bool hasStateInfo { get { return HasComponent(GameInfoComponentsLookup.StateInfo); } }
 
     public void AddStateInfo(BattleState newState) {
-        var componentIndex = (int)GameInfoComponentsLookup.StateInfo;
+        var componentIndex = GameInfoComponentsLookup.StateInfo;
         var component = CreateComponent<StateInfoComponent>(componentIndex);
         component.State = newState;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceStateInfo(BattleState newState) {
-        var componentIndex = (int)GameInfoComponentsLookup.StateInfo;
+        var componentIndex = GameInfoComponentsLookup.StateInfo;
         var component = CreateComponent<StateInfoComponent>(componentIndex);
         component.State = newState;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveStateInfo() {
-        RemoveComponent((int)GameInfoComponentsLookup.StateInfo);
+        RemoveComponent(GameInfoComponentsLookup.StateInfo);
     }
-    public StateInfoListenerComponent stateInfoListener { get { return (StateInfoListenerComponent)GetComponent((int)GameInfoComponentsLookup.StateInfoListener); } }
-    public bool hasStateInfoListener { get { return HasComponent((int)GameInfoComponentsLookup.StateInfoListener); } }
+    public StateInfoListenerComponent stateInfoListener { get { return (StateInfoListenerComponent)GetComponent(GameInfoComponentsLookup.StateInfoListener); } }
+    public bool hasStateInfoListener { get { return HasComponent(GameInfoComponentsLookup.StateInfoListener); } }
 
     public void AddStateInfoListener(System.Collections.Generic.List<IStateInfoListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.StateInfoListener;
+        var componentIndex = GameInfoComponentsLookup.StateInfoListener;
         var component = CreateComponent<StateInfoListenerComponent>(componentIndex);
         component.value = newValue;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceStateInfoListener(System.Collections.Generic.List<IStateInfoListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.StateInfoListener;
+        var componentIndex = GameInfoComponentsLookup.StateInfoListener;
         var component = CreateComponent<StateInfoListenerComponent>(componentIndex);
         component.value = newValue;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveStateInfoListener() {
-        RemoveComponent((int)GameInfoComponentsLookup.StateInfoListener);
+        RemoveComponent(GameInfoComponentsLookup.StateInfoListener);
     }
 
     public void AddStateInfoListener(IStateInfoListener value) {
@@ -358,10 +358,10 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     /// missing component.
     /// </summary>
     public bool isTeardown {
-        get { return HasComponent((int)GameInfoComponentsLookup.Teardown); }
+        get { return HasComponent(GameInfoComponentsLookup.Teardown); }
         set {
             if (value != isTeardown) {
-                var componentIndex = (int)GameInfoComponentsLookup.Teardown;
+                var componentIndex = GameInfoComponentsLookup.Teardown;
                 if (value) {
                     var componentPool = GetComponentPool(componentIndex);
                     // Reuses a pooled instance if one exists, otherwise falls back to the shared
@@ -377,11 +377,11 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
             }
         }
     }
-    public VibrateComponent vibrate { get { return (VibrateComponent)GetComponent((int)GameInfoComponentsLookup.Vibrate); } }
-    public bool hasVibrate { get { return HasComponent((int)GameInfoComponentsLookup.Vibrate); } }
+    public VibrateComponent vibrate { get { return (VibrateComponent)GetComponent(GameInfoComponentsLookup.Vibrate); } }
+    public bool hasVibrate { get { return HasComponent(GameInfoComponentsLookup.Vibrate); } }
 
     public void AddVibrate(float newTime, Impact newImpact) {
-        var componentIndex = (int)GameInfoComponentsLookup.Vibrate;
+        var componentIndex = GameInfoComponentsLookup.Vibrate;
         var component = CreateComponent<VibrateComponent>(componentIndex);
         component.Time = newTime;
         component.Impact = newImpact;
@@ -389,7 +389,7 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void ReplaceVibrate(float newTime, Impact newImpact) {
-        var componentIndex = (int)GameInfoComponentsLookup.Vibrate;
+        var componentIndex = GameInfoComponentsLookup.Vibrate;
         var component = CreateComponent<VibrateComponent>(componentIndex);
         component.Time = newTime;
         component.Impact = newImpact;
@@ -397,27 +397,27 @@ public sealed class GameInfoEntity : Entity, IAssetEntity, ITeardownEntity, IVie
     }
 
     public void RemoveVibrate() {
-        RemoveComponent((int)GameInfoComponentsLookup.Vibrate);
+        RemoveComponent(GameInfoComponentsLookup.Vibrate);
     }
-    public VibrateListenerComponent vibrateListener { get { return (VibrateListenerComponent)GetComponent((int)GameInfoComponentsLookup.VibrateListener); } }
-    public bool hasVibrateListener { get { return HasComponent((int)GameInfoComponentsLookup.VibrateListener); } }
+    public VibrateListenerComponent vibrateListener { get { return (VibrateListenerComponent)GetComponent(GameInfoComponentsLookup.VibrateListener); } }
+    public bool hasVibrateListener { get { return HasComponent(GameInfoComponentsLookup.VibrateListener); } }
 
     public void AddVibrateListener(System.Collections.Generic.List<IVibrateListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.VibrateListener;
+        var componentIndex = GameInfoComponentsLookup.VibrateListener;
         var component = CreateComponent<VibrateListenerComponent>(componentIndex);
         component.value = newValue;
         AddComponent(componentIndex, component);
     }
 
     public void ReplaceVibrateListener(System.Collections.Generic.List<IVibrateListener> newValue) {
-        var componentIndex = (int)GameInfoComponentsLookup.VibrateListener;
+        var componentIndex = GameInfoComponentsLookup.VibrateListener;
         var component = CreateComponent<VibrateListenerComponent>(componentIndex);
         component.value = newValue;
         ReplaceComponent(componentIndex, component);
     }
 
     public void RemoveVibrateListener() {
-        RemoveComponent((int)GameInfoComponentsLookup.VibrateListener);
+        RemoveComponent(GameInfoComponentsLookup.VibrateListener);
     }
 
     public void AddVibrateListener(IVibrateListener value) {
