@@ -272,7 +272,7 @@ public class GameInitSystem : IInitializeSystem
 
                 MeshCreatorSettings meshCreatorSettings2 =
                     new MeshCreatorSettings(0.2f, 0, 0, 0, 0, 0);
-                float m_FixedSizeY1 = 0.12f;
+                float edgeThickness = 0.12f;
                 float angle;
                 // The two angles are computed but never feed into the rectangle built below.
                 angle = 180f - (SlashMath.AngleBetweenTwoLines(lastOriginPoint, originPoint, nextOriginPoint) * 0.5f);
@@ -288,8 +288,8 @@ public class GameInitSystem : IInitializeSystem
                     angle2 = 180 + angle2;
                 }
 
-                float num = angle * Mathf.Deg2Rad;
-                float num2 = angle2 * Mathf.Deg2Rad;
+                float angleRad = angle * Mathf.Deg2Rad;
+                float angle2Rad = angle2 * Mathf.Deg2Rad;
 
                 float x = nextOriginPoint.x - originPoint.x;
                 float y = nextOriginPoint.y - originPoint.y;
@@ -300,41 +300,41 @@ public class GameInitSystem : IInitializeSystem
                 
                 float magnitude = Mathf.Sqrt(x * x + y * y);
 
-                float num17 = meshCreatorSettings.upperHeight + meshCreatorSettings.bevelHeight + meshCreatorSettings.baseHeight;
+                float meshDepth = meshCreatorSettings.upperHeight + meshCreatorSettings.bevelHeight + meshCreatorSettings.baseHeight;
                 // Centered rectangle with width equal to the edge length and height 0.12. For a
                 // length of 2, the corners are (-1,0.06), (1,0.06), (1,-0.06) and (-1,-0.06).
-                Vector3 v = new Vector3(-magnitude * 0.5f, m_FixedSizeY1 * 0.5f, num17 * 0.5f);
-                Vector3[] array5 = new Vector3[]
+                Vector3 v = new Vector3(-magnitude * 0.5f, edgeThickness * 0.5f, meshDepth * 0.5f);
+                Vector3[] corners = new Vector3[]
                 {
                     v,
                     new Vector3(v.x + magnitude, v.y, v.z),
-                    new Vector3(v.x + magnitude, v.y - m_FixedSizeY1, v.z),
-                    new Vector3(v.x, v.y - m_FixedSizeY1, v.z)
+                    new Vector3(v.x + magnitude, v.y - edgeThickness, v.z),
+                    new Vector3(v.x, v.y - edgeThickness, v.z)
                 };
 
 
-                float num20 = (rotate + 90f) * Mathf.Deg2Rad;
+                float normalAngle = (rotate + 90f) * Mathf.Deg2Rad;
                 // The center is the edge midpoint moved half the thickness (0.06) away from the
                 // edge along its normal, so the strip lies on one side of the edge.
-                Vector2 vector2 = new Vector2((originPoint.x + nextOriginPoint.x) * 0.5f - Mathf.Cos(num20) * m_FixedSizeY1 * 0.5f, (originPoint.y + nextOriginPoint.y) * 0.5f - Mathf.Sin(num20) * m_FixedSizeY1 * 0.5f);
+                Vector2 center = new Vector2((originPoint.x + nextOriginPoint.x) * 0.5f - Mathf.Cos(normalAngle) * edgeThickness * 0.5f, (originPoint.y + nextOriginPoint.y) * 0.5f - Mathf.Sin(normalAngle) * edgeThickness * 0.5f);
                 GameEntity edgeEntity = _contexts.game.CreateEntity();
                 edgeEntity.AddSettings(0f, 0f, 0f, 0f, 0f, 0f);
-                ShapePoint[] pts = new ShapePoint[array5.Length];
-                for (int j = 0; j < array5.Length; j++)
+                ShapePoint[] pts = new ShapePoint[corners.Length];
+                for (int j = 0; j < corners.Length; j++)
                 {
-                    pts[j] = new ShapePoint(array5[j].x, array5[j].y, ShapePointType.Normal, j);
+                    pts[j] = new ShapePoint(corners[j].x, corners[j].y, ShapePointType.Normal, j);
                 }
 
-                ShapePoint[] shapePoints = new ShapePoint[array5.Length];
+                ShapePoint[] shapePoints = new ShapePoint[corners.Length];
                 for (int j = 0; j < pts.Length; j++)
                 {
                     shapePoints[j] =
-                        ShapePoint.Rotate(pts[j], rotate) + vector2;
+                        ShapePoint.Rotate(pts[j], rotate) + center;
                 }
                 float area = SlashMath.PolyArea(pts);
                 edgeEntity.AddMainShape(pts);
                 edgeEntity.AddShapeInfo(shapePoints, null, area, area);
-                edgeEntity.AddPosition(vector2);
+                edgeEntity.AddPosition(center);
                 edgeEntity.AddRotate(rotate);
                 edgeEntity.AddObstacleInfo(new ObstacleInfo(ObstacleType.IronEdge, true));
                 // Here a zero delay still adds hurt, unlike for obstacles. ShapeHurtSystem then
