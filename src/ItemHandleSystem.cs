@@ -23,7 +23,7 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
     private BaseController MainController;
 
     public ItemHandleSystem(Contexts contexts, ILevelDataService dataService, IRandomService rndService,
-        ITimeService timeService, ILogService logServiceService, ISoundService soundService, IGameService gameService)
+        ITimeService timeService, ILogService logService, ISoundService soundService, IGameService gameService)
     {
         _contexts = contexts;
         _dataService = dataService;
@@ -195,23 +195,23 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
 
     }
 
-    private void AddShield(int num)
+    private void AddShield(int count)
     {
         if (!_contexts.gameInfo.hasItemShield)
         {
-            _contexts.gameInfo.CreateEntity().AddItemShield(true, num);
+            _contexts.gameInfo.CreateEntity().AddItemShield(true, count);
         }
         else
         {
             // Repeated shield pickups stack their counts on the single shield entity.
-            _contexts.gameInfo.itemShieldEntity.ReplaceItemShield(true, _contexts.gameInfo.itemShield.Count + num);
+            _contexts.gameInfo.itemShieldEntity.ReplaceItemShield(true, _contexts.gameInfo.itemShield.Count + count);
         }
     }
 
 
-    private void DestroyDart(int num)
+    private void DestroyDart(int count)
     {
-        List<GameEntity> lastDart = GetLastDart(num, new int[0], false);
+        List<GameEntity> lastDart = GetLastDart(count, new int[0], false);
         foreach (GameEntity gameEntity in lastDart)
         {
             _contexts.game.mainContrller.Controller.Shake(0.375f,0.4f,true);
@@ -220,9 +220,9 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
         }
     }
 
-    private void ToBambooDart(int num, int toDartID)
+    private void ToBambooDart(int count, int toDartID)
     {
-        List<GameEntity> lastDart = GetLastDart(num,new []{toDartID},true);
+        List<GameEntity> lastDart = GetLastDart(count,new []{toDartID},true);
         foreach (GameEntity gameEntity in lastDart)
         {
             gameEntity.AddDardToBamboo(toDartID);
@@ -230,11 +230,11 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
     }
 
     /// <summary>
-    /// Picks up to num darts at random. It skips darts that are mothers of dragon children, darts
-    /// whose table ID is filtered, and frozen darts when asked. It can return fewer than num darts,
+    /// Picks up to count darts at random. It skips darts that are mothers of dragon children, darts
+    /// whose table ID is filtered, and frozen darts when asked. It can return fewer than count darts,
     /// or none.
     /// </summary>
-    private List<GameEntity> GetLastDart(int num, int[] filterTableIDs, bool filterFrozen = false)
+    private List<GameEntity> GetLastDart(int count, int[] filterTableIDs, bool filterFrozen = false)
     {
         List<GameEntity> res = new List<GameEntity>();
         GameEntity[] dartEntitys = _contexts.game.GetGroup(GameMatcher.DartInfo).GetEntities();
@@ -260,7 +260,7 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
                 continue;
             }
             res.Add(dartEntity);
-            if (res.Count == num)
+            if (res.Count == count)
             {
                 break;
             }
