@@ -46,14 +46,13 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
     public float slicePowerUnitSpeed = 100f;
 
     /// <summary>
-    /// The fourth parameter is the time service despite its name; the sound service is taken but
-    /// not stored.
+    /// The sound service is taken but not stored.
     /// </summary>
-    public CheckIntersectionSystem(Contexts contexts, IInputService inputService, ISoundService soundService, ITimeService logService)
+    public CheckIntersectionSystem(Contexts contexts, IInputService inputService, ISoundService soundService, ITimeService timeService)
     {
         _contexts = contexts;
         _service = inputService;
-        _timeService = logService;
+        _timeService = timeService;
         _gameService = Services.Singleton.GameService;
         _tempList = new List<IntersectionPoint>(5);
         _tempInnerList = new List<IntersectionPoint>(10);
@@ -406,13 +405,13 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
         {
             return true;
         }
-        Vector2 tValue = new Vector2(tutorialInfo.GetFloatParam("fromX"),tutorialInfo.GetFloatParam("fromY"));
-        Vector2 mValue = new Vector2(tutorialInfo.GetFloatParam("toX"), tutorialInfo.GetFloatParam("toY"));
+        Vector2 fromPoint = new Vector2(tutorialInfo.GetFloatParam("fromX"),tutorialInfo.GetFloatParam("fromY"));
+        Vector2 toPoint = new Vector2(tutorialInfo.GetFloatParam("toX"), tutorialInfo.GetFloatParam("toY"));
         float tolerance = tutorialInfo.GetFloatParam("tolerance");
-        return (SlashMath.IsTwoPointNearest(slicePoint1, tValue, tolerance) &&
-                SlashMath.IsTwoPointNearest(slicePoint2, mValue, tolerance)) ||
-               (SlashMath.IsTwoPointNearest(slicePoint1, mValue, tolerance) &&
-                SlashMath.IsTwoPointNearest(slicePoint2, tValue, tolerance));
+        return (SlashMath.IsTwoPointNearest(slicePoint1, fromPoint, tolerance) &&
+                SlashMath.IsTwoPointNearest(slicePoint2, toPoint, tolerance)) ||
+               (SlashMath.IsTwoPointNearest(slicePoint1, toPoint, tolerance) &&
+                SlashMath.IsTwoPointNearest(slicePoint2, fromPoint, tolerance));
     }
 
     /// <summary>
