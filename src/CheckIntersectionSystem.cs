@@ -323,9 +323,7 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
         // throw.
         float speed = timeDelta == 0 ? 1 : Vector2.Distance(intersections[0].ToVector2(), intersections.Last().ToVector2()) / timeDelta;
 
-        float res = minSlicePower + Mathf.Clamp(speed / slicePowerUnitSpeed, 0, 1) * (1 - minSlicePower);
-
-        return res;
+        return minSlicePower + Mathf.Clamp(speed / slicePowerUnitSpeed, 0, 1) * (1 - minSlicePower);
     }
     
     private void HandleSlashReward(Vector2 point1T, Vector2 point2T, ShapePoint[] removeShapes) {
@@ -355,10 +353,10 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
 
     private void ShowRewardEntity(int itemID, Vector2 point1T, Vector2 point2T, ShapePoint[] removeShapes, Vector2 initPosition)
     {
-        ShowRewardEntity(itemID, point1T, point2T, removeShapes, (Vector2)BattleConst.Vector2Const, SlicePower());
+        ShowRewardEntity(itemID, point1T, point2T, removeShapes, BattleConst.Vector2Const, SlicePower());
     }
     private void ShowRewardEntity(int itemID, Vector2 point1T, Vector2 point2T, ShapePoint[] removeShapes) {
-        ShowRewardEntity(itemID, point1T, point2T, removeShapes, (Vector2)BattleConst.Vector2Const);
+        ShowRewardEntity(itemID, point1T, point2T, removeShapes, BattleConst.Vector2Const);
     }
 
     private void ShowRewardEntity(int itemID, Vector2 point1T, Vector2 point2T, ShapePoint[] removeShapes, Vector2 initPosition, float slicePower) {

@@ -37,7 +37,7 @@ public static class DartCreatorUtility
         }
         else
         {
-            dirAngle = randomService.GetFloat(0f, (float)360f);
+            dirAngle = randomService.GetFloat(0f, 360f);
         }
         // Example: 90 degrees becomes about 1.571 radians, which gives dir (0, 1) before scaling
         // by speed.
