@@ -18,7 +18,7 @@ public static class BattleLogicUtility
 		ItemInfo info = new ItemInfo(itemID, duration);
 		GameContext gameCon = Contexts.sharedInstance.game;
 
-        string aTypeKey = string.Format("item_{0}", itemID);
+        string aTypeKey = string.Format(BattleConst.Item_ID_Format, itemID);
 
         //移除当前使用的item
         var aEntities = gameCon.GetEntitiesWithItemInfo(aTypeKey);
@@ -56,7 +56,7 @@ public static class BattleLogicUtility
     /// </summary>
     public static ItemInfo? GetIteminfo(int itemID)
     {
-        string key = string.Format("item_{0}", itemID);
+        string key = string.Format(BattleConst.Item_ID_Format, itemID);
         var iterms = Contexts.sharedInstance.game.GetEntitiesWithItemInfo(key);
         if (iterms.Count == 0)
         {

@@ -245,7 +245,7 @@ public class CheckIntersectionSystem : IInitializeSystem, IExecuteSystem {
             // is shown.
             if (rightHit && leftHit)
             {
-                Services.Singleton.SoundService.PlaySound("Effect_Battle_SliceUnsuccess");
+                Services.Singleton.SoundService.PlaySound(BattleConst.Sound_Effect_Battle_SliceUnsuccess);
                 _gameInfo.ReplaceGameTips(new TipsInfo(r,l, TipsType.Waringline));
                 return;
             }

@@ -92,7 +92,7 @@ public class GameInitSystem : IInitializeSystem
             RewardXMLData rewardXmlData = levelDataRewards[i];
 
             GameEntity rewardEntity = _contexts.game.CreateEntity();
-            rewardEntity.AddAsset("P_Reward");
+            rewardEntity.AddAsset(BattleConst.Prefeb_Reward);
             rewardEntity.AddPosition(rewardXmlData.Position);
             rewardEntity.AddRewardInfo(rewardXmlData.itemID,rewardXmlData.Radius);
         }

@@ -355,14 +355,14 @@ public static class TutorialCreatorUtility
         //划线
         if (info.type == TutorialType.HAND)
         {
-            tutorial.AddAsset("P_TutorialHand");
+            tutorial.AddAsset(BattleConst.Prefeb_TutorialHand);
             Services.Singleton.GameService.ShowTutorialMask(info);
             return;
         }
         //红线
         else if (info.type == TutorialType.REDLINE)
         {
-            tutorial.AddAsset("P_TutorialRedLineHand");
+            tutorial.AddAsset(BattleConst.Prefeb_TutorialRedLineHand);
             Services.Singleton.GameService.ShowTutorialMask(info);
             return;
         }
