@@ -18,11 +18,11 @@ public static class BattleLogicUtility
 		ItemInfo info = new ItemInfo(itemID, duration);
 		GameContext gameCon = Contexts.sharedInstance.game;
 
-        string aTypeKey = string.Format(BattleConst.Item_ID_Format, itemID);
+        string key = string.Format(BattleConst.Item_ID_Format, itemID);
 
         //移除当前使用的item
-        var aEntities = gameCon.GetEntitiesWithItemInfo(aTypeKey);
-        foreach (var item in aEntities)
+        var entities = gameCon.GetEntitiesWithItemInfo(key);
+        foreach (var item in entities)
         {
             if (!item.hasDestroyed)
             {
@@ -32,7 +32,7 @@ public static class BattleLogicUtility
 
         //创建新物品
 		var newItem = gameCon.CreateEntity();
-        newItem.AddItemInfo(aTypeKey, info);
+        newItem.AddItemInfo(key, info);
 		return info;
 	}
 
@@ -41,13 +41,13 @@ public static class BattleLogicUtility
     /// </summary>
     public static int GetItemShieldCount()
     {
-        GameInfoContext gameInfoEntity = Contexts.sharedInstance.gameInfo;
-        if (!gameInfoEntity.hasItemShield)
+        GameInfoContext gameInfo = Contexts.sharedInstance.gameInfo;
+        if (!gameInfo.hasItemShield)
         {
             return 0;
         }
   
-        return gameInfoEntity.itemShield.Count;
+        return gameInfo.itemShield.Count;
     }
 
     /// <summary>
@@ -57,12 +57,12 @@ public static class BattleLogicUtility
     public static ItemInfo? GetIteminfo(int itemID)
     {
         string key = string.Format(BattleConst.Item_ID_Format, itemID);
-        var iterms = Contexts.sharedInstance.game.GetEntitiesWithItemInfo(key);
-        if (iterms.Count == 0)
+        var items = Contexts.sharedInstance.game.GetEntitiesWithItemInfo(key);
+        if (items.Count == 0)
         {
             return null;
         }
-        GameEntity item = iterms.First();
+        GameEntity item = items.First();
         if (item == null || !item.isEnabled || item.hasDestroyed || !item.hasItemInfo)
         {
             return null;
