@@ -374,8 +374,7 @@ public static class TutorialCreatorUtility
                 // Union on key-value pairs keeps both values when a key occurs in both
                 // dictionaries with different values, and ToDictionary then throws on the
                 // duplicate key.
-                var iterms = info.param.Union(param).ToDictionary(k => k.Key, v => v.Value);
-                info.param = iterms;
+                info.param = info.param.Union(param).ToDictionary(k => k.Key, v => v.Value);
             }
             
             Services.Singleton.GameService.ShowTutorialMask(info);
