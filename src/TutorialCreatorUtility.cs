@@ -14,9 +14,9 @@ public static class TutorialCreatorUtility
     /// Each branch fills a step list in order; ReplaceTutorial stores it with a start index, and
     /// TutorialNextSystem walks the list after that.
     /// </summary>
-    public static void CreateTutorial(Contexts _contexts, IGameService _gameService, GameSlash.LevelSharpData data)
+    public static void CreateTutorial(Contexts contexts, IGameService gameService, GameSlash.LevelSharpData data)
     {
-        bool pass = _gameService.HasPassTutorial(data.Id);
+        bool pass = gameService.HasPassTutorial(data.Id);
         List<TutorialInfo> lists = new List<TutorialInfo>();
         // Level 1 stores index 1 and creates steps 0 and 1 at once, so the full mask and the first
         // hand show together; the next step taken is 2.
@@ -68,7 +68,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.HAND, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 1, lists);
+            contexts.game.ReplaceTutorial(data.Id, 1, lists);
 
             // Both are created directly, so no TutorialNext is used for these two steps.
             CreateTutorial(lists[0], 0);
@@ -125,7 +125,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.UIFULLMASK, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 0, lists);
+            contexts.game.ReplaceTutorial(data.Id, 0, lists);
 
             CreateTutorial(lists[0], 0);
         }
@@ -144,7 +144,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.NONE, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 0, lists);
+            contexts.game.ReplaceTutorial(data.Id, 0, lists);
 
             CreateTutorial(lists[0], 0);
         }
@@ -215,7 +215,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.HAND, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 0, lists);
+            contexts.game.ReplaceTutorial(data.Id, 0, lists);
 
             CreateTutorial(lists[0], 0);
         }
@@ -238,7 +238,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.REDLINE, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 0, lists);
+            contexts.game.ReplaceTutorial(data.Id, 0, lists);
 
             CreateTutorial(lists[0], 0);
         }
@@ -262,7 +262,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.HAND, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 0, lists);
+            contexts.game.ReplaceTutorial(data.Id, 0, lists);
 
             CreateTutorial(lists[0], 0);
         }
@@ -329,7 +329,7 @@ public static class TutorialCreatorUtility
             lists.Add(new TutorialInfo(TutorialType.HAND, param));
 
             //置显
-            _contexts.game.ReplaceTutorial(data.Id, 0, lists);
+            contexts.game.ReplaceTutorial(data.Id, 0, lists);
 
             CreateTutorial(lists[0], 0);
         }

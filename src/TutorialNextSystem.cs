@@ -29,12 +29,12 @@ public class TutorialNextSystem : ReactiveSystem<GameEntity>
 
     protected override void Execute(List<GameEntity> entities)
     {
-        Contexts _contexts = Contexts.sharedInstance;
+        Contexts contexts = Contexts.sharedInstance;
         foreach (var entity in entities)
         {
             // The trigger entity is spent on arrival, so the same request is never handled twice.
             entity.AddDestroyed(DestroyType.NormalDestroy);
-            var tutorial = _contexts.game.tutorial;
+            var tutorial = contexts.game.tutorial;
 
             //下一步
             if (!tutorial.IsDone())
@@ -53,7 +53,7 @@ public class TutorialNextSystem : ReactiveSystem<GameEntity>
                 Services.Singleton.GameService.PassTutorial(tutorial.LevelID);
                 // Progress is saved before the shared tutorial entity is destroyed, because
                 // LevelID is read from that entity.
-                _contexts.game.tutorialEntity.AddDestroyed(DestroyType.NormalDestroy);
+                contexts.game.tutorialEntity.AddDestroyed(DestroyType.NormalDestroy);
                 Services.Singleton.GameService.TutorialDone();
             }
         }
@@ -61,8 +61,8 @@ public class TutorialNextSystem : ReactiveSystem<GameEntity>
 
     protected void ClearStep()
     {
-        Contexts _contexts = Contexts.sharedInstance;
-        var group = _contexts.game.GetEntities(GameMatcher.TutorialStep);
+        Contexts contexts = Contexts.sharedInstance;
+        var group = contexts.game.GetEntities(GameMatcher.TutorialStep);
         foreach (var entity in group)
         {
             if (!entity.hasDestroyed)
