@@ -208,9 +208,9 @@ public class GameInitSystem : IInitializeSystem
     /// The color argument is always white where it is called. Position, MainShape and ShapeInfo all
     /// share one points array, so changing one changes all of them.
     /// </summary>
-    private void CreateMainShape(Color backgroundMainShapeColor, MainShapePointXmlData _Shape)
+    private void CreateMainShape(Color backgroundMainShapeColor, MainShapePointXmlData mainShapeData)
     {
-        ShapePoint[] shapePoints = (ShapePoint[]) _Shape.ShapePoints.ToArray().Clone();
+        ShapePoint[] shapePoints = (ShapePoint[]) mainShapeData.ShapePoints.ToArray().Clone();
         GameEntity mainShape = _contexts.game.CreateEntity();
         float area = SlashMath.PolyArea(shapePoints);
         mainShape.isMainInfo = true;
