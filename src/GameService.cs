@@ -52,7 +52,7 @@ public class GameService : IGameService {
     var ratio = (s.LevelRemainPolyArea - removePolyArea) / s.LevelTotalPolyArea;
     s.checkFallback(area);
 
-    if ((1 - (ratio)) * 100 >= Statistics.instance.LevelStaticData.Percent) {
+    if ((1 - ratio) * 100 >= Statistics.instance.LevelStaticData.Percent) {
       return -1;
     }
 
