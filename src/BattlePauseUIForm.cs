@@ -63,10 +63,10 @@ public class BattlePauseUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
         tempSlider.value = Contexts.sharedInstance.game.commonSpeedRatio.Ratio/8;
         tempSliderText.text = "" + Contexts.sharedInstance.game.commonSpeedRatio.Ratio;
         //测试UI滑动条
-        tempSlider.onValueChanged.AddListener(val =>
+        tempSlider.onValueChanged.AddListener(sliderValue =>
         {
             // Negative values are clamped to zero. A slider value of 0.25 gives a ratio of 2.
-            var valNotZero = Math.Max(val * 8, 0);
+            var valNotZero = Math.Max(sliderValue * 8, 0);
             tempSliderText.text = "" + valNotZero;
             Contexts.sharedInstance.game.ReplaceCommonSpeedRatio(valNotZero);
         });
@@ -76,22 +76,22 @@ public class BattlePauseUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
         var isSlice = Contexts.sharedInstance.game.rewardStatus.Status == RewardStatusComponent.RewardStatus.Slice;
         tempSlice.isOn = isSlice;
         tempSliceArea.isOn = !isSlice;
-        tempSlice.onValueChanged.AddListener(val =>
+        tempSlice.onValueChanged.AddListener(isOn =>
         {
             Contexts.sharedInstance.game.ReplaceRewardStatus(RewardStatusComponent.RewardStatus.Slice);
         });
-        tempSliceArea.onValueChanged.AddListener(val =>
+        tempSliceArea.onValueChanged.AddListener(isOn =>
         {
             Contexts.sharedInstance.game.ReplaceRewardStatus(RewardStatusComponent.RewardStatus.SliceArea);
         });
            
-        tempInputField.onValueChanged.AddListener(val =>
+        tempInputField.onValueChanged.AddListener(text =>
         {
-            tempSliderText.text = "" + val;
+            tempSliderText.text = "" + text;
             float ratio;
             // Text that does not parse as a float still shows in the label but leaves the ratio
             // unchanged.
-            if (float.TryParse(val, out ratio))
+            if (float.TryParse(text, out ratio))
             {
                 Contexts.sharedInstance.game.ReplaceCommonSpeedRatio(ratio);
             }
