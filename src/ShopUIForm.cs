@@ -56,8 +56,7 @@ public class BaseShopUIForm : UGuiFormLogic
         }
 
         //滚动区域
-        bool flag = shopRows > 2;
-        mShopListView.ScrollRect.vertical = flag;
+        mShopListView.ScrollRect.vertical = shopRows > 2;
         StartCoroutine(AnimationComplete()); 
     }
 
