@@ -143,12 +143,12 @@ public class LevelPhaseItem : MonoBehaviour
         mLockContent.SetActive(!unlocked);
     }
 
-    private void SetPhaseStar(int num1, int num2)
+    private void SetPhaseStar(int earnedStars, int maxStars)
     {
         string format = "{0}/{1}";
-        starText.text = string.Format(format, num1, num2);
+        starText.text = string.Format(format, earnedStars, maxStars);
         // Fill is the fraction of stars earned, so 6 of 9 gives about 0.67.
-        mStarSlider.value = num1 * 1f / num2;
+        mStarSlider.value = earnedStars * 1f / maxStars;
     }
 
     public void OnRewardBtnClick()

@@ -31,7 +31,7 @@ public class UGuiController : MonoBehaviour
         }
     }
 
-    private void OnDropdownValueChanged(int arg0)
+    private void OnDropdownValueChanged(int value)
     {
         GameSoundManager.Instance.PlayUISound("Effect_UI_Button",false);
     }
