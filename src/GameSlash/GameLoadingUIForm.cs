@@ -77,13 +77,13 @@ namespace GameSlash
 			}
 			// The slider's max is the key count, so the bar advances one step per finished
 			// resource.
-			int  _Count = _LoadedResoucrse.Count;
+			int  count = _LoadedResoucrse.Count;
 
-			int  _TrueCount = _LoadedResoucrse.Values.ToList().FindAll(_ => _).Count;
-			SliderProgress.value = _TrueCount;
+			int  loadedCount = _LoadedResoucrse.Values.ToList().FindAll(_ => _).Count;
+			SliderProgress.value = loadedCount;
 			// A failed load never sets its flag, so completion never fires and the screen stays
 			// open.
-			if (_Count == _TrueCount)
+			if (count == loadedCount)
 			{
 				_LoadingComplete();
 				// Cleared after firing so the completion event goes out once only.
@@ -208,13 +208,13 @@ namespace GameSlash
 			GameEntry.Resource.LoadAsset(Utility.Asset.GetBattleLevelDataAsset(assetName),
 				new LoadAssetCallbacks((fileName, asset, duration, userData) =>
 				{
-					var bxc = new GameBattleXmlController();
-					TextAsset t = (TextAsset) asset;
-					XmlTextReader reader = new XmlTextReader(new StringReader(t.text));
+					var xmlController = new GameBattleXmlController();
+					TextAsset textAsset = (TextAsset) asset;
+					XmlTextReader reader = new XmlTextReader(new StringReader(textAsset.text));
 					// External entity resolution is turned off while parsing the level XML.
 					reader.XmlResolver = null;
-					List<GameBattleXmlData.GameLevelXmlData> p = bxc.ReadAllGameLevelXmlData(reader);
-					Logic.Common.InitXmlData(p);
+					List<GameBattleXmlData.GameLevelXmlData> levelXmlData = xmlController.ReadAllGameLevelXmlData(reader);
+					Logic.Common.InitXmlData(levelXmlData);
 					_LoadedResoucrse[_XMLResourcesKey] = true;
 				}, (fileName, status, errorMessage, userData) =>
 				{
@@ -248,18 +248,18 @@ namespace GameSlash
 
 		private void _EventDataTableLoadFailed(object sender, GameEventArgs e)
 		{
-			LoadDataTableFailureEventArgs _E = (LoadDataTableFailureEventArgs) e;
-			Log.Error("Can not load data table '{0}' from '{1}' with error message '{2}'.", _E.DataTableName,
-				_E.DataTableAssetName, _E.ErrorMessage);
+			LoadDataTableFailureEventArgs args = (LoadDataTableFailureEventArgs) e;
+			Log.Error("Can not load data table '{0}' from '{1}' with error message '{2}'.", args.DataTableName,
+				args.DataTableAssetName, args.ErrorMessage);
 		}
 
 		private void _EventDataTableLoadSuccess(object sender, GameEventArgs e)
 		{
-			LoadDataTableSuccessEventArgs _E = (LoadDataTableSuccessEventArgs) e;
+			LoadDataTableSuccessEventArgs args = (LoadDataTableSuccessEventArgs) e;
 			// Any table-load success event seen while open sets a key here. A table name not in
 			// the preload list adds a new true entry.
-			_LoadedResoucrse[string.Format("DataTable.{0}", _E.DataTableName)] = true;
-			Log.Info("Load data table '{0}' OK.", _E.DataTableName);
+			_LoadedResoucrse[string.Format("DataTable.{0}", args.DataTableName)] = true;
+			Log.Info("Load data table '{0}' OK.", args.DataTableName);
 		}
 	}
 }
