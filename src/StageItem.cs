@@ -126,8 +126,8 @@ public class StageItem : MonoBehaviour {
     }
 
     public void OnButtonStartClick() {
-        // Picks the ad type: OpenNewStage when the stage is new, RetryStage otherwise. The flag
-        // passed to the loading event is false here but true for a single-level pick.
+        // Picks the ad type: OpenNewStage when the stage is new, RetryStage otherwise. The
+        // loading event's stageEnter is false here but true for a single-level pick.
         GameSlash.Logic.GameAD.ADType type = GameSlash.Logic.GameLevelPhase.IsNewPhase(_PhaseID)
             ? GameSlash.Logic.GameAD.ADType.OpenNewStage : GameSlash.Logic.GameAD.ADType.RetryStage;
         GameSlash.Logic.GameAD.PlayAD(type, _PhaseID, -1);
