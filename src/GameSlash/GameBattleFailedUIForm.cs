@@ -29,9 +29,9 @@ namespace GameSlash
         public Transform[] NodeSelectADs;
         public Transform NodeSkip;
         public TextMeshProUGUI[] TMPAddSliceTimes;
-        private const string _EVENT_TAG_1 = "retry_stage";
-        private const string _EVENT_TAG_2 = "return_stage";
-        private const string _EVENT_TAG_3 = "return_home";
+        private const string _EVENT_TAG_RETRY_STAGE = "retry_stage";
+        private const string _EVENT_TAG_RETURN_STAGE = "return_stage";
+        private const string _EVENT_TAG_RETURN_HOME = "return_home";
 
         protected internal override void OnOpen(object userData)
         {
@@ -126,7 +126,7 @@ namespace GameSlash
             {
                 // Where a quit warning applies, the action waits for confirmation; _EventConfirmUI
                 // maps each tag back to it.
-                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Fail_RestartStage", _EVENT_TAG_1));
+                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Fail_RestartStage", _EVENT_TAG_RETRY_STAGE));
             }else
             {
                 GameAD.PlayAD(GameAD.ADType.RetryStage, Battle.LevelPhase.id, UIForm.SerialId);
@@ -138,7 +138,7 @@ namespace GameSlash
         {
             if (Battle.HasQuitWarring())
             {
-                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_2));
+                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_RETURN_STAGE));
             }
             else
             {
@@ -150,7 +150,7 @@ namespace GameSlash
         {
             if (Battle.HasQuitWarring())
             {
-                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_3));
+                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_RETURN_HOME));
             }
             else
             {
@@ -310,13 +310,13 @@ namespace GameSlash
                 return;
             switch (ev.Tag)
             {
-                case _EVENT_TAG_1:
+                case _EVENT_TAG_RETRY_STAGE:
                     GameAD.PlayAD(GameAD.ADType.RetryStage, Battle.LevelPhase.id, UIForm.SerialId);
                     break;
-                case _EVENT_TAG_2:
+                case _EVENT_TAG_RETURN_STAGE:
                     _ToStage();
                     break;
-                case _EVENT_TAG_3:
+                case _EVENT_TAG_RETURN_HOME:
                     _ToHome();
                     break;
             }

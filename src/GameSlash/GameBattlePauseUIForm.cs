@@ -24,9 +24,9 @@ namespace GameSlash
         public Button ButtonReturnStage;
         public Button ButtonUnLockAll;
         public Slider SliderFrameRate;
-        private const string _EVENT_TAG_1 = "retry_stage";
-        private const string _EVENT_TAG_2 = "return_stage";
-        private const string _EVENT_TAG_3 = "return_home";
+        private const string _EVENT_TAG_RETRY_STAGE = "retry_stage";
+        private const string _EVENT_TAG_RETURN_STAGE = "return_stage";
+        private const string _EVENT_TAG_RETURN_HOME = "return_home";
         protected internal override void OnOpen(object userData)
         {
             base.OnOpen(userData);
@@ -82,7 +82,7 @@ namespace GameSlash
         {
             if(Battle.HasQuitWarring())
             {
-                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Fail_RestartStage", _EVENT_TAG_1));
+                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Fail_RestartStage", _EVENT_TAG_RETRY_STAGE));
             }
             else
             {
@@ -94,7 +94,7 @@ namespace GameSlash
         {
             if(Battle.HasQuitWarring())
             {
-                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_2));
+                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_RETURN_STAGE));
             }else
             {
                 _ToStage();
@@ -105,7 +105,7 @@ namespace GameSlash
         {
             if(Battle.HasQuitWarring())
             {
-                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_3));
+                BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(), new ConfirmParam(string.Empty, "Attention_Pause_QuitStage", _EVENT_TAG_RETURN_HOME));
             }else
             {
                 _ToHome();
@@ -179,13 +179,13 @@ namespace GameSlash
                 return;
             switch (ev.Tag)
             {
-                case _EVENT_TAG_1:
+                case _EVENT_TAG_RETRY_STAGE:
                     GameAD.PlayAD(GameAD.ADType.RetryStage, Battle.LevelPhase.id, UIForm.SerialId);
                     break;
-                case _EVENT_TAG_2:
+                case _EVENT_TAG_RETURN_STAGE:
                     _ToStage();
                     break;
-                case _EVENT_TAG_3:
+                case _EVENT_TAG_RETURN_HOME:
                     _ToHome();
                     break;
             }
