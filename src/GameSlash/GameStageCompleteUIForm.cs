@@ -117,7 +117,7 @@ namespace GameSlash
                 // of the phase must have saved data.
                 GameData.Level levelData = GameLevel.GetLevelDataByID(levels[i]);
                 
-                DRLevels drLevel = (DRLevels)GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(levels[i]);
+                DRLevels drLevel = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(levels[i]);
 
                 // Only a three-star level gets its phase colour behind its icon; anything less is
                 // grey.
@@ -141,7 +141,7 @@ namespace GameSlash
             if (newSliceIndex > 0)
             {
                 GameSliceEffect.SaveNewUnlock(newSliceIndex);
-                DRSliceEffect sliceEffectData = (DRSliceEffect) GameEntry.DataTable
+                DRSliceEffect sliceEffectData = GameEntry.DataTable
                     .GetDataTable<DRSliceEffect>().GetDataRow(newSliceIndex);
                 string name = I2.Loc.LocalizationManager.GetTranslation(sliceEffectData.Name);
                 
