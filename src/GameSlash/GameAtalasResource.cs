@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Game.GameFramework.Extensions.Resource;
 using UnityEngine;
-using UnityEngine;
 using GameFramework;
-using System.Collections.Generic;
 
 namespace GameSlash
 {
