@@ -56,10 +56,10 @@ namespace SlashUIFramework
         /// Protected, so only the subclasses below create it. Box and tip data always pass false
         /// for Push.
         /// </summary>
-        protected WindowData(WindowManager baseWindowMananger, bool v, object userData)
+        protected WindowData(WindowManager baseWindowMananger, bool push, object userData)
         {
             this.Manager = baseWindowMananger;
-            this.Push = v;
+            this.Push = push;
             this.UserData = userData;
         }
 
@@ -73,7 +73,7 @@ namespace SlashUIFramework
 
     public class UIWindowData : WindowData
     {
-        public UIWindowData(WindowManager windowMananger, bool v, object userData) : base(windowMananger, v, userData)
+        public UIWindowData(WindowManager windowMananger, bool push, object userData) : base(windowMananger, push, userData)
         {
         }
     }
