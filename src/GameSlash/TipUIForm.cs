@@ -26,11 +26,11 @@ namespace GameSlash
         public string param;
         public string value;
 
-        public TipParam(string _t,string _p,string _v)
+        public TipParam(string _term,string _param,string _value)
         {
-            term = _t;
-            param = _p;
-            value = _v;
+            term = _term;
+            param = _param;
+            value = _value;
         }
     }
 
