@@ -39,10 +39,10 @@ namespace GameSlash
 
         void ShowSliceText()
         {
-            int levelID = GameLevel.GetLevelInPhase(currentLevel);
-            int last = GameLevelPhase.GetPhaseByID(levelID).Last();
-            string state = LocalizationManager.GetTermTranslation("Title_Stage").Replace("{[STAGE]}", levelID.ToString());
-            if (GameLevelPhase.HasPassPhase(levelID))
+            int phaseID = GameLevel.GetLevelInPhase(currentLevel);
+            int last = GameLevelPhase.GetPhaseByID(phaseID).Last();
+            string state = LocalizationManager.GetTermTranslation("Title_Stage").Replace("{[STAGE]}", phaseID.ToString());
+            if (GameLevelPhase.HasPassPhase(phaseID))
             {
                 string level = LocalizationManager.GetTermTranslation("Title_Level");
                 int index = last - currentLevel;
@@ -50,7 +50,7 @@ namespace GameSlash
             }
             else
             {
-                int index = GameLevelPhase.GetPhaseByID(levelID).FindIndex(p => p == currentLevel);
+                int index = GameLevelPhase.GetPhaseByID(phaseID).FindIndex(p => p == currentLevel);
                 if (index < 4)
                     mSliceText.text = string.Format("{0}\n{1}/5", state, index + 1);
                 else
