@@ -23,7 +23,7 @@ public class BattleUITutorialController : MonoBehaviour
     public GameObject UITutorialNode1;
     public GameObject UITutorialNode2;
 
-    private float radio;
+    private float scaleRatio;
 
     void Start()
     {
@@ -35,7 +35,7 @@ public class BattleUITutorialController : MonoBehaviour
         CanvasScaler scaler = myCanvas.GetComponent<CanvasScaler>();
         // Scale from reference-resolution units to screen pixels, e.g. a 1080-pixel screen over a
         // 720 reference gives 1.5. Offsets from tutorial params are multiplied by it.
-        radio = Screen.width / scaler.referenceResolution.x;
+        scaleRatio = Screen.width / scaler.referenceResolution.x;
 
         ResetTutorial();
 
@@ -86,7 +86,7 @@ public class BattleUITutorialController : MonoBehaviour
             //空值：show type node （target targetnode) worldx worldy
                 
             
-            int tInter = Info.GetIntParam("show");
+            int tShow = Info.GetIntParam("show");
             int tType = Info.GetIntParam("type");
             string tNode = Info.GetStringParam("node");
 
@@ -99,7 +99,7 @@ public class BattleUITutorialController : MonoBehaviour
                 tutorial.Info = Info;
             }
 
-            if (tInter == 1 )
+            if (tShow == 1 )
             {
                 node.SetActive(true);
             }
@@ -136,11 +136,11 @@ public class BattleUITutorialController : MonoBehaviour
             else if (tType == 3) //世界坐标
             {
                 float tWorldX = Info.GetFloatParam("worldx");
-                float tWroldY = Info.GetFloatParam("worldy");
+                float tWorldY = Info.GetFloatParam("worldy");
 
                 // World coordinates are converted to screen pixels, which the mask and hand
                 // positions use.
-                Vector2 pos = RectTransformUtility.WorldToScreenPoint(Camera.main, new Vector2(tWorldX, tWroldY));
+                Vector2 pos = RectTransformUtility.WorldToScreenPoint(Camera.main, new Vector2(tWorldX, tWorldY));
                 tutorial.OnMaskRectShow(pos);
 
                 UpdateTutorial(Info, pos);
@@ -211,10 +211,10 @@ public class BattleUITutorialController : MonoBehaviour
         if (Info.HasParam("textOffsetX") && Info.HasParam("textOffsetY"))
         {
             // X is anchored to the saved text position and only Y follows the target; offsets are
-            // scaled by radio.
+            // scaled by scaleRatio.
             myText.transform.position =
-                new Vector2(UITutorialTextPos.x, tPosition.y) + new Vector2(Info.GetFloatParam("textOffsetX") * radio,
-                    Info.GetFloatParam("textOffsetY") * radio);
+                new Vector2(UITutorialTextPos.x, tPosition.y) + new Vector2(Info.GetFloatParam("textOffsetX") * scaleRatio,
+                    Info.GetFloatParam("textOffsetY") * scaleRatio);
         }
         else
         {
@@ -237,8 +237,8 @@ public class BattleUITutorialController : MonoBehaviour
             }
             if (info.HasParam("handsOffsetX") && info.HasParam("handsOffsetY"))
             {
-                // Both parts of the offset are scaled by radio once, as the text offsets are.
-                var offset = new Vector2(info.GetFloatParam("handsOffsetX"), info.GetFloatParam("handsOffsetY")) * radio;
+                // Both parts of the offset are scaled by scaleRatio once, as the text offsets are.
+                var offset = new Vector2(info.GetFloatParam("handsOffsetX"), info.GetFloatParam("handsOffsetY")) * scaleRatio;
                 UITutorialImage.transform.position = rtPosition + offset;
             }
             else
@@ -283,14 +283,14 @@ public class BattleUITutorialController : MonoBehaviour
 
         if (info.HasParam("textOffsetX") && info.HasParam("textOffsetY"))
         {
-            float widthOffset = info.GetFloatParam("textOffsetY") * radio;
+            float offsetY = info.GetFloatParam("textOffsetY") * scaleRatio;
             // A target above the text's home spot flips the Y offset, so the text moves toward or
             // away from the target depending on its side.
             if (rtPosition.y > UITutorialTextPos.y)
             {
-                widthOffset *= -1;
+                offsetY *= -1;
             }
-            myText.transform.position = new Vector2(UITutorialTextPos.x, rtPosition.y) + new Vector2(info.GetFloatParam("textOffsetX") * radio, widthOffset);
+            myText.transform.position = new Vector2(UITutorialTextPos.x, rtPosition.y) + new Vector2(info.GetFloatParam("textOffsetX") * scaleRatio, offsetY);
         }
         else
         {

@@ -10,7 +10,7 @@ using I2.Loc;
 public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
 {
 
-    private float radio;
+    private float scaleRatio;
     public TutorialInfo Info
     {
         get;
@@ -43,7 +43,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         
         Canvas myCanvas = GameObject.Find("UIForm").GetComponent<Canvas>();
         UnityEngine.UI.CanvasScaler scaler = myCanvas.GetComponent<UnityEngine.UI.CanvasScaler>();
-        radio = Screen.width / scaler.referenceResolution.x;
+        scaleRatio = Screen.width / scaler.referenceResolution.x;
     }
     
     private void OnEnable()
@@ -62,8 +62,8 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         GameSlash.GameEntry.Event.Fire(this, new BattleStateEvent(BridgeState.UIPause));
          
         // The circle radius comes from width only; height is used just for the click rectangle.
-        float tWidth = Info.GetFloatParam("width") * radio;
-        float tHeight = Info.GetFloatParam("height") * radio;
+        float tWidth = Info.GetFloatParam("width") * scaleRatio;
+        float tHeight = Info.GetFloatParam("height") * scaleRatio;
 
         Vector2 v = position;
         float cx = v.x;
@@ -91,14 +91,14 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         
         // The hole is padded by 10 pixels on each side, so it is 20 wider and taller than the
         // target.
-        float cx1 = v.x - (rect.sizeDelta.x* rect.pivot.x * radio) - 10 + offset.x;
-        float cy1 = v.y - (rect.sizeDelta.y* rect.pivot.y * radio) - 10 + offset.y;
+        float cx1 = v.x - (rect.sizeDelta.x* rect.pivot.x * scaleRatio) - 10 + offset.x;
+        float cy1 = v.y - (rect.sizeDelta.y* rect.pivot.y * scaleRatio) - 10 + offset.y;
 
-        float cx2 = cx1 + rect.sizeDelta.x*  radio + 20;
-        float cy2 = cy1 + rect.sizeDelta.y * radio + 20;
+        float cx2 = cx1 + rect.sizeDelta.x*  scaleRatio + 20;
+        float cy2 = cy1 + rect.sizeDelta.y * scaleRatio + 20;
             
-        float xx = rect.sizeDelta.x*  radio + 20;
-        float yy = rect.sizeDelta.y * radio + 20;
+        float xx = rect.sizeDelta.x*  scaleRatio + 20;
+        float yy = rect.sizeDelta.y * scaleRatio + 20;
             
         Vector4 rectvector = new Vector4(cx1, cy1,cx2, cy2);
 
