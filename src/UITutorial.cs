@@ -65,14 +65,11 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         float tWidth = Info.GetFloatParam("width") * scaleRatio;
         float tHeight = Info.GetFloatParam("height") * scaleRatio;
 
-        Vector2 v = position;
-        float cx = v.x;
-        float cy = v.y;
-        float xx = tWidth;
-        float yy = tHeight;
+        float cx = position.x;
+        float cy = position.y;
             
         Vector4 rectvector = new Vector4(cx, cy,tWidth /2, 0);
-        _MastRect = new Rect(cx-tWidth /2, cy - tHeight /2, xx, yy);
+        _MastRect = new Rect(cx-tWidth /2, cy - tHeight /2, tWidth, tHeight);
         
         GetMaterial.SetFloat("_bNeedSet", 1);
         GetMaterial.SetFloat("_CircleMask",1);
