@@ -18,7 +18,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
      }
 
     //被挖空的目标矩形区域的位置和宽高
-    private Rect _MastRect;
+    private Rect _MaskRect;
 
     //被挖空的目标矩形
     public RectTransform rect;
@@ -39,7 +39,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         // too.
         GetMaterial.SetVector("_MaskCull", Vector4.zero);
         GetMaterial.SetFloat("_bNeedSet", 0);
-        _MastRect = Rect.zero;
+        _MaskRect = Rect.zero;
         
         Canvas myCanvas = GameObject.Find("UIForm").GetComponent<Canvas>();
         UnityEngine.UI.CanvasScaler scaler = myCanvas.GetComponent<UnityEngine.UI.CanvasScaler>();
@@ -69,7 +69,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         float cy = position.y;
             
         Vector4 rectvector = new Vector4(cx, cy,tWidth /2, 0);
-        _MastRect = new Rect(cx-tWidth /2, cy - tHeight /2, tWidth, tHeight);
+        _MaskRect = new Rect(cx-tWidth /2, cy - tHeight /2, tWidth, tHeight);
         
         GetMaterial.SetFloat("_bNeedSet", 1);
         GetMaterial.SetFloat("_CircleMask",1);
@@ -84,22 +84,22 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
 
         GameSlash.GameEntry.Event.Fire(this, new BattleStateEvent(BridgeState.UIPause));
         
-        Vector3 v = rect.gameObject.transform.position;
+        Vector3 pivotPosition = rect.gameObject.transform.position;
         
         // The hole is padded by 10 pixels on each side, so it is 20 wider and taller than the
         // target.
-        float cx1 = v.x - (rect.sizeDelta.x* rect.pivot.x * scaleRatio) - 10 + offset.x;
-        float cy1 = v.y - (rect.sizeDelta.y* rect.pivot.y * scaleRatio) - 10 + offset.y;
+        float cx1 = pivotPosition.x - (rect.sizeDelta.x* rect.pivot.x * scaleRatio) - 10 + offset.x;
+        float cy1 = pivotPosition.y - (rect.sizeDelta.y* rect.pivot.y * scaleRatio) - 10 + offset.y;
 
         float cx2 = cx1 + rect.sizeDelta.x*  scaleRatio + 20;
         float cy2 = cy1 + rect.sizeDelta.y * scaleRatio + 20;
             
-        float xx = rect.sizeDelta.x*  scaleRatio + 20;
-        float yy = rect.sizeDelta.y * scaleRatio + 20;
+        float holeWidth = rect.sizeDelta.x*  scaleRatio + 20;
+        float holeHeight = rect.sizeDelta.y * scaleRatio + 20;
             
         Vector4 rectvector = new Vector4(cx1, cy1,cx2, cy2);
 
-        _MastRect = new Rect(cx1 , cy1 , xx , yy);
+        _MaskRect = new Rect(cx1 , cy1 , holeWidth , holeHeight);
 
         GetMaterial.SetFloat("_bNeedSet", 1);
         GetMaterial.SetFloat("_CircleMask",0);
@@ -114,7 +114,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
 
         GetMaterial.SetVector("_MaskCull", Vector4.zero);
         GetMaterial.SetFloat("_bNeedSet", 0);
-        _MastRect = Rect.zero;
+        _MaskRect = Rect.zero;
     }
 
     //处理孔洞区域不能点击的问题
@@ -127,7 +127,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
 
     public void OnRectClick(BaseEventData eventData)
     {
-        if (_MastRect.Contains(eventData.currentInputModule.input.mousePosition))
+        if (_MaskRect.Contains(eventData.currentInputModule.input.mousePosition))
         {
             OnMaskRectHide();
             this.gameObject.SetActive(false);
@@ -147,7 +147,7 @@ public class UITutorial : MonoBehaviour, ICanvasRaycastFilter
         }
 
         // Inside the hole the overlay rejects the ray, so the control under it receives the click.
-        return !_MastRect.Contains(sp);
+        return !_MaskRect.Contains(sp);
     }
 
 
