@@ -167,8 +167,8 @@ namespace GameSlash
             var index = phaseMember.IndexOf(currLevelID);
 
             GameEntry.LocalizeComponent.SetParam(UITMPStageInfos, "Info", currPhase + "-" + (index + 1));
-            var colsorShadow = UITMPStageInfos.transform.parent.GetComponent<TextMeshProUGUI>();
-            GameEntry.LocalizeComponent.SetParam(colsorShadow, "Info", currPhase + "-" + (index + 1));
+            var stageInfoShadow = UITMPStageInfos.transform.parent.GetComponent<TextMeshProUGUI>();
+            GameEntry.LocalizeComponent.SetParam(stageInfoShadow, "Info", currPhase + "-" + (index + 1));
 
             // Loops over UIImageStages but indexes UIImageStageBackgrounds, so both arrays need
             // the same length.
