@@ -187,8 +187,8 @@ public class BattleReliveUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
         DoRestartById("uiform_relive_out");
         // The 0.3 s delay lets the out animation play before the battle reloads.
         yield return new WaitForSeconds(0.3f);
-        var _level = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(id);
-        GameEntry.Event.Fire(this, new GameSlash.GameRefreshBattle(_level));
+        var restartLevel = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(id);
+        GameEntry.Event.Fire(this, new GameSlash.GameRefreshBattle(restartLevel));
     }
     public void OnRestartButtonClick()
     {
@@ -196,21 +196,21 @@ public class BattleReliveUIForm : Game.GameFramework.Extensions.UI.UGuiFormLogic
         // in progress.
         timeState = TimeStateEnum.Pause;
 
-        var nophaseMinLevel = Level.GetPhaseMinLevel(level.Phase);
+        var phaseMinLevel = Level.GetPhaseMinLevel(level.Phase);
         //重新挑战失败本phase的关卡
         if (!Common.IsPassPhase(level.Phase) )
         {
             // A later level in an unpassed phase asks for confirmation first. OK leads to the fail
             // screen, and cancel resumes the timer. Otherwise play restarts from the first level
             // of the phase.
-            if (nophaseMinLevel < level.Id)
+            if (phaseMinLevel < level.Id)
             {
                 BattleWindowManager.Instance.ShowMessageBox(new GameConfirmUIContext(),
                     new ConfirmParam(string.Empty, string.Empty, string.Empty));
             }
             else
             {
-                this.StartCoroutine(RestartBattle(nophaseMinLevel));
+                this.StartCoroutine(RestartBattle(phaseMinLevel));
             }
         }
         else 
