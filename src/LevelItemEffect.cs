@@ -30,16 +30,16 @@ public class LevelItemEffect : MonoBehaviour
             return;
         }
 
-        Sequence ss = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
         // Runs with unscaled time so the tween still plays while the game is paused.
-        ss.SetUpdate(true);
-        DG.Tweening.Tweener t = transform.DOMove(target, 0.5f);
+        sequence.SetUpdate(true);
+        DG.Tweening.Tweener moveTween = transform.DOMove(target, 0.5f);
         // Scale runs longer than the move, 0.8s against 0.5s, so the item shrinks away after
         // reaching its target.
-        DG.Tweening.Tweener t2 = transform.DOScale(0, 0.8f);
-        ss.Join(t);
-        ss.Join(t2);
-        ss.SetAutoKill(true).OnComplete(() =>
+        DG.Tweening.Tweener scaleTween = transform.DOScale(0, 0.8f);
+        sequence.Join(moveTween);
+        sequence.Join(scaleTween);
+        sequence.SetAutoKill(true).OnComplete(() =>
         {
             if (callback != null)
             {
