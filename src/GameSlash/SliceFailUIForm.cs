@@ -28,8 +28,8 @@ namespace GameSlash
             base.OnOpen(userData);
             // userData must be a WindowData, or this cast throws. Only its payload is kept, to
             // pass on.
-            WindowData data  = (WindowData)userData;
-            this.data = data.UserData;
+            WindowData windowData  = (WindowData)userData;
+            this.data = windowData.UserData;
             DoRestartById("slicestart");
         }
 
