@@ -63,11 +63,11 @@ public class LevelItemGroup : MonoBehaviour
         }
     }
 
-    public void OnLevelItemClick(DRLevels l)
+    public void OnLevelItemClick(DRLevels level)
     {
         if (onLevelItemClick != null)
         {
-            onLevelItemClick(l);
+            onLevelItemClick(level);
         }
     }
 }
