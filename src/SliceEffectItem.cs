@@ -47,24 +47,24 @@ public class SliceEffectItem : MonoBehaviour
         if (mBackImage.color != GameSlash.Logic.GameLevelPhase.CurrentButtonBKColor())
             mBackImage.color = GameSlash.Logic.GameLevelPhase.CurrentButtonBKColor();
 
-        EffectState _state = EffectState.None;
+        EffectState newState = EffectState.None;
         int currentStar = GameSlash.Logic.Data.Levels.Values.ToArray().Sum(level => level.maxStarCount);
         if (sliceEffect.UnlockStars > currentStar)
         {
-            _state = EffectState.Lock;
+            newState = EffectState.Lock;
         }
         else
         {
-            _state = EffectState.Unlock;
+            newState = EffectState.Unlock;
 
             if (sliceEffect.Id == GameSliceEffect.CurrentSliceEffect)
             {
-                _state = EffectState.Selected;
+                newState = EffectState.Selected;
             }
         }
-        if (state != _state)
+        if (state != newState)
         {
-            state = _state;
+            state = newState;
             ShowState();
         }
     }
