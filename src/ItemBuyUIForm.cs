@@ -51,11 +51,11 @@ public class ItemBuyUIForm : UGuiFormLogic
     {
         base.OnOpen(userData);
         //设置资源栏
-        var userdata = (BoxWindowData)userData;
+        var data = (BoxWindowData)userData;
         // With no box data the item stays null, and the price read just below then throws.
-        if (userdata != null)
+        if (data != null)
         {
-            item = (DRItems)userdata.UserData;
+            item = (DRItems)data.UserData;
         }
         ResourceBarManager.Instance.ShowResourceBar(new ResourceBarData(null, ResourceBarBackEnum.None, true,false));
 
