@@ -286,7 +286,7 @@ namespace GameSlash
                 case 3:
                     GameSoundManager.Instance.PlayUISound("Effect_Battle_Item_Use_FireSlade");
                     break;
-                case 6:
+                case BattleConst.Item_Coin_ID:
                     GameSoundManager.Instance.PlayUISound("Effect_Battle_Item_Get_Coin");
                     break;
             }
