@@ -74,8 +74,8 @@ public class PhaseLockUI : MonoBehaviour
 
         // Shifting the container left by half the total width centres the row. E.g. widths
         // 100+5+20+5+43+5+60 = 238 give x = -119.
-        float halfEnd = width * 0.5f;
-        mDesTrans.localPosition = new Vector3(-halfEnd, mDesTrans.localPosition.y, 0);
+        float halfWidth = width * 0.5f;
+        mDesTrans.localPosition = new Vector3(-halfWidth, mDesTrans.localPosition.y, 0);
     }
 
     /// <summary>
