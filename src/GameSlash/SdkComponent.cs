@@ -124,65 +124,65 @@ namespace GameSlash
         /// <summary>
         /// 设置参数
         /// </summary>
-        public void SetUserProperty(string key, string val)
+        public void SetUserProperty(string key, string value)
         {
-            sdkService.SetUserProperty(key, val);
+            sdkService.SetUserProperty(key, value);
         }
 
         /// <summary>
         /// 埋点接口
         /// </summary>
         /// <param name="eventName">点位变量名</param>
-        public void SendEvent(string eventName, string key, string val)
+        public void SendEvent(string eventName, string key, string value)
         {
             // The convenience overloads build a fresh dictionary. A repeated or null key throws
             // from Dictionary.Add before the try in the dictionary overload, so that exception
             // reaches the caller.
             var dic = new Dictionary<string, string>();
-            dic.Add(key, val);
+            dic.Add(key, value);
             SendEvent(eventName, dic);
         }
 
-        public void SendEvent(string eventName, string key, string val, string key1, string val1)
+        public void SendEvent(string eventName, string key, string value, string key1, string value1)
         {
             var dic = new Dictionary<string, string>();
-            dic.Add(key, val);
-            dic.Add(key1, val1);
+            dic.Add(key, value);
+            dic.Add(key1, value1);
             SendEvent(eventName, dic);
         }
 
-        public void SendEvent(string eventName, string key, string val, string key1, string val1, string key2,
-            string val2)
+        public void SendEvent(string eventName, string key, string value, string key1, string value1, string key2,
+            string value2)
         {
             var dic = new Dictionary<string, string>();
-            dic.Add(key, val);
-            dic.Add(key1, val1);
-            dic.Add(key2, val2);
+            dic.Add(key, value);
+            dic.Add(key1, value1);
+            dic.Add(key2, value2);
             SendEvent(eventName, dic);
         }
 
-        public void SendEvent(string eventName, string key, string val, string key1, string val1, string key2,
-            string val2,
-            string key3, string val3)
+        public void SendEvent(string eventName, string key, string value, string key1, string value1, string key2,
+            string value2,
+            string key3, string value3)
         {
             var dic = new Dictionary<string, string>();
-            dic.Add(key, val);
-            dic.Add(key1, val1);
-            dic.Add(key2, val2);
-            dic.Add(key3, val3);
+            dic.Add(key, value);
+            dic.Add(key1, value1);
+            dic.Add(key2, value2);
+            dic.Add(key3, value3);
             SendEvent(eventName, dic);
         }
         
-        public void SendEvent(string eventName, string key, string val, string key1, string val1, string key2,
-            string val2,
-            string key3, string val3,string key4, string val4)
+        public void SendEvent(string eventName, string key, string value, string key1, string value1, string key2,
+            string value2,
+            string key3, string value3,string key4, string value4)
         {
             var dic = new Dictionary<string, string>();
-            dic.Add(key, val);
-            dic.Add(key1, val1);
-            dic.Add(key2, val2);
-            dic.Add(key3, val3);
-            dic.Add(key4, val4);
+            dic.Add(key, value);
+            dic.Add(key1, value1);
+            dic.Add(key2, value2);
+            dic.Add(key3, value3);
+            dic.Add(key4, value4);
             SendEvent(eventName, dic);
         }
         
