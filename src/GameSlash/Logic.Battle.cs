@@ -523,12 +523,12 @@ namespace GameSlash
             public static int CurrentBattleStar()
             {
                 var hits = LevelStaticData.StarPoint;
-                var star = _SliceTimes;
-                if (star <= hits[0])
+                var sliceTimes = _SliceTimes;
+                if (sliceTimes <= hits[0])
                 {
                     return 3;
                 }
-                if (star > hits[0] && star <= hits[1])
+                if (sliceTimes > hits[0] && sliceTimes <= hits[1])
                 {
                     return 2;
                 }
@@ -722,13 +722,13 @@ namespace GameSlash
                 // The roll is in [0, sum). With weights 3 and 2, rolls 0 to 2 pick the first and 3
                 // to 4 the second.
                 int random = UnityEngine.Random.Range(0, sum);
-                int sum2 = 0;
+                int runningSum = 0;
                 DRItems dropItem = null;
                 for (int i = 0; i < items.Count; i++)
                 {
                     var item = items[i];
-                    sum2 += item.Weight;
-                    if (random >= sum2)
+                    runningSum += item.Weight;
+                    if (random >= runningSum)
                     {
                         continue;
                     }

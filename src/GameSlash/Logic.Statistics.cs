@@ -450,13 +450,13 @@ namespace GameSlash
                 }
                 iSlash.SlashUtils.Shuffle(allItem);
                 int random = UnityEngine.Random.Range (0, sum);
-                int sum2 = 0;
+                int runningSum = 0;
                 DRItems dropItem = null;
                 for (int i = 0; i < allItem.Count; i++) {
                     DRItems item = allItem [i];
-                    sum2 += item.Weight;
+                    runningSum += item.Weight;
                     // As in Battle.RandomItemID, a roll below the running sum picks that item.
-                    if (random >= sum2) {
+                    if (random >= runningSum) {
                         continue;
                     } else {
                         dropItem = item;
