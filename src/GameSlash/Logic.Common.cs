@@ -264,10 +264,10 @@ namespace GameSlash
             {
                 // The indexer throws for a phase that has no entry. The null branch only covers an
                 // entry stored as null.
-                var actuallyMaxStar = LevelPhase.phaseData[phase];
+                var phaseData = LevelPhase.phaseData[phase];
                 int maxStar = Logic.Level.GetMaxPhaseStars(phase);
                 int stars = GetPhaseStars(phase);
-                if (actuallyMaxStar == null || (stars >= maxStar && !actuallyMaxStar.IsReward))
+                if (phaseData == null || (stars >= maxStar && !phaseData.IsReward))
                 {
                     return true;
                 }

@@ -17,10 +17,10 @@ namespace GameSlash
                 // The current phase is the highest phase that has any cleared level, or the next
                 // phase once that one is fully passed, capped at the last phase. A save with no
                 // clears gives phase 1.
-                var phaseDatas = Logic.Data.Levels.Values.ToList().FindAll((level) => { return level.HasPass(); });
-                if (phaseDatas.Count > 0)
+                var passedLevels = Logic.Data.Levels.Values.ToList().FindAll((level) => { return level.HasPass(); });
+                if (passedLevels.Count > 0)
                 {
-                    int phase = phaseDatas.ConvertAll((level) => GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(level.id)).Max((drLevel) => { return drLevel.Phase; });
+                    int phase = passedLevels.ConvertAll((level) => GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(level.id)).Max((drLevel) => { return drLevel.Phase; });
                     if (Logic.GameLevelPhase.HasPassPhase(phase))
                     {
                         return System.Math.Min(phase + 1, GameLevelPhase.MaxPhaseID());

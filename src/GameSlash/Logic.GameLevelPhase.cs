@@ -16,7 +16,7 @@ namespace GameSlash
 
             public static int MaxPhaseID()
             {
-                return GameEntry.DataTable.GetDataTable<DRPhaseUnlock>().GetAllDataRows().Max((level) => { return level.Id; });
+                return GameEntry.DataTable.GetDataTable<DRPhaseUnlock>().GetAllDataRows().Max((phase) => { return phase.Id; });
             }
 
             public static bool IsNewPhase(int phaseID)
@@ -51,8 +51,8 @@ namespace GameSlash
                 if (_AllPhases.Count == 0)
                 {
                     _AllPhases =
-                        GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().GroupBy((level) => { return level.Phase; }).ToDictionary((gdc) => { return gdc.Key; },
-                            (gdc) => { return gdc.Select((level) => { return level.Id; }).ToList(); });
+                        GameEntry.DataTable.GetDataTable<DRLevels>().GetAllDataRows().GroupBy((level) => { return level.Phase; }).ToDictionary((group) => { return group.Key; },
+                            (group) => { return group.Select((level) => { return level.Id; }).ToList(); });
                 }
 
                 // Throws KeyNotFoundException for a phase that has no levels.
@@ -61,15 +61,15 @@ namespace GameSlash
 
             public static bool HasPassPhase(int phaseID)
             {
-                var phases = GetPhaseByID(phaseID);
-                var passPhases = phases.FindAll((id) =>
+                var levelIds = GetPhaseByID(phaseID);
+                var passedLevelIds = levelIds.FindAll((id) =>
                 {
                     var data = Logic.GameLevel.GetLevelDataByID(id);
                     return data == null ? false : data.HasPass();
                 });
 
                 // True only when every level in the phase has a record that HasPass accepts.
-                return passPhases.Count == phases.Count;
+                return passedLevelIds.Count == levelIds.Count;
             }
 
             public static GameData.LevelPhase GetPhaseDataByID(int phaseID)
@@ -84,15 +84,15 @@ namespace GameSlash
 
             public static int GetPhaseStarNum(int phaseID)
             {
-                var phases = GetPhaseByID(phaseID);
+                var levelIds = GetPhaseByID(phaseID);
                 // Levels without a record add nothing to the total.
-                var starNum = phases.ConvertAll((id) => Logic.GameLevel.GetLevelDataByID(id)).FindAll((level) => { return level != null; });
-                if (starNum.Count == 0)
+                var playedLevels = levelIds.ConvertAll((id) => Logic.GameLevel.GetLevelDataByID(id)).FindAll((level) => { return level != null; });
+                if (playedLevels.Count == 0)
                 {
                     return 0;
                 }
 
-                return starNum.Sum((level) => { return level.maxStarCount; });
+                return playedLevels.Sum((level) => { return level.maxStarCount; });
             }
 
             /// <summary>

@@ -83,13 +83,13 @@ namespace GameSlash
                 // levels of 3 entries each, it is 9.
                 var phaseLevels = GetPhaseLevels(phase);
 
-                int notFullStar = 0;
+                int maxStars = 0;
                 for (int i = 0; i < phaseLevels.Count; i++)
                 {
-                    notFullStar += phaseLevels[i].StarPoint.Length;
+                    maxStars += phaseLevels[i].StarPoint.Length;
                 }
 
-                return notFullStar;
+                return maxStars;
             }
 
             public static int GetPhaseMinLevel(int phase)
@@ -341,16 +341,16 @@ namespace GameSlash
                 string status = string.Empty;
                 var dr = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(id);
                 int stars = Logic.Common.GetPhaseStars(dr.Phase);
-                int notfull = GetMaxPhaseStars(dr.Phase);
+                int maxStars = GetMaxPhaseStars(dr.Phase);
                 if (!Logic.Common.IsPassPhase(dr.Phase))
                 {
                     status = "unpass";
                 }
-                else if (stars < notfull)
+                else if (stars < maxStars)
                 {
                     status = "unreward";
                 }
-                else if (stars >= notfull)
+                else if (stars >= maxStars)
                 {
                     status = "reward";
                 }
