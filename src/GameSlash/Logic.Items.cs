@@ -63,8 +63,7 @@ namespace GameSlash
 
             public static DRItems GetDrItems(int id)
             {
-                var dr = GameEntry.DataTable.GetDataTable<DRItems>().GetDataRow(id);
-                return dr;
+                return GameEntry.DataTable.GetDataTable<DRItems>().GetDataRow(id);
             }
 
             public static List<DRItems> GetFixedDrItems()

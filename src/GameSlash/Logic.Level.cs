@@ -262,7 +262,7 @@ namespace GameSlash
             {
                 var dr = GameEntry.DataTable.GetDataTable<DRLevels>().GetDataRow(id);
                 int finnalId = Logic.Level.GetPhaseMaxLevel(dr.Phase);
-                return (finnalId == id);
+                return finnalId == id;
             }
 
             /// <summary>

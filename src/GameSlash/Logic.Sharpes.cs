@@ -58,8 +58,7 @@ namespace GameSlash
                 DRDarts dataRow = dartTable.GetDataRow(tableID);
                 if (dataRow != null)
                 {
-                    levelDartData data = new levelDartData(dataRow.Id, dataRow.Type, dataRow.Image, dataRow.Radius, dataRow.Speed, Vector2.zero, dataRow.CanSlash, dataRow.IgnoreObstacle, dataRow.Params);
-                    return data;
+                    return new levelDartData(dataRow.Id, dataRow.Type, dataRow.Image, dataRow.Radius, dataRow.Speed, Vector2.zero, dataRow.CanSlash, dataRow.IgnoreObstacle, dataRow.Params);
                 }
                 return null;
             }

@@ -517,7 +517,7 @@ namespace GameSlash
                     SlashScore += (int)(percent * SlashBaseScore);
                     caclCurrentStar ();
                     this.isGameOver = true;
-                    NewLevelData.bestTime = (int)slash_time;
+                    NewLevelData.bestTime = slash_time;
                     NewLevelData.maxScore = SlashScore;
                     NewLevelData.maxStars = LevelStar;
                     NewLevelData.minSlashNum = SlashCount;

@@ -150,8 +150,7 @@ namespace GameSlash
                     XmlTextReader xmlTextReader = new XmlTextReader(new StringReader(textAsset.text));
                     // A null resolver stops the reader from fetching external entities or DTDs.
                     xmlTextReader.XmlResolver = null;
-                    List<GameBattleXmlData.GameLevelXmlData> xmlData = null;
-                    xmlData = bxc.ReadAllGameLevelXmlData(xmlTextReader);
+                    List<GameBattleXmlData.GameLevelXmlData> xmlData = bxc.ReadAllGameLevelXmlData(xmlTextReader);
                     Logic.Common.InitXmlData(xmlData);
                     _LoadedResoucrse[_XMLResourcesKey] = true;
                     Log.Info("Load battle xml '{0}' OK: {1} levels.", assetName, xmlData.Count);
@@ -196,7 +195,7 @@ namespace GameSlash
 
             // Example: 12 tables, 2 atlases, data and XML give 16 items; with 8 done the bar is
             // 0.2 + 0.8*0.5 = 0.6.
-            GameEntry.SetLoadingPercent(0.2f + 0.8f * ((float)count / (float)total));
+            GameEntry.SetLoadingPercent(0.2f + 0.8f * ((float)count / total));
             if (total == count)
             {
                 _LoadingComplete();
