@@ -127,26 +127,26 @@ public class GameBattleXmlController
     /// </summary>
     public GameLevelXmlData ReadLevelXmlData(string xmlName, int levelId)
     {
-        XmlReader XmlReader = null;
+        XmlReader xmlReader = null;
             TextAsset xmlAsset = (TextAsset) BattleResource.GetAsset("Levels");
             if (xmlAsset == null)
             {
                 return null;
             }
-            XmlReader = new XmlTextReader(new StringReader(xmlAsset.text));
+            xmlReader = new XmlTextReader(new StringReader(xmlAsset.text));
 
         GameLevelXmlData gameLevelData = null;
         //=========遍历
 
-        while (XmlReader.Read())
+        while (xmlReader.Read())
         { //节点类型：普通元素
-            if (XmlReader.NodeType == XmlNodeType.Element)
+            if (xmlReader.NodeType == XmlNodeType.Element)
             {
 
 
                 #region root - level
                 //===读取level - id
-                if (XmlReader.Name == "id" && XmlReader.IsStartElement() && XmlReader.Depth == 2)
+                if (xmlReader.Name == "id" && xmlReader.IsStartElement() && xmlReader.Depth == 2)
                 {
                     // A second level id after the match ends the scan, so only the matched level's
                     // sections are kept.
@@ -155,11 +155,11 @@ public class GameBattleXmlController
                         break;
                     }
                     // Throws FormatException on a non-integer id.
-                    int xid = int.Parse(XmlReader.ReadElementString());
-                    if (xid == levelId)
+                    int id = int.Parse(xmlReader.ReadElementString());
+                    if (id == levelId)
                     {
                         gameLevelData = new GameLevelXmlData();
-                        gameLevelData.LevelId = xid;
+                        gameLevelData.LevelId = id;
                     }
                 }
 
@@ -172,39 +172,39 @@ public class GameBattleXmlController
                 #region root - levelcolor - background ground times
 
                 //===读取level - background color
-                if (XmlReader.Name == "levelcolor")
+                if (xmlReader.Name == "levelcolor")
                 {
                     var levelColor = new GameLevelColorXmlData();
                     // An empty element has no content for the color reader, so it is skipped and
                     // the level keeps no color data.
-                    if (XmlReader.IsEmptyElement)
+                    if (xmlReader.IsEmptyElement)
                     {
                         continue;
                     }
-                    levelColor.ReadLevelColorXml(XmlReader);
+                    levelColor.ReadLevelColorXml(xmlReader);
                     gameLevelData.levelColorData = levelColor;
                 } //读取level - background color === over
                 #endregion
                 #region root - mainShape - shape - points - startPoint x,y
 
                 //=== 主相位坐标
-                if ( XmlReader.Name == "mainShape"  && XmlReader.IsStartElement())
+                if ( xmlReader.Name == "mainShape"  && xmlReader.IsStartElement())
                 {
                     // An empty mainShape has no end tag, so the inner loop below would run into
                     // later levels.
-                    if (XmlReader.IsEmptyElement)
+                    if (xmlReader.IsEmptyElement)
                     {
                         continue;
                     }
                     MainShapePointXmlData mainShape = new MainShapePointXmlData();
-                    while (XmlReader.Read())
+                    while (xmlReader.Read())
                     {
-                        if (XmlReader.Name == "shape" && XmlReader.IsStartElement())
+                        if (xmlReader.Name == "shape" && xmlReader.IsStartElement())
                         {
-                            mainShape.ReadToMainShapePointXmlData(XmlReader);
+                            mainShape.ReadToMainShapePointXmlData(xmlReader);
                             // Consumes the shape's end tag left after its reader returns, so the
                             // outer loop resumes after it.
-                            XmlReader.ReadEndElement();
+                            xmlReader.ReadEndElement();
                             gameLevelData.MainShape = mainShape;
                             break;
                         }
@@ -214,29 +214,29 @@ public class GameBattleXmlController
                 #region root - rewards - reward - x,y
 
                 //===读取所有初始奖励
-                else if (XmlReader.Name == "rewards" && XmlReader.IsStartElement())
+                else if (xmlReader.Name == "rewards" && xmlReader.IsStartElement())
                 {
                     //=======空判定
-                    if (XmlReader.IsEmptyElement)
+                    if (xmlReader.IsEmptyElement)
                     {
                         continue;
                     }
-                    List<RewardXMLData> datasform = new List<RewardXMLData>();
-                    while (XmlReader.Read())
+                    List<RewardXMLData> rewards = new List<RewardXMLData>();
+                    while (xmlReader.Read())
                     {
                         // The inner loop reads on its own until it reaches the closing tag of the
                         // list, so the sections below are checked here and not by the outer loop.
-                        if (XmlReader.Name == "reward" && XmlReader.IsStartElement())
+                        if (xmlReader.Name == "reward" && xmlReader.IsStartElement())
                         {
                             RewardXMLData reward = new RewardXMLData();
-                            reward.ReadToDartXmlData(XmlReader);
-                            datasform.Add(reward);
+                            reward.ReadToDartXmlData(xmlReader);
+                            rewards.Add(reward);
                         }
                         // Matches on any node named rewards; being past the start element, this is
                         // the end tag.
-                        if (XmlReader.Name == "rewards")
+                        if (xmlReader.Name == "rewards")
                         {
-                            gameLevelData.Rewards = datasform;
+                            gameLevelData.Rewards = rewards;
                             break;
                         }
 
@@ -246,25 +246,25 @@ public class GameBattleXmlController
                 #region root- darts - dart - speed - dir - shapepoint
                 
                 //===读取Darts
-                else if (XmlReader.Name == "darts" && XmlReader.IsStartElement())
+                else if (xmlReader.Name == "darts" && xmlReader.IsStartElement())
                 {
                     //=======空判定
-                    if (XmlReader.IsEmptyElement)
+                    if (xmlReader.IsEmptyElement)
                     {
                         continue;
                     }
-                    List<DartXmlData> datasform = new List<DartXmlData>();
-                    while (XmlReader.Read())
+                    List<DartXmlData> darts = new List<DartXmlData>();
+                    while (xmlReader.Read())
                     {
-                        if (XmlReader.Name == "dart" && XmlReader.IsStartElement())
+                        if (xmlReader.Name == "dart" && xmlReader.IsStartElement())
                         {
                             DartXmlData dart = new DartXmlData();
-                            dart.ReadToDartXmlData(XmlReader);
-                            datasform.Add(dart);
+                            dart.ReadToDartXmlData(xmlReader);
+                            darts.Add(dart);
                         }
-                        if (XmlReader.Name == "darts")
+                        if (xmlReader.Name == "darts")
                         {
-                            gameLevelData.Darts = datasform;
+                            gameLevelData.Darts = darts;
                             break;
                         }
                         
@@ -274,23 +274,23 @@ public class GameBattleXmlController
                 #region root - obstacles - obstacle - type,speed,dir,point
                
                 //===读取obstacle
-                else if (XmlReader.Name == "obstacles" && XmlReader.IsStartElement())
+                else if (xmlReader.Name == "obstacles" && xmlReader.IsStartElement())
                 {
                     //=======空判定
-                    if (XmlReader.IsEmptyElement)
+                    if (xmlReader.IsEmptyElement)
                     {
                         continue;
                     }
                     List<ObstacleXmlData> obstacles = new List<ObstacleXmlData>();
-                    while (XmlReader.Read())
+                    while (xmlReader.Read())
                     {
-                        if (XmlReader.Name == "obstacle" && XmlReader.IsStartElement())
+                        if (xmlReader.Name == "obstacle" && xmlReader.IsStartElement())
                         {
                             ObstacleXmlData obstacle = new ObstacleXmlData();
-                            obstacle.ReadToObstacleXmlData(XmlReader);
+                            obstacle.ReadToObstacleXmlData(xmlReader);
                             obstacles.Add(obstacle);
                         }
-                        if (XmlReader.Name == "obstacles")
+                        if (xmlReader.Name == "obstacles")
                         {
                             gameLevelData.Obstacles = obstacles;
                             break;
@@ -302,25 +302,25 @@ public class GameBattleXmlController
                 #region root - electrics - electric - 
 
                 //===读取electric
-                else if ( XmlReader.Name == "electrics" && XmlReader.IsStartElement())
+                else if ( xmlReader.Name == "electrics" && xmlReader.IsStartElement())
                 {
                     //=======空判定
-                    if (XmlReader.IsEmptyElement)
+                    if (xmlReader.IsEmptyElement)
                     {
                         continue;
                     }
-                    List<ElectricObstacleXmlData> datasform = new List<ElectricObstacleXmlData>();
-                    while (XmlReader.Read())
+                    List<ElectricObstacleXmlData> electrics = new List<ElectricObstacleXmlData>();
+                    while (xmlReader.Read())
                     {
-                        if (XmlReader.Name == "electric" && XmlReader.IsStartElement())
+                        if (xmlReader.Name == "electric" && xmlReader.IsStartElement())
                         {
                             ElectricObstacleXmlData electricObs = new ElectricObstacleXmlData();
-                            electricObs.ReadToElectricObsXml(XmlReader);
-                            datasform.Add(electricObs);
+                            electricObs.ReadToElectricObsXml(xmlReader);
+                            electrics.Add(electricObs);
                         }
-                        if (XmlReader.Name == "electrics")
+                        if (xmlReader.Name == "electrics")
                         {
-                            gameLevelData.Electrics = datasform;
+                            gameLevelData.Electrics = electrics;
                             break;
                         }
                         
@@ -405,18 +405,18 @@ public class GameBattleXmlController
                     {
                         continue;
                     }
-                    List<RewardXMLData> datasform = new List<RewardXMLData>();
+                    List<RewardXMLData> rewards = new List<RewardXMLData>();
                     while (xmlReader.Read())
                     {
                         if (xmlReader.Name == "reward" && xmlReader.IsStartElement())
                         {
                             RewardXMLData reward = new RewardXMLData();
                             reward.ReadToDartXmlData(xmlReader);
-                            datasform.Add(reward);
+                            rewards.Add(reward);
                         }
                         if (xmlReader.Name == "rewards")
                         {
-                            gameLevels[gameLevels.Count - 1].Rewards = datasform;
+                            gameLevels[gameLevels.Count - 1].Rewards = rewards;
                             break;
                         }
 
@@ -433,18 +433,18 @@ public class GameBattleXmlController
                     {
                         continue;
                     }
-                    List<DartXmlData> datasform = new List<DartXmlData>();
+                    List<DartXmlData> darts = new List<DartXmlData>();
                     while (xmlReader.Read())
                     {
                         if (xmlReader.Name == "dart" && xmlReader.IsStartElement())
                         {
                             DartXmlData dart = new DartXmlData();
                             dart.ReadToDartXmlData(xmlReader);
-                            datasform.Add(dart);
+                            darts.Add(dart);
                         }
                         if (xmlReader.Name == "darts")
                         {
-                            gameLevels[gameLevels.Count - 1].Darts = datasform;
+                            gameLevels[gameLevels.Count - 1].Darts = darts;
                             break;
                         }
 
@@ -489,18 +489,18 @@ public class GameBattleXmlController
                     {
                         continue;
                     }
-                    List<ElectricObstacleXmlData> datasform = new List<ElectricObstacleXmlData>();
+                    List<ElectricObstacleXmlData> electrics = new List<ElectricObstacleXmlData>();
                     while (xmlReader.Read())
                     {
                         if (xmlReader.Name == "electric" && xmlReader.IsStartElement())
                         {
                             var electricObs = new ElectricObstacleXmlData();
                             electricObs.ReadToElectricObsXml(xmlReader);
-                            datasform.Add(electricObs);
+                            electrics.Add(electricObs);
                         }
                         if (xmlReader.Name == "electrics")
                         {
-                            gameLevels[gameLevels.Count - 1].Electrics = datasform;
+                            gameLevels[gameLevels.Count - 1].Electrics = electrics;
                             break;
                         }
                         
