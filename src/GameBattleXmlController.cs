@@ -229,7 +229,7 @@ public class GameBattleXmlController
                         if (xmlReader.Name == "reward" && xmlReader.IsStartElement())
                         {
                             RewardXMLData reward = new RewardXMLData();
-                            reward.ReadToDartXmlData(xmlReader);
+                            reward.ReadToRewardXmlData(xmlReader);
                             rewards.Add(reward);
                         }
                         // Matches on any node named rewards; being past the start element, this is
@@ -411,7 +411,7 @@ public class GameBattleXmlController
                         if (xmlReader.Name == "reward" && xmlReader.IsStartElement())
                         {
                             RewardXMLData reward = new RewardXMLData();
-                            reward.ReadToDartXmlData(xmlReader);
+                            reward.ReadToRewardXmlData(xmlReader);
                             rewards.Add(reward);
                         }
                         if (xmlReader.Name == "rewards")

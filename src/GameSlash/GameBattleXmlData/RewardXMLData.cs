@@ -15,7 +15,7 @@ namespace GameSlash.GameBattleXmlData
         /// <summary>
         /// Called on the &lt;reward/&gt; element; reads its attributes only.
         /// </summary>
-        public void ReadToDartXmlData(XmlReader reader)
+        public void ReadToRewardXmlData(XmlReader reader)
         {
             Position = LevelXmlText.ReadVector2(reader);
             Radius = LevelXmlText.ReadFloat(reader, "radius");
