@@ -438,7 +438,7 @@ namespace GameSlash
                     if (CanUseItem(items [i].Id)  && items [i].IsDrop == 1 && Logic.Items.IsUnlockItem(items [i].Id)) {
                         // Item 6 stops dropping once this level's coin drops reach its
                         // "totalCount" param.
-                        if (items [i].Id == 6 && LevelData.dropdownCoinCount >= items [i].GetIntParam ("totalCount")) {
+                        if (items [i].Id == BattleConst.Item_Coin_ID && LevelData.dropdownCoinCount >= items [i].GetIntParam ("totalCount")) {
                             continue;
                         }
                         allItem.Add (items [i]);
@@ -467,7 +467,7 @@ namespace GameSlash
                 if (dropItem == null) {
                     return null;
                 }
-                if (dropItem.Id == 6) {
+                if (dropItem.Id == BattleConst.Item_Coin_ID) {
                     // Coin drops are counted and saved at once, so the cap holds across retries.
                     this.LevelData.dropdownCoinCount ++;
                     Logic.Level.saveNewLevel(this.LevelData);
