@@ -7,13 +7,13 @@ public class TutorialEventArgs : GameEventArgs
 {
     public static readonly int EventId = typeof(TutorialEventArgs).GetHashCode();
 
-    private string operat;
+    private string operation;
     private Dictionary<string, string> param;
 
-    public TutorialEventArgs(string operat, Dictionary<string, string> param = null)
+    public TutorialEventArgs(string operation, Dictionary<string, string> param = null)
     {
         this.param = param;
-        this.operat = operat;
+        this.operation = operation;
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class TutorialEventArgs : GameEventArgs
 
     public Dictionary<string, string> Params => param;
 
-    public string Operation => operat;
+    public string Operation => operation;
 
 
     public override void Clear()
