@@ -499,12 +499,12 @@ namespace GameSlash
                 DRFeedback feedback = null;
                 for (int i = 0; i < table.Count; i++)
                 {
-                    var tmp = table[i];
+                    var row = table[i];
                     // A row matches when AreaMin < percent <= AreaMax, and the first match in
                     // table order is used.
-                    if ((tmp.AreaMin < precent) && (tmp.AreaMax >= precent))
+                    if (row.AreaMin < precent && row.AreaMax >= precent)
                     {
-                        feedback = tmp;
+                        feedback = row;
                         break;
                     }
                 }
