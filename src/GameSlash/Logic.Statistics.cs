@@ -723,7 +723,7 @@ namespace GameSlash
 
             public void checkFallback(float removePercent)
             {
-                float showText = removePercent * 100;
+                float percent = removePercent * 100;
 
                 IDataTable<DRFeedback> table = GameEntry.DataTable.GetDataTable<DRFeedback>();
                 DRFeedback feedback = null;
@@ -732,7 +732,7 @@ namespace GameSlash
                     var currentData = table[i];
                     // Same band rule as Battle._CheckSliceShowText: AreaMin < percent <= AreaMax,
                     // and the first match wins.
-                    if (currentData.AreaMin < showText && currentData.AreaMax >= showText)
+                    if (currentData.AreaMin < percent && currentData.AreaMax >= percent)
                     {
                         feedback = currentData;
                         break;
