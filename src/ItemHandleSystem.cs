@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Globalization;
 using Entitas;
 using GameSlash;
 using iSlash;
@@ -109,7 +108,7 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
         }
         else if (itemInfo.ID == 5)
         {
-            SlowDown(float.Parse(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed"), CultureInfo.InvariantCulture));
+            SlowDown(DataTableParse.ParseFloat(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed")));
         }
         else if (itemInfo.ID == 1)
         {
@@ -169,7 +168,7 @@ public class ItemHandleSystem : IInitializeSystem, IExecuteSystem
                 MainController.ChangeSlowEffect(false);
             }
 
-            _timeService.SetTimeSpeed(float.Parse(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed"), CultureInfo.InvariantCulture));
+            _timeService.SetTimeSpeed(DataTableParse.ParseFloat(_dataService.GetItemParam(entity.itemInfo.Info.ID, "timeSpeed")));
         }
     }
 
